@@ -1,0 +1,1132 @@
+namespace eDeklaracje.Schemas.PIT36 {
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class TNaglowek_PIT_DKodFormularza {
+        
+        private string kodSystemowyField;
+        
+        private string kodPodatkuField;
+        
+        private string wersjaSchemyField;
+        
+        private TKodFormularza_PIT_D valueField;
+        
+        public TNaglowek_PIT_DKodFormularza() {
+            this.kodSystemowyField = "PIT/D (27)";
+            this.kodPodatkuField = "PIT";
+            this.wersjaSchemyField = "1-0E";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string kodSystemowy {
+            get {
+                return this.kodSystemowyField;
+            }
+            set {
+                this.kodSystemowyField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string kodPodatku {
+            get {
+                return this.kodPodatkuField;
+            }
+            set {
+                this.kodPodatkuField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string wersjaSchemy {
+            get {
+                return this.wersjaSchemyField;
+            }
+            set {
+                this.wersjaSchemyField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTextAttribute()]
+        public TKodFormularza_PIT_D Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT_DPodmiot1 : TIdentyfikatorOsobyFizycznej1 {
+        
+        private string rolaField;
+        
+        public Zalacznik_PIT_DPodmiot1() {
+            this.rolaField = "Podatnik";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string rola {
+            get {
+                return this.rolaField;
+            }
+            set {
+                this.rolaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT_DPodmiot2 : TIdentyfikatorOsobyFizycznej1 {
+        
+        private string rolaField;
+        
+        public Zalacznik_PIT_DPodmiot2() {
+            this.rolaField = "Małżonek";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string rola {
+            get {
+                return this.rolaField;
+            }
+            set {
+                this.rolaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT_DPozycjeSzczegolowe {
+        
+        private decimal p_10Field;
+        
+        private decimal p_11Field;
+        
+        private decimal p_12Field;
+        
+        private decimal p_13Field;
+        
+        private bool p_13FieldSpecified;
+        
+        private decimal p_14Field;
+        
+        private bool p_14FieldSpecified;
+        
+        private decimal p_15Field;
+        
+        private bool p_15FieldSpecified;
+        
+        private decimal p_16Field;
+        
+        private bool p_16FieldSpecified;
+        
+        private string p_17Field;
+        
+        private decimal p_18Field;
+        
+        private bool p_18FieldSpecified;
+        
+        private decimal p_19Field;
+        
+        private bool p_19FieldSpecified;
+        
+        private decimal p_20Field;
+        
+        private bool p_20FieldSpecified;
+        
+        private decimal p_21Field;
+        
+        private bool p_21FieldSpecified;
+        
+        private decimal p_22Field;
+        
+        private bool p_22FieldSpecified;
+        
+        private decimal p_23Field;
+        
+        private bool p_23FieldSpecified;
+        
+        private decimal p_24Field;
+        
+        private bool p_24FieldSpecified;
+        
+        private decimal p_25Field;
+        
+        private bool p_25FieldSpecified;
+        
+        private decimal p_26Field;
+        
+        private bool p_26FieldSpecified;
+        
+        private decimal p_27Field;
+        
+        private bool p_27FieldSpecified;
+        
+        private decimal p_28Field;
+        
+        private bool p_28FieldSpecified;
+        
+        private decimal p_29Field;
+        
+        private decimal p_30Field;
+        
+        private decimal p_31Field;
+        
+        private decimal p_32Field;
+        
+        private bool p_32FieldSpecified;
+        
+        private decimal p_33Field;
+        
+        private bool p_33FieldSpecified;
+        
+        private decimal p_34Field;
+        
+        private bool p_34FieldSpecified;
+        
+        private decimal p_35Field;
+        
+        private bool p_35FieldSpecified;
+        
+        /// <remarks/>
+        public decimal P_10 {
+            get {
+                return this.p_10Field;
+            }
+            set {
+                this.p_10Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_11 {
+            get {
+                return this.p_11Field;
+            }
+            set {
+                this.p_11Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_12 {
+            get {
+                return this.p_12Field;
+            }
+            set {
+                this.p_12Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_13 {
+            get {
+                return this.p_13Field;
+            }
+            set {
+                this.p_13Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_13Specified {
+            get {
+                return this.p_13FieldSpecified;
+            }
+            set {
+                this.p_13FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_14 {
+            get {
+                return this.p_14Field;
+            }
+            set {
+                this.p_14Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_14Specified {
+            get {
+                return this.p_14FieldSpecified;
+            }
+            set {
+                this.p_14FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_15 {
+            get {
+                return this.p_15Field;
+            }
+            set {
+                this.p_15Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_15Specified {
+            get {
+                return this.p_15FieldSpecified;
+            }
+            set {
+                this.p_15FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_16 {
+            get {
+                return this.p_16Field;
+            }
+            set {
+                this.p_16Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_16Specified {
+            get {
+                return this.p_16FieldSpecified;
+            }
+            set {
+                this.p_16FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string P_17 {
+            get {
+                return this.p_17Field;
+            }
+            set {
+                this.p_17Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_18 {
+            get {
+                return this.p_18Field;
+            }
+            set {
+                this.p_18Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_18Specified {
+            get {
+                return this.p_18FieldSpecified;
+            }
+            set {
+                this.p_18FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_19 {
+            get {
+                return this.p_19Field;
+            }
+            set {
+                this.p_19Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_19Specified {
+            get {
+                return this.p_19FieldSpecified;
+            }
+            set {
+                this.p_19FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_20 {
+            get {
+                return this.p_20Field;
+            }
+            set {
+                this.p_20Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_20Specified {
+            get {
+                return this.p_20FieldSpecified;
+            }
+            set {
+                this.p_20FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_21 {
+            get {
+                return this.p_21Field;
+            }
+            set {
+                this.p_21Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_21Specified {
+            get {
+                return this.p_21FieldSpecified;
+            }
+            set {
+                this.p_21FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_22 {
+            get {
+                return this.p_22Field;
+            }
+            set {
+                this.p_22Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_22Specified {
+            get {
+                return this.p_22FieldSpecified;
+            }
+            set {
+                this.p_22FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_23 {
+            get {
+                return this.p_23Field;
+            }
+            set {
+                this.p_23Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_23Specified {
+            get {
+                return this.p_23FieldSpecified;
+            }
+            set {
+                this.p_23FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_24 {
+            get {
+                return this.p_24Field;
+            }
+            set {
+                this.p_24Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_24Specified {
+            get {
+                return this.p_24FieldSpecified;
+            }
+            set {
+                this.p_24FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_25 {
+            get {
+                return this.p_25Field;
+            }
+            set {
+                this.p_25Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_25Specified {
+            get {
+                return this.p_25FieldSpecified;
+            }
+            set {
+                this.p_25FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_26 {
+            get {
+                return this.p_26Field;
+            }
+            set {
+                this.p_26Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_26Specified {
+            get {
+                return this.p_26FieldSpecified;
+            }
+            set {
+                this.p_26FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_27 {
+            get {
+                return this.p_27Field;
+            }
+            set {
+                this.p_27Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_27Specified {
+            get {
+                return this.p_27FieldSpecified;
+            }
+            set {
+                this.p_27FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_28 {
+            get {
+                return this.p_28Field;
+            }
+            set {
+                this.p_28Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_28Specified {
+            get {
+                return this.p_28FieldSpecified;
+            }
+            set {
+                this.p_28FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_29 {
+            get {
+                return this.p_29Field;
+            }
+            set {
+                this.p_29Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_30 {
+            get {
+                return this.p_30Field;
+            }
+            set {
+                this.p_30Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_31 {
+            get {
+                return this.p_31Field;
+            }
+            set {
+                this.p_31Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_32 {
+            get {
+                return this.p_32Field;
+            }
+            set {
+                this.p_32Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_32Specified {
+            get {
+                return this.p_32FieldSpecified;
+            }
+            set {
+                this.p_32FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_33 {
+            get {
+                return this.p_33Field;
+            }
+            set {
+                this.p_33Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_33Specified {
+            get {
+                return this.p_33FieldSpecified;
+            }
+            set {
+                this.p_33FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_34 {
+            get {
+                return this.p_34Field;
+            }
+            set {
+                this.p_34Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_34Specified {
+            get {
+                return this.p_34FieldSpecified;
+            }
+            set {
+                this.p_34FieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_35 {
+            get {
+                return this.p_35Field;
+            }
+            set {
+                this.p_35Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool P_35Specified {
+            get {
+                return this.p_35FieldSpecified;
+            }
+            set {
+                this.p_35FieldSpecified = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT2K {
+        
+        private TNaglowek_PIT2K naglowekField;
+
+        private Zalacznik_PIT2KPodmiot1 podmiot1Field;
+
+        private Zalacznik_PIT2KPodmiot2 podmiot2Field;
+
+        private Zalacznik_PIT2KPozycjeSzczegolowe pozycjeSzczegoloweField;
+        
+        private Zalacznik_PIT2KPouczenie pouczenieField;
+        
+        /// <remarks/>
+        public TNaglowek_PIT2K Naglowek {
+            get {
+                return this.naglowekField;
+            }
+            set {
+                this.naglowekField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public Zalacznik_PIT2KPodmiot1 Podmiot1 {
+            get {
+                return this.podmiot1Field;
+            }
+            set {
+                this.podmiot1Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public Zalacznik_PIT2KPodmiot2 Podmiot2 {
+            get {
+                return this.podmiot2Field;
+            }
+            set {
+                this.podmiot2Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public Zalacznik_PIT2KPozycjeSzczegolowe PozycjeSzczegolowe {
+            get {
+                return this.pozycjeSzczegoloweField;
+            }
+            set {
+                this.pozycjeSzczegoloweField = value;
+            }
+        }
+
+        /// <remarks/>
+        public Zalacznik_PIT2KPouczenie Pouczenie {
+            get {
+                return this.pouczenieField;
+            }
+            set {
+                this.pouczenieField = value;
+            }
+        }
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="TNaglowek_PIT-2K", Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class TNaglowek_PIT2K {
+        
+        private TNaglowek_PIT2KKodFormularza kodFormularzaField;
+
+        private sbyte wariantFormularzaField;
+        
+        /// <remarks/>
+        public TNaglowek_PIT2KKodFormularza KodFormularza {
+            get {
+                return this.kodFormularzaField;
+            }
+            set {
+                this.kodFormularzaField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public sbyte WariantFormularza {
+            get {
+                return this.wariantFormularzaField;
+            }
+            set {
+                this.wariantFormularzaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class TNaglowek_PIT2KKodFormularza {
+        
+        private string kodSystemowyField;
+        
+        private string kodPodatkuField;
+        
+        private string wersjaSchemyField;
+        
+        private TKodFormularza_PIT2K valueField;
+        
+        public TNaglowek_PIT2KKodFormularza() {
+            this.kodSystemowyField = "PIT-2K (8)";
+            this.kodPodatkuField = "PIT";
+            this.wersjaSchemyField = "3-0E";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string kodSystemowy {
+            get {
+                return this.kodSystemowyField;
+            }
+            set {
+                this.kodSystemowyField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string kodPodatku {
+            get {
+                return this.kodPodatkuField;
+            }
+            set {
+                this.kodPodatkuField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string wersjaSchemy {
+            get {
+                return this.wersjaSchemyField;
+            }
+            set {
+                this.wersjaSchemyField = value;
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTextAttribute()]
+        public TKodFormularza_PIT2K Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT2KPodmiot1 : TIdentyfikatorOsobyFizycznej1 {
+        
+        private string rolaField;
+        
+        public Zalacznik_PIT2KPodmiot1() {
+            this.rolaField = "Podatnik";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string rola {
+            get {
+                return this.rolaField;
+            }
+            set {
+                this.rolaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT2KPodmiot2 : TIdentyfikatorOsobyFizycznej1 {
+        
+        private string rolaField;
+        
+        public Zalacznik_PIT2KPodmiot2() {
+            this.rolaField = "Małżonek";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string rola {
+            get {
+                return this.rolaField;
+            }
+            set {
+                this.rolaField = value;
+            }
+        }
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT2KPozycjeSzczegolowe {
+
+        private sbyte p_9Field;
+
+        private decimal p_10Field;
+
+        private decimal p_11Field;
+
+        private string p_12Field;
+
+        private string p_13Field;
+
+        private string p_14Field;
+
+        private decimal p_15Field;
+
+        /// <remarks/>
+        public sbyte P_9 {
+            get {
+                return this.p_9Field;
+            }
+            set {
+                this.p_9Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_10 {
+            get {
+                return this.p_10Field;
+            }
+            set {
+                this.p_10Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_11 {
+            get {
+                return this.p_11Field;
+            }
+            set {
+                this.p_11Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="gYear")]
+        public string P_12 {
+            get {
+                return this.p_12Field;
+            }
+            set {
+                this.p_12Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="gYear")]
+        public string P_13 {
+            get {
+                return this.p_13Field;
+            }
+            set {
+                this.p_13Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="gYear")]
+        public string P_14 {
+            get {
+                return this.p_14Field;
+            }
+            set {
+                this.p_14Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public decimal P_15 {
+            get {
+                return this.p_15Field;
+            }
+            set {
+                this.p_15Field = value;
+            }
+        }
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITM/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT_M {
+        
+        private TNaglowek_PIT_M naglowekField;
+        
+        private Zalacznik_PIT_MPodmiot1 podmiot1Field;
+        
+        private Zalacznik_PIT_MPozycjeSzczegolowe pozycjeSzczegoloweField;
+        
+        /// <remarks/>
+        public TNaglowek_PIT_M Naglowek {
+            get {
+                return this.naglowekField;
+            }
+            set {
+                this.naglowekField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public Zalacznik_PIT_MPodmiot1 Podmiot1 {
+            get {
+                return this.podmiot1Field;
+            }
+            set {
+                this.podmiot1Field = value;
+            }
+        }
+        
+        /// <remarks/>
+        public Zalacznik_PIT_MPozycjeSzczegolowe PozycjeSzczegolowe {
+            get {
+                return this.pozycjeSzczegoloweField;
+            }
+            set {
+                this.pozycjeSzczegoloweField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITM/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class TNaglowek_PIT_M {
+        
+        private TNaglowek_PIT_MKodFormularza kodFormularzaField;
+        
+        private sbyte wariantFormularzaField;
+        
+        /// <remarks/>
+        public TNaglowek_PIT_MKodFormularza KodFormularza {
+            get {
+                return this.kodFormularzaField;
+            }
+            set {
+                this.kodFormularzaField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public sbyte WariantFormularza {
+            get {
+                return this.wariantFormularzaField;
+            }
+            set {
+                this.wariantFormularzaField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITM/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class TNaglowek_PIT_MKodFormularza {
+        
+        private string kodSystemowyField;
+        
+        private string wersjaSchemyField;
+        
+        private TKodFormularza_PIT_M valueField;
+        
+        public TNaglowek_PIT_MKodFormularza() {
+            this.kodSystemowyField = "PIT/M (7)";
+            this.wersjaSchemyField = "3-0E";
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string kodSystemowy {
+            get {
+                return this.kodSystemowyField;
+            }
+            set {
+                this.kodSystemowyField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string wersjaSchemy {
+            get {
+                return this.wersjaSchemyField;
+            }
+            set {
+                this.wersjaSchemyField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTextAttribute()]
+        public TKodFormularza_PIT_M Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITM/")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Zalacznik_PIT_MPodmiot1 : TIdentyfikatorOsobyFizycznej1 {
+    }
+}
