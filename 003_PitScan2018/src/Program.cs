@@ -4,7 +4,6 @@ using Pity.SzybkoPit;
 using Pity.Base;
 using DevExpress.UserSkins;
 using DevExpress.Skins;
-using Pit.Controls;
 using System.Reflection;
 using System.Globalization;
 using System.Threading;
