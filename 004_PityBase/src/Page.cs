@@ -1,7 +1,5 @@
 using Pity.Base.Controls;
 using Pity.Base.Documents;
-using Pity.Base.Fields;
-using Pity.Fields;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

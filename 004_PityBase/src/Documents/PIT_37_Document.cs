@@ -1,7 +1,3 @@
-using DevExpress.XtraPdfViewer;
-using Pit.Controls;
-using Pit.Data;
-using Pit.Documents;
 using Pit.Types;
 using System;
 using System.Collections.Generic;
@@ -416,7 +412,7 @@ namespace Pity.Base.Documents
             {
                 GetField("8").SetValue(false);
             }
-            EnableMalzonek((bool)GetField("6.2").Value == false && (bool)GetField("6.3").Value == false);
+            EnableMalzonek((bool)GetField("6.2").Value || (bool)GetField("6.3").Value);
             // Each paired pair holds the same difference in both orders, so for any entry exactly
             // one of 37/38 is positive (or both zero) and the other is its negation; the same
             // holds for 47/48, 52/53, 59/60 and the spouse pairs below.
@@ -689,14 +685,14 @@ namespace Pity.Base.Documents
         public override void SetEnableMalzonek()
         {
             base.SetEnableMalzonek();
-            // Spouse fields are locked for the joint settlement methods and unlocked otherwise.
+            // Spouse fields are unlocked for the joint settlement methods and locked otherwise.
             if ((m_sposobRozliczenia == SposobRozliczenia.WspolnoMalzenskie) || (m_sposobRozliczenia == SposobRozliczenia.ROP))
             {
-                EnableMalzonek(false);
+                EnableMalzonek(true);
             }
             else
             {
-                EnableMalzonek(true);
+                EnableMalzonek(false);
             }
         }
         /// <summary>

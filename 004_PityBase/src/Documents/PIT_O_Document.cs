@@ -286,7 +286,7 @@ namespace Pity.Base.Documents
             {
                 switch (m_masterDocument.DocType)
                 {
-                    case DocType.Pit_28:
+                    case DocType.PIT_36:
 
                         maxValue = m_masterDocument["169"];
                         if (sum32 > maxValue)
@@ -321,7 +321,7 @@ namespace Pity.Base.Documents
 
                         break;
 
-                    case DocType.Pit_31:
+                    case DocType.PIT_37:
 
                         maxValue = m_masterDocument["64"] - m_masterDocument["97"];
                         if (sum32 > maxValue)
@@ -352,8 +352,8 @@ namespace Pity.Base.Documents
                         }
 
                         break;
-                    // For PIT-36L only the taxpayer groups are capped and carried over.
-                    case DocType.PIT_36L:
+                    // For PIT-28 only the taxpayer groups are capped and carried over.
+                    case DocType.PIT28:
                         maxValue = m_masterDocument["47"] + m_masterDocument["56"] - m_masterDocument["73"] - m_masterDocument["74"];
                         if (sum32 > maxValue)
                         {
@@ -386,7 +386,7 @@ namespace Pity.Base.Documents
                 masterDoc = m_masterDocument;
                 switch (m_masterDocument.DocType)
                 {
-                    case DocType.Pit_28:
+                    case DocType.PIT_36:
                         // The master receives the totals of the first attachment (pitO), not this
                         // document's own. This is why the first attachment is revalidated above
                         // before this point.
@@ -395,11 +395,11 @@ namespace Pity.Base.Documents
                         masterDoc["211"] = pitO["46"];
                         masterDoc["212"] = pitO["47"];
                         break;
-                    case DocType.PIT_36L:
+                    case DocType.PIT28:
                         masterDoc["76"] = pitO["32"];
                         masterDoc["116"] = pitO["46"];
                         break;
-                    case DocType.Pit_31:
+                    case DocType.PIT_37:
                         masterDoc["99"] = pitO["32"];
                         masterDoc["100"] = pitO["33"];
                         masterDoc["109"] = pitO["46"];
@@ -480,11 +480,11 @@ namespace Pity.Base.Documents
         }
 
         /// <summary>
-        /// Fields 25 and 38 are locked only when the master is a PIT-36L.
+        /// Fields 25 and 38 are locked only when the master is a PIT-28.
         /// </summary>
         private void DisableIfMasterPit28()
         {
-            if (m_masterDocument?.DocType == DocType.PIT_36L)
+            if (m_masterDocument?.DocType == DocType.PIT28)
             {
                 var arr = new string[] { "25", "38" };
                 SetReadOnlyFieldAttribute(arr);
@@ -667,7 +667,7 @@ namespace Pity.Base.Documents
             string[] field_arr = new string[] { "11", "12", "13", "14", "15", "16", "32", "33", "46", "47" };
             SetReadOnlyFieldAttribute(field_arr);
 
-            if (m_documents.MainDocument.DocType == DocType.PIT_36L)
+            if (m_documents.MainDocument.DocType == DocType.PIT28)
             {
                 string[] ar = new string[] { "38", "39" };
                 SetReadOnlyFieldAttribute(ar);
@@ -696,11 +696,11 @@ namespace Pity.Base.Documents
         }
 
         /// <summary>
-        /// No children-relief calculator is added when the main return is a PIT-36L.
+        /// No children-relief calculator is added when the main return is a PIT-28.
         /// </summary>
         private void AddDzieciCalc(string[] fields)
         {
-            if (m_documents.MainDocument.DocType == DocType.PIT_36L)
+            if (m_documents.MainDocument.DocType == DocType.PIT28)
                 return;
 
             foreach (var f in fields)
@@ -708,7 +708,7 @@ namespace Pity.Base.Documents
         }
 
         /// <summary>
-        /// The dialog's income comes from the master. For PIT-28 it is 169 + 170, for PIT-31 it is
+        /// The dialog's income comes from the master. For PIT-36 it is 169 + 170, for PIT-37 it is
         /// (64 + 95) - (97 + 98), and for any other type it is zero. The form is revalidated only
         /// when the dialog returns OK.
         /// </summary>
@@ -719,11 +719,11 @@ namespace Pity.Base.Documents
             decimal d = 0;
             switch (md.DocType)
             {
-                case DocType.Pit_28:
-                    d = SumFields(new int[] { 169, 170 });
+                case DocType.PIT_36:
+                    d = md.SumFields(new int[] { 169, 170 });
                     break;
-                case DocType.Pit_31:
-                    d = SumFields(new int[] { 64, 95 }) - SumFields(new int[] { 97, 98 });
+                case DocType.PIT_37:
+                    d = md.SumFields(new int[] { 64, 95 }) - md.SumFields(new int[] { 97, 98 });
                     break;
             }
             dlg.Dochod = d;
@@ -768,7 +768,7 @@ namespace Pity.Base.Documents
         /// <summary>
         /// Fields 12, 14 and 16 open the dialog for the spouse, and any other field opens it for
         /// the taxpayer. DochodKwota is 6% of the matching income position; for example, 50 000 in
-        /// position 64 gives 3 000. For a PIT-36L spouse it is not set.
+        /// position 64 gives 3 000. For a PIT-28 spouse it is not set.
         /// </summary>
         private void ButtonDarowizny_Click(object sender, AddButtonEvent e)
         {
@@ -785,19 +785,19 @@ namespace Pity.Base.Documents
 
             switch (maindok.DocType)
             {
-                case DocType.Pit_31:
+                case DocType.PIT_37:
                     if (iscad)
                         form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("64");
                     else
                         form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("95");
                     break;
-                case DocType.Pit_28:
+                case DocType.PIT_36:
                     if (iscad)
                         form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("96");
                     else
                         form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("151");
                     break;
-                case DocType.PIT_36L:
+                case DocType.PIT28:
                     if (iscad)
                         form.DochodKwota = Convert.ToDecimal(0.06) * (m_documents.MainDocument.ToDecimal("47") + m_documents.MainDocument.ToDecimal("56"));
                     break;
@@ -847,7 +847,8 @@ namespace Pity.Base.Documents
                 }
             }
 
-            // On OK, all three categories are written back, not only the one that was edited.
+            // On OK, all three categories are written back, not only the one that was edited, and the
+            // form recomputes.
             if (form.ShowDialog() == DialogResult.OK)
             {
                 if (iscad)
@@ -862,6 +863,7 @@ namespace Pity.Base.Documents
                     GetField("14").SetValue(form.DarReligie);
                     GetField("16").SetValue(form.DarKrwiodawstwo);
                 }
+                Validate(null, true);
             }
         }
 

@@ -1,0 +1,52 @@
+namespace Pit.Types
+{
+   /// <summary>
+   /// The kinds of documents in a set: the main forms and their attachments. Where the files name
+   /// one form in several ways, the names are one value, so that what one file sets another reads.
+   /// </summary>
+   public enum DocType
+   {
+      PIT_37,
+      PIT_36,
+      PIT_36L,
+      PIT28,
+      PIT_2K,
+      PIT_B,
+      PIT_BR,
+      PIT_O,
+      PIT_39,
+      PIT_40,
+      PIT28A,
+      PIT28ABINFO,
+      PIT28B,
+      OPPKO,
+      PIT_Z,
+      PIT_ZG,
+      PIT_NP,
+      PIT_NM,
+      PIT_D,
+      PIT_P,
+      PIT_K,
+      PIT_8AR,
+      PIT_8C,
+      PIT_M,
+      PIT_DS,
+      ZRK_28,
+      ZRK_29_M,
+      KZD_44,
+      PIT_BZP,
+      PIT_BZS_ZP,
+
+      Pit_O = PIT_O,
+      PITO = PIT_O,
+      PitO = PIT_O,
+      PitB = PIT_B,
+      PitBR = PIT_BR,
+      PitZ = PIT_Z,
+      PitZG = PIT_ZG,
+      PIT_ZG_B = PIT_ZG,
+      PIT_28A = PIT28A,
+      PIT_28B = PIT28B,
+      DS = PIT_DS,
+   }
+}

@@ -1,0 +1,62 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Pity.Base.Documents;
+
+namespace Pity.Base.Dialogs
+{
+   /// <summary>
+   /// A dialog that works out the amount of one field; OK writes it into the field and the
+   /// document recomputes.
+   /// </summary>
+   public abstract class PoleDialog : Form
+   {
+      protected readonly TableLayoutPanel m_body = new TableLayoutPanel() { Dock = DockStyle.Fill, AutoSize = true, ColumnCount = 2, Padding = new Padding( 8 ) };
+
+      protected PoleDialog( string title )
+      {
+         Text = title;
+         FormBorderStyle = FormBorderStyle.FixedDialog;
+         StartPosition = FormStartPosition.CenterParent;
+         MinimizeBox = MaximizeBox = ShowInTaskbar = false;
+         Size = new Size( 460, 360 );
+         Button ok = new Button() { Text = "OK" };
+         Button cancel = new Button() { Text = "Anuluj", DialogResult = DialogResult.Cancel };
+         ok.Click += ( s, e ) => Zatwierdz();
+         FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 40 };
+         buttons.Controls.Add( cancel );
+         buttons.Controls.Add( ok );
+         Controls.Add( m_body );
+         Controls.Add( buttons );
+         AcceptButton = ok;
+         CancelButton = cancel;
+      }
+
+      public string FieldName { get; set; }
+
+      public Document Document { get; set; }
+
+      /// <summary>
+      /// The amount the dialog has worked out.
+      /// </summary>
+      public abstract decimal Kwota { get; }
+
+      protected void AddRow( string label, Control control )
+      {
+         m_body.Controls.Add( new Label() { Text = label, AutoSize = true, Anchor = AnchorStyles.Left } );
+         m_body.Controls.Add( control );
+      }
+
+      /// <summary>
+      /// Writes the amount into the field, recomputes the document and closes with OK.
+      /// </summary>
+      public void Zatwierdz()
+      {
+         PageField field = Document.GetField( FieldName );
+         field.SetValue( Kwota );
+         Document.RemoveErrorMessage( FieldName );
+         Document.UpdateFromChilds();
+         Document.Validate( field, true );
+         DialogResult = DialogResult.OK;
+      }
+   }
+}
