@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Pit.Types;
 using Pity.Base;
@@ -10,7 +12,8 @@ using Pity.Base.Forms;
 namespace Pity.SzybkoPit
 {
    /// <summary>
-   /// The program's main window: the menu of the sets and the document being filled in.
+   /// The program's main window: the menu of the sets, the documents of the set being filled in and
+   /// the one of them shown.
    /// </summary>
    public class MainForm : Form
    {
@@ -19,7 +22,26 @@ namespace Pity.SzybkoPit
       /// </summary>
       public const string UPDATER = "PitUpdate.exe";
 
+      /// <summary>
+      /// The attachments each main form reads.
+      /// </summary>
+      private static readonly Dictionary<DocType, DocType[]> ZALACZNIKI = new Dictionary<DocType, DocType[]>()
+      {
+         { DocType.PIT_37, new[] { DocType.PIT_O, DocType.PIT_2K } },
+         { DocType.PIT_36, new[] { DocType.PIT_O, DocType.PIT_B, DocType.PIT_BR, DocType.PIT_2K } },
+         { DocType.PIT_36L, new[] { DocType.PIT_B, DocType.PIT_BR } },
+         { DocType.PIT28, new[] { DocType.PIT_O, DocType.PIT_2K } },
+      };
+
+      private static readonly Dictionary<DocType, string> NAZWY = new Dictionary<DocType, string>()
+      {
+         { DocType.PIT_37, "PIT-37" }, { DocType.PIT_36, "PIT-36" }, { DocType.PIT_36L, "PIT-36L" }, { DocType.PIT28, "PIT-28" },
+         { DocType.PIT_O, "PIT/O" }, { DocType.PIT_B, "PIT/B" }, { DocType.PIT_BR, "PIT/BR" }, { DocType.PIT_2K, "PIT-2K" },
+      };
+
       private readonly MenuStrip m_menu = new MenuStrip();
+      private readonly ToolStripMenuItem m_zalaczniki = new ToolStripMenuItem( "Załączniki" ) { Enabled = false };
+      private readonly ListBox m_dokumenty = new ListBox() { Dock = DockStyle.Left, Width = 170 };
       private readonly Panel m_content = new Panel() { Dock = DockStyle.Fill };
 
       public MainForm()
@@ -28,10 +50,25 @@ namespace Pity.SzybkoPit
          Width = 1100;
          Height = 800;
          StartPosition = FormStartPosition.CenterScreen;
+
          ToolStripMenuItem zestaw = new ToolStripMenuItem( "Zestaw" );
-         zestaw.DropDownItems.Add( "Nowy PIT-37", null, ( s, e ) => NowyZestaw( DocType.PIT_37 ) );
+         foreach ( DocType typ in ZALACZNIKI.Keys )
+         {
+            DocType t = typ;
+            zestaw.DropDownItems.Add( "Nowy " + NAZWY[ t ], null, ( s, e ) => NowyZestaw( t ) );
+            if ( t != DocType.PIT_37 )
+               zestaw.DropDownItems.Add( "Nowy " + NAZWY[ t ] + "S (przedsiębiorstwo w spadku)", null,
+                  ( s, e ) => NowyZestaw( t, new DocumentParameters() { PrzedsiebiorstwoWSpadku = true } ) );
+         }
          m_menu.Items.Add( zestaw );
+         m_menu.Items.Add( m_zalaczniki );
+         m_dokumenty.SelectedIndexChanged += ( s, e ) =>
+         {
+            if ( m_dokumenty.SelectedIndex >= 0 && DocumentPanel.Document != Zestaw.DocItems[ m_dokumenty.SelectedIndex ] )
+               PokazDokument( Zestaw.DocItems[ m_dokumenty.SelectedIndex ] );
+         };
          Controls.Add( m_content );
+         Controls.Add( m_dokumenty );
          Controls.Add( m_menu );
          MainMenuStrip = m_menu;
       }
@@ -49,10 +86,45 @@ namespace Pity.SzybkoPit
       public Documents NowyZestaw( DocType type, DocumentParameters parameters = null )
       {
          Zestaw = new Documents( type, parameters );
+         m_zalaczniki.DropDownItems.Clear();
+         m_zalaczniki.Enabled = true;
+         foreach ( DocType typ in ZALACZNIKI[ type ] )
+         {
+            DocType t = typ;
+            m_zalaczniki.DropDownItems.Add( "Dodaj " + NAZWY[ t ] + " podatnika", null, ( s, e ) => DodajZalacznik( t, true ) );
+            m_zalaczniki.DropDownItems.Add( "Dodaj " + NAZWY[ t ] + " małżonka", null, ( s, e ) => DodajZalacznik( t, false ) );
+         }
+         m_zalaczniki.DropDownItems.Add( "Usuń pokazany załącznik", null, ( s, e ) => UsunZalacznik( DocumentPanel.Document ) );
          PokazDokument( Zestaw.MainDocument );
          return Zestaw;
       }
 
+      public Document DodajZalacznik( DocType type, bool podatnik )
+      {
+         Document doc = Zestaw.AddDocument( type, podatnik );
+         PokazDokument( doc );
+         return doc;
+      }
+
+      public void UsunZalacznik( Document doc )
+      {
+         if ( doc == Zestaw.MainDocument )
+            return;
+         Zestaw.RemoveDocument( doc );
+         PokazDokument( Zestaw.MainDocument );
+      }
+
+      public static string Nazwa( Document doc )
+      {
+         string nazwa = NAZWY[ doc.DocType ] + ( doc.PrzedsiebiorstwoWSpadku ? "S" : "" );
+         if ( doc.MasterDocument == null )
+            return nazwa;
+         return string.Format( "{0} nr {1} ({2})", nazwa, doc.GetChildNumber(), doc.Podatnik ? "podatnik" : "małżonek" );
+      }
+
+      /// <summary>
+      /// Shows the document of the set in the document panel.
+      /// </summary>
       public void PokazDokument( Document doc )
       {
          DocumentPanel old = DocumentPanel;
@@ -63,6 +135,9 @@ namespace Pity.SzybkoPit
             m_content.Controls.Remove( old );
             old.Dispose();
          }
+         m_dokumenty.Items.Clear();
+         m_dokumenty.Items.AddRange( Zestaw.DocItems.Select( d => (object)Nazwa( d ) ).ToArray() );
+         m_dokumenty.SelectedIndex = Zestaw.DocItems.IndexOf( doc );
       }
 
       /// <summary>

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Pit.Types;
 using Pity.Base.Dialogs;
 using Pity.Base.Events;
+using Pity.Base.Types;
 
 namespace Pity.Base.Documents
 {
@@ -777,6 +778,33 @@ namespace Pity.Base.Documents
       {
          foreach ( string f in podatnik.Concat( malzonek ) )
             AddButton( f, "Σ", ( s, e ) => ButtonSumatorClick( e.FieldNr ), 22, null, false, "sumator" );
+      }
+
+      /// <summary>
+      /// A button beside each field that looks its block up in the GUS REGON registry, by the
+      /// NIP or REGON typed in the field or in the fields after it, and hands the entity found (or
+      /// none) to SetGusDane.
+      /// </summary>
+      public void AddPobierzGusButton( string[] fields )
+      {
+         foreach ( string f in fields )
+            AddButton( f, "GUS", PobierzGus_Click, 40, null, false, "gus" );
+      }
+
+      private void PobierzGus_Click( object sender, AddButtonEvent e )
+      {
+         int first = int.Parse( e.FieldNr );
+         PageField numer = Range( first, first + 4 )
+            .FirstOrDefault( f => ( f is PageNipPeselField || f is PageRegonField ) && !f.IsEmpty() );
+         GusRegon.PodmiotPelne podmiot = GusRegon.Szukaj( numer == null ? string.Empty : numer.Text );
+         SetGusDane( e.FieldNr, podmiot, GusRegon.PobierzPkd( podmiot ) );
+      }
+
+      /// <summary>
+      /// Fills the block of the button field with the entity found in the GUS REGON registry.
+      /// </summary>
+      protected virtual void SetGusDane( string field, GusRegon.PodmiotPelne dane_podmiotu, GusRegon.PodmiotPkd pkd )
+      {
       }
 
       /// <summary>

@@ -44,6 +44,20 @@ namespace Pity.Base.Documents
          {
             case DocType.PIT_37:
                return new PIT_37_Document( this, podatnik, parameters );
+            case DocType.PIT_36:
+               return new PIT_36_Document( this, podatnik, parameters );
+            case DocType.PIT_36L:
+               return new PIT_36L_Document( this, podatnik, parameters );
+            case DocType.PIT28:
+               return new PIT_28_Document( this, podatnik, parameters );
+            case DocType.PIT_O:
+               return new PIT_O_Document( this, podatnik );
+            case DocType.PIT_B:
+               return new PIT_B_Document( this, podatnik );
+            case DocType.PIT_BR:
+               return new PIT_BR_Document( this, podatnik );
+            case DocType.PIT_2K:
+               return new PIT_2K_Document( this, podatnik );
             default:
                throw new NotSupportedException( "Nieobsługiwany rodzaj dokumentu: " + type );
          }

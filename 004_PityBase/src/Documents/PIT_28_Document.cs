@@ -161,7 +161,7 @@ namespace Pity.Base.Documents
 				decimal tmp2 = tmp - new decimal(100);
 				for (int fieldID = 57; fieldID <= 72; fieldID++)
 				{
-					decimal value2 = this.ToDecimal(this.GetField(fieldID.ToString()));
+					decimal value2 = this.ToDecimal(this.GetField(fieldID.ToString()).Value);
 					if (value2 > 0)
 					{
 						GetField(fieldID.ToString()).SetValue(value2 - tmp2);

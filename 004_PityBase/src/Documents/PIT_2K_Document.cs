@@ -1,6 +1,4 @@
 using Pit.Types;
-using Pity.Base.Interfaces;
-using Pity.Types;
 using System;
 using System.Drawing;
 

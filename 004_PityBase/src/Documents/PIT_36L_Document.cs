@@ -1,7 +1,5 @@
 using Pit.Types;
 using Pity.Base.Events;
-using Pity.Base.Interfaces;
-using Pity.Types;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -172,8 +170,8 @@ namespace Pity.Base.Documents
                 doc["29"] = IKZE_LIMIT;
                 UpdateErrorMessage(WarningType.Warning, "29", "Ograniczono kwotę.");
             }
-            // oblicz poz27 
-            doc["27"] = doc["15"] + doc["20"] - doc["23"] - doc["25"] - doc["26"] - doc["27"] - doc["29"] - doc["30"];
+            // oblicz poz31
+            doc["31"] = doc["15"] + doc["20"] - doc["23"] - doc["25"] - doc["26"] - doc["27"] - doc["29"] - doc["30"];
             // Oblicz poz 32
             if (GetChildCount(DocType.PIT_BZP) > 0)
             {

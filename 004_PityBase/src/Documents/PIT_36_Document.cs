@@ -45,12 +45,12 @@ namespace Pity.Base.Documents
           UpdateErrorMessage(WarningType.Error1, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 40a");
         }
       }
-      if (ToBool("40b"))
+      if (ToBool("41b"))
       {
         field = GetField("42_3");
         if (field.IsEmpty())
         {
-          UpdateErrorMessage(WarningType.Error1, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 40b");
+          UpdateErrorMessage(WarningType.Error1, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 41b");
         }
       }
       // 161 is reset to no message before being checked again. A message appears only when 162 or
@@ -358,7 +358,7 @@ namespace Pity.Base.Documents
       else
         GetField("113").Attribute = Field.FieldAttribute.Normal;
 
-      // An unticked 40, 40a or 40b locks and empties its year field. This keeps
+      // An unticked 40, 40a or 41b locks and empties its year field. This keeps
       // DisplayWarningMessages from asking for a year that is not needed.
       if (!ToBool("40"))
       {
@@ -375,7 +375,7 @@ namespace Pity.Base.Documents
       }
       else
         GetField("42_2").Attribute = Field.FieldAttribute.Normal;
-      if (!ToBool("40b"))
+      if (!ToBool("41b"))
       {
         GetField("42_3").Attribute = Field.FieldAttribute.ReadOnly;
         GetField("42_3").SetValue(string.Empty);
@@ -622,6 +622,9 @@ namespace Pity.Base.Documents
         doc["202"] = order_first;
       else
         doc["202"] = order_first*2;
+      // A negative tax from CalcTax is floored at zero, so the caps below never go negative.
+      if (doc["202"] < 0)
+        doc["202"] = 0;
 
       doc["206"] = doc["202"] + doc["203"] - doc["204"] - doc["205"];
       // 207 and 208 together may not exceed 206. 207 is kept first: if 207 alone is over 206, it
@@ -693,16 +696,15 @@ namespace Pity.Base.Documents
 
       int dzieci_count = 0;
 
-      // request_podatnik and request_malzonek are read once, when the first PIT_O is processed,
-      // and come from fields 39 and 40 of this document, not of the child. With no PIT_O they stay
-      // zero.
+      // request_podatnik and request_malzonek are read once, from fields 39 and 40 of the first
+      // PIT_O. With no PIT_O they stay zero.
       for (int i = 0; i < children.Count; i++)
       {
         var p_o = (PIT_O_Document)children[i];
         if (i == 0)
         {
-          request_podatnik = ToDecimal("39");
-          request_malzonek = ToDecimal("40");
+          request_podatnik = p_o.ToDecimal("39");
+          request_malzonek = p_o.ToDecimal("40");
         }
         tax_podatnik += p_o.SumOdliczenieDzieciPodatnik();
         tax_malzonek += p_o.SumOdliczenieDzieciMalzonek();

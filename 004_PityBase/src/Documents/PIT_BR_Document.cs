@@ -131,7 +131,6 @@ namespace Pity.Base.Documents {
             if (ToBool("61")) {
                 //dodatkowe pozycje
                 SetFieldSectionF(Field.FieldAttribute.Normal);
-                // IsAllDEmpty reads "D" fields, while the section opened here uses "F" keys.
                 if (IsAllDEmpty()) {
                     UpdateErrorMessage(Pit.Types.WarningType.Error, "F1.63", "Nie wypełniono żadnej pozycji.");
                 } else {
@@ -170,7 +169,7 @@ namespace Pity.Base.Documents {
 
             float base_y = 89;
             PageField f;
-            Page I = new Pity.Base.Documents.Page(this, currPage++);
+            Page I = new Page(this, currPage++);
 
             f = I.AddNipField("1", new RectangleF(183, base_y, 301, 26));
             if (Podatnik) {
@@ -252,7 +251,7 @@ namespace Pity.Base.Documents {
             f = I.AddCurrencyField(string.Format("{0}", poz++), new RectangleF(x2, base_y, 170, 26));
             
             m_pages.Add(I);
-            I = new Pity.Base.Documents.Page(this, currPage++);
+            I = new Page(this, currPage++);
             base_y = 225;
 
             // poz continues from 33 on page 2. After 20 fields it reaches 53, and x is reused as
@@ -316,7 +315,7 @@ namespace Pity.Base.Documents {
             m_pages.Add(I);
 
 
-            I = new Pity.Base.Documents.Page(this, currPage++);
+            I = new Page(this, currPage++);
             base_y = 256;
             x1 = 100;
 
@@ -370,7 +369,7 @@ namespace Pity.Base.Documents {
 
             m_pages.Add(I);
 
-            I = new Pity.Base.Documents.Page(this, currPage++);
+            I = new Page(this, currPage++);
             base_y = 181;
             f = I.AddTextField("F2.63", new RectangleF(105, base_y, 985, 26));
             base_y += 93;
@@ -405,14 +404,14 @@ namespace Pity.Base.Documents {
         }
 
         /// <summary>
-        /// A field counts only when its attribute is Normal, so locked fields never make the
-        /// section non-empty. If nothing is checked, the result is true.
+        /// A field of section F counts only when its attribute is Normal, so locked fields never
+        /// make the section non-empty. If nothing is checked, the result is true.
         /// </summary>
         private bool IsAllDEmpty() {
             bool empty = true;
             for (int i = 1; i <= 3; ++i) {
-                for (int j = 28; j <= 38; ++j) {
-                    PageField pf = GetField(string.Format("D{0}.{1}", i, j));
+                for (int j = 63; j <= 73; ++j) {
+                    PageField pf = GetField(string.Format("F{0}.{1}", i, j));
                     if (pf.Attribute == Pit.Types.Field.FieldAttribute.Normal) {
                         empty &= (string.IsNullOrEmpty(pf.Value.ToString()));
                     }

@@ -96,20 +96,17 @@ namespace Pity.Base.Documents
                 m_masterDocument.Validate();
             }
 
-            var pit36 = m_documents.GetFirstDocument(DocType.PIT_36, Podatnik);
+            var pit36 = m_documents.GetFirstDocument(DocType.PIT_36);
             if (pit36 != null)
             {
-                // The same four totals go into two separate groups of PIT-36 fields (6–9 and
-                // 23–26). PIT-36 is revalidated afterwards so its own derived values follow.
-                pit36["6"] = pitBdoc["52"];
-                pit36["7"] = pitBdoc["53"];
-                pit36["8"] = pitBdoc["54"];
-                pit36["9"] = pitBdoc["55"];
-
-                pit36["23"] = pitBdoc["52"];
-                pit36["24"] = pitBdoc["53"];
-                pit36["25"] = pitBdoc["54"];
-                pit36["26"] = pitBdoc["55"];
+                // The four totals go into this person's group of PIT-36 fields: the taxpayer's
+                // (59–62) or the spouse's (114–117). PIT-36 is revalidated afterwards so its own
+                // derived values follow.
+                string[] pola = Podatnik ? new[] { "59", "60", "61", "62" } : new[] { "114", "115", "116", "117" };
+                pit36[pola[0]] = pitBdoc["52"];
+                pit36[pola[1]] = pitBdoc["53"];
+                pit36[pola[2]] = pitBdoc["54"];
+                pit36[pola[3]] = pitBdoc["55"];
                 pit36.Validate();
             }
 

@@ -31,10 +31,8 @@ namespace Pit.Types
       PIT_8C,
       PIT_M,
       PIT_DS,
-      ZRK_28,
       ZRK_29_M,
       KZD_44,
-      PIT_BZP,
       PIT_BZS_ZP,
 
       Pit_O = PIT_O,
@@ -48,5 +46,10 @@ namespace Pit.Types
       PIT_28A = PIT28A,
       PIT_28B = PIT28B,
       DS = PIT_DS,
+      /// <summary>
+      /// PIT-36L reads the PIT/B totals (52 to 55) and the PIT/BR relief (43) under these names.
+      /// </summary>
+      ZRK_28 = PIT_B,
+      PIT_BZP = PIT_BR,
    }
 }
