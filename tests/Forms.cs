@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
+using Pity.Base.Events;
 using Pit.Types;
 using Pity;
 using Pity.Base;
@@ -24,6 +27,26 @@ namespace Tests
             f.EditField(1f);
             f.EditControl.Text = text;
             f.UpdateField();
+        }
+
+        /// <summary>
+        /// Clicks the button laid beside the field; when the click opens a dialog of type T,
+        /// answer fills it in and closes it.
+        /// </summary>
+        public static void Click<T>(Document doc, string field, string key, Action<T> answer) where T : Form
+        {
+            var timer = new Timer() { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                answer(dialog);
+            };
+            timer.Start();
+            doc.Buttons.Single(b => b.FieldName == field && b.Key == key).Click(null, new AddButtonEvent(field));
+            timer.Stop();
         }
 
         public static void Tick(Document doc, string field)

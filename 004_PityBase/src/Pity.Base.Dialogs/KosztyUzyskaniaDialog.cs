@@ -27,7 +27,6 @@ namespace Pity.Base.Dialogs
          {
             m_warianty[ i ] = new RadioButton() { Text = WARIANTY[ i ], AutoSize = true, Checked = i == 0 };
             m_body.Controls.Add( m_warianty[ i ] );
-            m_body.SetColumnSpan( m_warianty[ i ], 2 );
          }
          AddRow( "Liczba miesięcy:", m_miesiace );
       }

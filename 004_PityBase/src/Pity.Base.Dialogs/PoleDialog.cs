@@ -10,7 +10,7 @@ namespace Pity.Base.Dialogs
    /// </summary>
    public abstract class PoleDialog : Form
    {
-      protected readonly TableLayoutPanel m_body = new TableLayoutPanel() { Dock = DockStyle.Fill, AutoSize = true, ColumnCount = 2, Padding = new Padding( 8 ) };
+      protected readonly FlowLayoutPanel m_body = new FlowLayoutPanel() { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, Padding = new Padding( 8 ) };
 
       protected PoleDialog( string title )
       {
@@ -40,10 +40,15 @@ namespace Pity.Base.Dialogs
       /// </summary>
       public abstract decimal Kwota { get; }
 
+      /// <summary>
+      /// A line of the dialog: the label and the control beside it.
+      /// </summary>
       protected void AddRow( string label, Control control )
       {
-         m_body.Controls.Add( new Label() { Text = label, AutoSize = true, Anchor = AnchorStyles.Left } );
-         m_body.Controls.Add( control );
+         FlowLayoutPanel row = new FlowLayoutPanel() { AutoSize = true, WrapContents = false };
+         row.Controls.Add( new Label() { Text = label, Width = 280, TextAlign = System.Drawing.ContentAlignment.MiddleLeft } );
+         row.Controls.Add( control );
+         m_body.Controls.Add( row );
       }
 
       /// <summary>
