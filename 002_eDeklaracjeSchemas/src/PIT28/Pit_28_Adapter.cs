@@ -161,27 +161,27 @@ namespace eDeklaracje.Schemas.PIT28
             if (doc.ToBool("149.1"))
             {
                 list.Add(ItemsChoiceType.P_149);
-                list2.Add(1);
+                list2.Add((sbyte)1);
             }
             if (doc.ToBool("149.2"))
             {
                 list.Add(ItemsChoiceType.P_149);
-                list2.Add(2);
+                list2.Add((sbyte)2);
             }
             if (doc.ToBool("150.1"))
             {
                 list.Add(ItemsChoiceType.P_150);
-                list2.Add(1);
+                list2.Add((sbyte)1);
             }
             if (doc.ToBool("150.2"))
             {
                 list.Add(ItemsChoiceType.P_150);
-                list2.Add(2);
+                list2.Add((sbyte)2);
             }
             if (doc.ToBool("150.3"))
             {
                 list.Add(ItemsChoiceType.P_150);
-                list2.Add(3);
+                list2.Add((sbyte)3);
             }
             text = doc.ToString("151");
             if (!string.IsNullOrEmpty(text))

@@ -180,17 +180,17 @@ namespace eDeklaracje.Schemas.PIT37
 			List<ItemsChoiceType> pSchemaItemsElementNames = new List<ItemsChoiceType>();
 			List<object> pSchemaItems = new List<object>();
 
-			byteVal = doc.ToByte("131");
-			if (byteVal > 0)
-			{
-				pSchemaItemsElementNames.Add(ItemsChoiceType.P_131);
-				pSchemaItems.Add(byteVal);
-			}
-
 			byteVal = doc.ToByte("130");
 			if (byteVal > 0)
 			{
 				pSchemaItemsElementNames.Add(ItemsChoiceType.P_130);
+				pSchemaItems.Add(byteVal);
+			}
+
+			byteVal = doc.ToByte("131");
+			if (byteVal > 0)
+			{
+				pSchemaItemsElementNames.Add(ItemsChoiceType.P_131);
 				pSchemaItems.Add(byteVal);
 			}
 
@@ -481,7 +481,7 @@ namespace eDeklaracje.Schemas.PIT37
 		private static TKodKrajuWydania GetKodKraju(Document doc, string name)
 		{
 			string txt = "";
-			PageCountryField pcf = (PageCountryField)doc.GetTagField(name);
+			PageCountryField pcf = (PageCountryField)(doc.GetTagField(name) ?? doc.GetField(name));
 			if (pcf != null)
 				txt = pcf.GetCodeNumber();
 			foreach (object o in Enum.GetValues(typeof(TKodKrajuWydania)))

@@ -153,8 +153,8 @@ namespace eDeklaracje.Schemas.PIT37
 			{
 				for (int i = 1; i <= 5; i++)
 				{
-					// A D row is included only when all of its fields are entered. The country is
-					// always set to PL, and the amount is taken from column .11.
+					// A D row is included only when its recipient is entered. The country is always
+					// set to PL, and the spouse's amount is taken from column .5.
 					if (docz.IsAllEntered("D" + i.ToString() + ".1"))
 					{
 						Zalacznik_PIT_OPozycjeSzczegoloweP_D pD = new Zalacznik_PIT_OPozycjeSzczegoloweP_D()
@@ -163,7 +163,7 @@ namespace eDeklaracje.Schemas.PIT37
 							P_D3 = TKodKrajuWydania.PL,
 						};
 						pD.P_D4 = docz.ToDecimal("D" + i.ToString() + ".4");
-						decVal = docz.ToDecimal("D" + i.ToString() + ".11");
+						decVal = docz.ToDecimal("D" + i.ToString() + ".5");
 						if (decVal > 0)
 						{
 							pD.P_D5 = decVal;

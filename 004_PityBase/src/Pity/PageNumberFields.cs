@@ -26,9 +26,12 @@ namespace Pity
 
       protected override StringAlignment Alignment { get { return StringAlignment.Far; } }
 
+      /// <summary>
+      /// Keeps the amount with exactly Decimals places, as the declaration writes it.
+      /// </summary>
       public override void SetValue( object value )
       {
-         m_value = Math.Round( ToDecimal( value ), Decimals, MidpointRounding.AwayFromZero );
+         m_value = Math.Round( ToDecimal( value ), Decimals, MidpointRounding.AwayFromZero ) + new decimal( 0, 0, 0, false, (byte)Decimals );
       }
 
       public override bool IsEmpty()

@@ -1,4 +1,4 @@
-namespace eDeklaracje.Schemas.PIT36
+namespace eDeklaracje.Schemas
 {
     using System;
     using System.CodeDom.Compiler;
