@@ -82,7 +82,7 @@ namespace Tests
             Assert.Equal("57665", Value(xml, "P_104"));
             Assert.Equal("1000.00", Value(xml, "P_99"));
             Assert.Equal("4824", Value(xml, "P_114"));
-            XElement pitO = xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT-O");
+            XElement pitO = xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT_O");
             Assert.Equal("1000.00", Value(pitO, "P_32"));
             Assert.Equal("FUNDACJA", Value(pitO, "P_D1"));
             Assert.Equal("54321.10", Value(xml.Descendants().Single(e => e.Name.LocalName == "DaneAutoryzujace"), "Kwota"));
@@ -125,7 +125,7 @@ namespace Tests
             Assert.Equal("5000", Value(xml, "P_124"));
             Assert.Equal("2", Value(xml, "P_149"));
             Assert.Equal("3", Value(xml, "P_150"));
-            Assert.Equal("1", Value(xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT-2K"), "P_9"));
+            Assert.Equal("1", Value(xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT2K"), "P_9"));
         }
 
         [Fact]
@@ -133,6 +133,92 @@ namespace Tests
         {
             Assert.Equal(Slowniki.Dane.UrzedySkarbowe.Select(u => u.Kod),
                 Enum.GetValues(typeof(TKodUS)).Cast<TKodUS>().Select(k => AdapterCore.ConvertToString(k)));
+        }
+    }
+}
+
+namespace Tests
+{
+    public class Xml36Tests
+    {
+        static Documents Pit36(bool wSpadku)
+        {
+            Documents set = NewSet(DocType.PIT_36, wSpadku);
+            Document pit = set.MainDocument;
+            Tick(pit, "6.1");
+            Tick(pit, "10.1");
+            Type(pit, "9", "1206");
+            XmlTests.FillTaxpayer(pit);
+            Type(pit, "23", "KRAKÓW");
+            Type(pit, "43", "100000");
+            Type(pit, "44", "30000");
+            Document b = set.AddDocument(DocType.PIT_B);
+            Type(b, "7", "HANDEL");
+            Type(b, "8", "141234562");
+            Type(b, "9", "WARSZAWA");
+            Type(b, "10", "20000");
+            Type(b, "11", "5000");
+            Document o = set.AddDocument(DocType.PIT_O);
+            Type(o, "1", "44051401359");
+            Type(o, "34", "300");
+            return set;
+        }
+
+        [Fact]
+        public void Pit36WithPitBAndPitOSerializesItsValues()
+        {
+            XElement xml = XmlTests.Serialize(Pit36(false));
+
+            XElement kod = xml.Descendants().First(e => e.Name.LocalName == "KodFormularza");
+            Assert.Equal("PIT-36", kod.Value);
+            Assert.Equal("PIT-36 (26)", (string)kod.Attribute("kodSystemowy"));
+            Assert.Equal("1206", XmlTests.Value(xml, "KodUrzedu"));
+            Assert.Equal("KOWALSKI", XmlTests.Value(xml, "Nazwisko"));
+            Assert.Equal("KRAKÓW", XmlTests.Value(xml, "Poczta"));
+            Assert.Equal("100000.00", XmlTests.Value(xml, "P_43"));
+            Assert.Equal("15000.00", XmlTests.Value(xml, "P_61"));
+            Assert.Equal("300.00", XmlTests.Value(xml, "P_211"));
+            XElement pitB = xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT_B");
+            Assert.Equal("HANDEL", XmlTests.Value(pitB, "P_7"));
+            Assert.Equal("20000.00", XmlTests.Value(pitB, "P_52"));
+            XElement pitO = xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT_O");
+            Assert.Equal("300.00", XmlTests.Value(pitO, "P_46"));
+        }
+
+        [Fact]
+        public void Pit36SIsTheEnterpriseInSuccessionDeclaration()
+        {
+            XElement xml = XmlTests.Serialize(Pit36(true));
+
+            Assert.Equal("PIT-36S", xml.Descendants().First(e => e.Name.LocalName == "KodFormularza").Value);
+            Assert.Equal("100000.00", XmlTests.Value(xml, "P_43"));
+            Assert.Single(xml.Descendants(), e => e.Name.LocalName == "Zalacznik_PIT_B");
+        }
+
+        [Fact]
+        public void Pit36LWithPitBSerializesItsValues()
+        {
+            Documents set = NewSet(DocType.PIT_36L);
+            Document pit = set.MainDocument;
+            Type(pit, "1", "5260250274");
+            Type(pit, "5", "2206");
+            Tick(pit, "6.1");
+            Type(pit, "7", "NOWAK");
+            Type(pit, "8", "ANNA");
+            Type(pit, "9", "1980-01-31");
+            Document b = set.AddDocument(DocType.PIT_B);
+            Type(b, "10", "100000");
+            Type(b, "11", "40000");
+            XElement xml = XmlTests.Serialize(set);
+
+            Assert.Equal("PIT-36L", xml.Descendants().First(e => e.Name.LocalName == "KodFormularza").Value);
+            Assert.Equal("2206", XmlTests.Value(xml, "KodUrzedu"));
+            Assert.Equal("5260250274", XmlTests.Value(xml, "NIP"));
+            Assert.Equal("NOWAK", XmlTests.Value(xml, "Nazwisko"));
+            Assert.Equal("100000.00", XmlTests.Value(xml, "P_13"));
+            Assert.Equal("60000.00", XmlTests.Value(xml, "P_31"));
+            XElement pitB = xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT_B");
+            Assert.Equal("60000.00", XmlTests.Value(pitB, "P_54"));
         }
     }
 }

@@ -72,42 +72,6 @@ namespace eDeklaracje.Schemas.PIT28
         PESEL,
     }
 
-    [XmlType(Namespace = AdapterCore.ETD)]
-    public class TOsobaFizyczna1AdresZamieszkania
-    {
-        [XmlElement("AdresPol", typeof(TAdresPolski))]
-        [XmlElement("AdresZagr", typeof(TAdresZagraniczny))]
-        public object Item { get; set; }
-        [XmlAttribute]
-        public string rodzajAdresu { get; set; } = "RAD";
-    }
-
-    [XmlType(Namespace = AdapterCore.ETD)]
-    public class TAdresPolski
-    {
-        public string KodKraju { get; set; } = "PL";
-        public string Wojewodztwo { get; set; }
-        public string Powiat { get; set; }
-        public string Gmina { get; set; }
-        public string Ulica { get; set; }
-        public string NrDomu { get; set; }
-        public string NrLokalu { get; set; }
-        public string Miejscowosc { get; set; }
-        public string KodPocztowy { get; set; }
-        public string Poczta { get; set; }
-    }
-
-    [XmlType(Namespace = AdapterCore.ETD)]
-    public class TAdresZagraniczny
-    {
-        public TKodKraju KodKraju { get; set; }
-        public string KodPocztowy { get; set; }
-        public string Miejscowosc { get; set; }
-        public string Ulica { get; set; }
-        public string NrDomu { get; set; }
-        public string NrLokalu { get; set; }
-    }
-
     [XmlType(AnonymousType = true, Namespace = Deklaracja.WZOR)]
     public class PozycjeSzczegolowe
     {
@@ -288,15 +252,15 @@ namespace eDeklaracje.Schemas.PIT28
     [XmlType(AnonymousType = true, Namespace = Deklaracja.WZOR)]
     public class DeklaracjaZalaczniki
     {
-        [XmlElement("Zalacznik_PIT-D", Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
+        [XmlElement(Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
         public Zalacznik_PIT_D Zalacznik_PIT_D { get; set; }
-        [XmlElement("Zalacznik_PIT-2K", Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+        [XmlElement(Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
         public Zalacznik_PIT2K Zalacznik_PIT2K { get; set; }
-        [XmlElement("Zalacznik_PIT-O", Namespace = TNaglowek_PIT_O.WZOR)]
+        [XmlElement(Namespace = TNaglowek_PIT_O.WZOR)]
         public Zalacznik_PIT_O Zalacznik_PIT_O { get; set; }
-        [XmlElement("Zalacznik_PIT-28A", Namespace = TNaglowek_PIT28_A.WZOR)]
+        [XmlElement(Namespace = TNaglowek_PIT28_A.WZOR)]
         public Zalacznik_PIT28_A Zalacznik_PIT28_A { get; set; }
-        [XmlElement("Zalacznik_PIT-28B", Namespace = TNaglowek_PIT28_B.WZOR)]
+        [XmlElement(Namespace = TNaglowek_PIT28_B.WZOR)]
         public Zalacznik_PIT28_B[] Zalacznik_PIT28_B { get; set; }
     }
 }

@@ -264,21 +264,21 @@ namespace eDeklaracje.Schemas.PIT36 {
             // emit at most one value.
             if (doc.ToBool("433.1")) {
                 elems.Add(ItemsChoiceType.P_433);
-                items.Add(1);
+                items.Add((sbyte)1);
             } else if (doc.ToBool("433.2")) {
                 elems.Add(ItemsChoiceType.P_433);
-                items.Add(2);
+                items.Add((sbyte)2);
             }
 
             if (doc.ToBool("434.1")) {
                 elems.Add(ItemsChoiceType.P_434);
-                items.Add(1);
+                items.Add((sbyte)1);
             } else if (doc.ToBool("434.2")) {
                 elems.Add(ItemsChoiceType.P_434);
-                items.Add(2);
+                items.Add((sbyte)2);
             } else if (doc.ToBool("434.3")) {
                 elems.Add(ItemsChoiceType.P_434);
-                items.Add(3);
+                items.Add((sbyte)3);
             }
 
             str = doc.ToString("435");

@@ -75,7 +75,7 @@ namespace eDeklaracje.Schemas.PIT36 {
                 e.PozycjeSzczegolowe.P_61Specified = true;
 
                 // Up to three foreign entries F1 to F3 are read; an entry is skipped when its
-                // field 63 is empty, and the remaining fields come from the matching D row.
+                // field 63 is empty, and the remaining fields come from the same F entry.
                 List< Zalacznik_PIT_BRPozycjeSzczegoloweP_F> serii = new List<Zalacznik_PIT_BRPozycjeSzczegoloweP_F>();
                 for (int i = 1; i <= 3; i++) {
                     string str = doc.ToString($"F{i}.63");
@@ -85,15 +85,15 @@ namespace eDeklaracje.Schemas.PIT36 {
                         serie.P_F63 = str;
 
                         serie.P_F64A = KodKraju($"F{i}.64", doc);
-                        serie.P_F65 = doc.ToString($"D{i}.65");
-                        serie.P_F66 = doc.ToString($"D{i}.66");
-                        serie.P_F67 = doc.ToString($"D{i}.67");
-                        serie.P_F68 = doc.ToString($"D{i}.68");
-                        serie.P_F69 = doc.ToString($"D{i}.69");
-                        serie.P_F70 = doc.ToString($"D{i}.70");
-                        serie.P_F71 = doc.ToString($"D{i}.71");
-                        serie.P_F72 = doc.ToString($"D{i}.72");
-                        serie.P_F73 = doc.ToString($"D{i}.73");
+                        serie.P_F65 = doc.ToString($"F{i}.65");
+                        serie.P_F66 = doc.ToString($"F{i}.66");
+                        serie.P_F67 = doc.ToString($"F{i}.67");
+                        serie.P_F68 = doc.ToString($"F{i}.68");
+                        serie.P_F69 = doc.ToString($"F{i}.69");
+                        serie.P_F70 = doc.ToString($"F{i}.70");
+                        serie.P_F71 = doc.ToString($"F{i}.71");
+                        serie.P_F72 = doc.ToString($"F{i}.72");
+                        serie.P_F73 = doc.ToString($"F{i}.73");
 
                         serii.Add(serie);
                     }

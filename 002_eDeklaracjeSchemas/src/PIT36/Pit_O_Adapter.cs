@@ -183,7 +183,7 @@ namespace eDeklaracje.Schemas.PIT36
                         d.P_D1 = doc.GetField(string.Format("D{0}.1",i)).Value.ToString();
                         d.P_D3 = TKodKraju.PL;
                         d.P_D4 = doc.ToDecimal(string.Format("D{0}.4", i));
-                        decimal kq = doc.ToDecimal(string.Format("D{0}.11", i));
+                        decimal kq = doc.ToDecimal(string.Format("D{0}.5", i));
                         if (kq>0)
                         {
                             d.P_D5 = kq;

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Pity.Base.Definitions;
 
 namespace eDeklaracje.Schemas.PIT36L
 {

@@ -93,17 +93,17 @@ namespace eDeklaracje.Schemas.PIT36S
 						Zalacznik_PIT_BRPozycjeSzczegoloweP_F item = new Zalacznik_PIT_BRPozycjeSzczegoloweP_F();
 						item.P_F63 = s;
 						item.P_F64A = KodKraju(string.Format("F{0}.64", i), doc);
-						// The row's name and country come from F-prefixed fields, and its amounts
-						// come from D-prefixed fields with the same index.
-						item.P_F65 = doc.ToString(string.Format("D{0}.65", i));
-						item.P_F66 = doc.ToString(string.Format("D{0}.66", i));
-						item.P_F67 = doc.ToString(string.Format("D{0}.67", i));
-						item.P_F68 = doc.ToString(string.Format("D{0}.68", i));
-						item.P_F69 = doc.ToString(string.Format("D{0}.69", i));
-						item.P_F70 = doc.ToString(string.Format("D{0}.70", i));
-						item.P_F71 = doc.ToString(string.Format("D{0}.71", i));
-						item.P_F72 = doc.ToString(string.Format("D{0}.72", i));
-						item.P_F73 = doc.ToString(string.Format("D{0}.73", i));
+						// The row's name, country and address come from the F-prefixed fields of
+						// the same index.
+						item.P_F65 = doc.ToString(string.Format("F{0}.65", i));
+						item.P_F66 = doc.ToString(string.Format("F{0}.66", i));
+						item.P_F67 = doc.ToString(string.Format("F{0}.67", i));
+						item.P_F68 = doc.ToString(string.Format("F{0}.68", i));
+						item.P_F69 = doc.ToString(string.Format("F{0}.69", i));
+						item.P_F70 = doc.ToString(string.Format("F{0}.70", i));
+						item.P_F71 = doc.ToString(string.Format("F{0}.71", i));
+						item.P_F72 = doc.ToString(string.Format("F{0}.72", i));
+						item.P_F73 = doc.ToString(string.Format("F{0}.73", i));
 
 						list.Add(item);
 					}

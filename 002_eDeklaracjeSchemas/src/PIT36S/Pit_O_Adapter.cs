@@ -142,7 +142,7 @@ namespace eDeklaracje.Schemas.PIT36S
 						item.P_D4 = d.ToDecimal(string.Format("D{0}.4", id));
 						// p38 is reused here as scratch space. Its total has already been written
 						// above.
-						p38 = d.ToDecimal(string.Format("D{0}.11", id));
+						p38 = d.ToDecimal(string.Format("D{0}.5", id));
 						if (p38 > 0)
 						{
 							item.P_D5 = p38;

@@ -3,7 +3,6 @@ namespace eDeklaracje.Schemas.PIT36S
     using System;
     using System.CodeDom.Compiler;
     using Pity.Base.Documents;
-    using Pity.Types;
 
     public class Pit_Z_Adapter : AdapterCore
     {

@@ -301,11 +301,11 @@ namespace eDeklaracje.Schemas.PIT37
     [XmlType(AnonymousType = true, Namespace = Deklaracja.WZOR)]
     public class DeklaracjaZalaczniki
     {
-        [XmlElement("Zalacznik_PIT-D", Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
+        [XmlElement(Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
         public Zalacznik_PIT_D Zalacznik_PIT_D { get; set; }
-        [XmlElement("Zalacznik_PIT-2K", Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
+        [XmlElement(Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PIT2K/")]
         public Zalacznik_PIT2K Zalacznik_PIT2K { get; set; }
-        [XmlElement("Zalacznik_PIT-O", Namespace = TNaglowek_PIT_O.WZOR)]
+        [XmlElement(Namespace = TNaglowek_PIT_O.WZOR)]
         public Zalacznik_PIT_O Zalacznik_PIT_O { get; set; }
     }
 }

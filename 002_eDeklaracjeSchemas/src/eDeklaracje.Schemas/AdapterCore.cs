@@ -32,6 +32,10 @@ namespace eDeklaracje.Schemas
                     return new PIT37.Pit_37_Adapter();
                 case DocType.PIT28:
                     return new PIT28.Pit_28_Adapter();
+                case DocType.PIT_36:
+                    return mainDocument.PrzedsiebiorstwoWSpadku ? (AdapterCore)new PIT36S.Pit_36S_Adapter() : new PIT36.Pit_36_Adapter();
+                case DocType.PIT_36L:
+                    return new PIT36L.Pit_36L_Adapter();
                 default:
                     throw new NotSupportedException("Brak deklaracji elektronicznej dla dokumentu " + mainDocument.DocType);
             }

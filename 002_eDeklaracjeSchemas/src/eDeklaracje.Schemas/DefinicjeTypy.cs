@@ -67,6 +67,45 @@ namespace eDeklaracje.Schemas
         PESEL,
     }
 
+    /// <summary>
+    /// The address of a person, in Poland or abroad.
+    /// </summary>
+    [XmlType(Namespace = AdapterCore.ETD)]
+    public class TOsobaFizyczna1AdresZamieszkania
+    {
+        [XmlElement("AdresPol", typeof(TAdresPolski))]
+        [XmlElement("AdresZagr", typeof(TAdresZagraniczny))]
+        public object Item { get; set; }
+        [XmlAttribute]
+        public string rodzajAdresu { get; set; } = "RAD";
+    }
+
+    [XmlType(Namespace = AdapterCore.ETD)]
+    public class TAdresPolski
+    {
+        public TKodKraju KodKraju { get; set; }
+        public string Wojewodztwo { get; set; }
+        public string Powiat { get; set; }
+        public string Gmina { get; set; }
+        public string Ulica { get; set; }
+        public string NrDomu { get; set; }
+        public string NrLokalu { get; set; }
+        public string Miejscowosc { get; set; }
+        public string KodPocztowy { get; set; }
+        public string Poczta { get; set; }
+    }
+
+    [XmlType(Namespace = AdapterCore.ETD)]
+    public class TAdresZagraniczny
+    {
+        public TKodKraju KodKraju { get; set; }
+        public string KodPocztowy { get; set; }
+        public string Miejscowosc { get; set; }
+        public string Ulica { get; set; }
+        public string NrDomu { get; set; }
+        public string NrLokalu { get; set; }
+    }
+
     [XmlType(Namespace = "http://crd.gov.pl/xml/schematy/dziedzinowe/mf/2018/11/30/eD/PITD/")]
     public enum TKodFormularza_PIT_D
     {

@@ -3,7 +3,7 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-namespace eDeklaracje.Schemas.PIT28
+namespace eDeklaracje.Schemas
 {
 	[GeneratedCode("System.Xml", "4.7.3056.0")]
 	[Serializable]

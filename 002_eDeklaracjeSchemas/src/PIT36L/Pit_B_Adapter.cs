@@ -1,4 +1,4 @@
-namespace eDeklaracje.Schemas.PIT36LS
+namespace eDeklaracje.Schemas.PIT36L
 {
     /// <summary>
     /// Maps the PIT/B attachment. Each block of positions is copied only when its leading fields

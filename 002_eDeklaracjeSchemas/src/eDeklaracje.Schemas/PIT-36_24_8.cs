@@ -1,4 +1,4 @@
-namespace eDeklaracje.Schemas.PIT36 {
+namespace eDeklaracje.Schemas {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
     [System.SerializableAttribute()]

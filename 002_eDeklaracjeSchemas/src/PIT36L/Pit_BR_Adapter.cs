@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace eDeklaracje.Schemas.PIT36LS
+namespace eDeklaracje.Schemas.PIT36L
 {
     /// <summary>
     /// Maps the PIT/BR attachment fields of a filled-in form to the schema object. Every method
@@ -102,7 +102,7 @@ namespace eDeklaracje.Schemas.PIT36LS
 
                 var lista = new List<Zalacznik_PIT_BRPozycjeSzczegoloweP_F>();
                 // At most three entities are read. A row whose name field F{i}.63 is empty is
-                // skipped entirely, even if its D{i} amounts are filled.
+                // skipped entirely, even if its address is filled.
                 for (int i = 1; i <= 3; i++)
                 {
                     string nazwa = doc.ToString(String.Format("F{0}.63", i));
@@ -110,18 +110,18 @@ namespace eDeklaracje.Schemas.PIT36LS
                     {
                         var p = new Zalacznik_PIT_BRPozycjeSzczegoloweP_F();
                         p.P_F63 = nazwa;
-                        // The country comes from the F-prefixed field, while the amounts come from
-                        // D-prefixed fields with the same index.
+                        // The country and the address come from the F-prefixed fields of the same
+                        // index.
                         p.P_F64A = KodKraju(String.Format("F{0}.64", i), doc);
-                        p.P_F65 = doc.ToString(String.Format("D{0}.65", i));
-                        p.P_F66 = doc.ToString(String.Format("D{0}.66", i));
-                        p.P_F67 = doc.ToString(String.Format("D{0}.67", i));
-                        p.P_F68 = doc.ToString(String.Format("D{0}.68", i));
-                        p.P_F69 = doc.ToString(String.Format("D{0}.69", i));
-                        p.P_F70 = doc.ToString(String.Format("D{0}.70", i));
-                        p.P_F71 = doc.ToString(String.Format("D{0}.71", i));
-                        p.P_F72 = doc.ToString(String.Format("D{0}.72", i));
-                        p.P_F73 = doc.ToString(String.Format("D{0}.73", i));
+                        p.P_F65 = doc.ToString(String.Format("F{0}.65", i));
+                        p.P_F66 = doc.ToString(String.Format("F{0}.66", i));
+                        p.P_F67 = doc.ToString(String.Format("F{0}.67", i));
+                        p.P_F68 = doc.ToString(String.Format("F{0}.68", i));
+                        p.P_F69 = doc.ToString(String.Format("F{0}.69", i));
+                        p.P_F70 = doc.ToString(String.Format("F{0}.70", i));
+                        p.P_F71 = doc.ToString(String.Format("F{0}.71", i));
+                        p.P_F72 = doc.ToString(String.Format("F{0}.72", i));
+                        p.P_F73 = doc.ToString(String.Format("F{0}.73", i));
 
                         lista.Add(p);
                     }

@@ -1,7 +1,7 @@
 using System;
 using Pity.Base.Documents;
 
-namespace eDeklaracje.Schemas.PIT36LS
+namespace eDeklaracje.Schemas.PIT36L
 {
     /// <summary>
     /// Maps the PIT/ZG attachment, which requires a recognised country.

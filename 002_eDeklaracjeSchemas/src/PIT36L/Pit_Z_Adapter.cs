@@ -1,7 +1,7 @@
 using System;
 using Pity.Base.Documents;
 
-namespace eDeklaracje.Schemas.PIT36LS
+namespace eDeklaracje.Schemas.PIT36L
 {
     /// <summary>
     /// Maps the PIT/Z attachment. Positions 6 to 26 and 29 to 35 are copied by number.

@@ -1,4 +1,4 @@
-namespace eDeklaracje.Schemas.PIT36S {
+namespace eDeklaracje.Schemas {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3056.0")]
     [System.SerializableAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
