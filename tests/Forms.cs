@@ -35,6 +35,16 @@ namespace Tests
         /// </summary>
         public static void Click<T>(Document doc, string field, string key, Action<T> answer) where T : Form
         {
+            Timer timer = WhenShown(answer);
+            doc.Buttons.Single(b => b.FieldName == field && b.Key == key).Click(null, new AddButtonEvent(field));
+            timer.Stop();
+        }
+
+        /// <summary>
+        /// Once a dialog of type T shows, answer fills it in and closes it.
+        /// </summary>
+        public static Timer WhenShown<T>(Action<T> answer) where T : Form
+        {
             var timer = new Timer() { Interval = 50 };
             timer.Tick += (s, e) =>
             {
@@ -45,8 +55,7 @@ namespace Tests
                 answer(dialog);
             };
             timer.Start();
-            doc.Buttons.Single(b => b.FieldName == field && b.Key == key).Click(null, new AddButtonEvent(field));
-            timer.Stop();
+            return timer;
         }
 
         public static void Tick(Document doc, string field)

@@ -106,14 +106,7 @@ namespace eDeklaracje.Form
 
                 // The set is saved even when the UPO status was an error, so the reference id is
                 // kept for a later retry of the download.
-                using (var session = DBConnector.NewSession())
-                {
-                    using (var tx = session.BeginTransaction())
-                    {
-                        session.SaveOrUpdate(m_documents.Zestaw);
-                        tx.Commit();
-                    }
-                }
+                Zapisz(m_documents.Zestaw);
                 return true;            
             }
             catch (Exception ex)
@@ -124,6 +117,27 @@ namespace eDeklaracje.Form
             finally
             {
                 WaitCursor.CloseWaitForm();
+            }
+        }
+
+        /// <summary>
+        /// Fetches again the UPO of a set sent before and saves the set with the answer.
+        /// </summary>
+        public void PobierzUPO(Zestawy zestaw)
+        {
+            edek_gate.PobierzUPO(zestaw);
+            Zapisz(zestaw);
+        }
+
+        private static void Zapisz(Zestawy zestaw)
+        {
+            using (var session = DBConnector.NewSession())
+            {
+                using (var tx = session.BeginTransaction())
+                {
+                    session.SaveOrUpdate(zestaw);
+                    tx.Commit();
+                }
             }
         }
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using eDeklaracje.Form;
 using Pit.Types;
 using Pity.Base;
 using Pity.Base.Documents;
@@ -41,6 +42,7 @@ namespace Pity.SzybkoPit
 
       private readonly MenuStrip m_menu = new MenuStrip();
       private readonly ToolStripMenuItem m_zalaczniki = new ToolStripMenuItem( "Załączniki" ) { Enabled = false };
+      private readonly ToolStripMenuItem m_wyslij = new ToolStripMenuItem( "Wyślij zestaw..." ) { Enabled = false };
       private readonly ListBox m_dokumenty = new ListBox() { Dock = DockStyle.Left, Width = 170 };
       private readonly Panel m_content = new Panel() { Dock = DockStyle.Fill };
 
@@ -62,6 +64,22 @@ namespace Pity.SzybkoPit
          }
          m_menu.Items.Add( zestaw );
          m_menu.Items.Add( m_zalaczniki );
+         ToolStripMenuItem edeklaracje = new ToolStripMenuItem( "e-Deklaracje" );
+         m_wyslij.Click += ( s, e ) =>
+         {
+            using ( WyslijDialog dlg = new WyslijDialog( Zestaw.Zestaw.Nazwa ?? Nazwa( Zestaw.MainDocument ) + " " + DateTime.Now.ToString( "yyyy-MM-dd HH.mm" ) ) )
+            {
+               if ( dlg.ShowDialog( this ) == DialogResult.OK )
+                  Wyslij( dlg.Testowa, dlg.Podpis, dlg.Kwota, dlg.Nazwa );
+            }
+         };
+         edeklaracje.DropDownItems.Add( m_wyslij );
+         edeklaracje.DropDownItems.Add( "Wysłane zestawy...", null, ( s, e ) =>
+         {
+            using ( ZestawyForm form = new ZestawyForm() )
+               form.ShowDialog( this );
+         } );
+         m_menu.Items.Add( edeklaracje );
          m_dokumenty.SelectedIndexChanged += ( s, e ) =>
          {
             if ( m_dokumenty.SelectedIndex >= 0 && DocumentPanel.Document != Zestaw.DocItems[ m_dokumenty.SelectedIndex ] )
@@ -88,6 +106,7 @@ namespace Pity.SzybkoPit
          Zestaw = new Documents( type, parameters );
          m_zalaczniki.DropDownItems.Clear();
          m_zalaczniki.Enabled = true;
+         m_wyslij.Enabled = true;
          foreach ( DocType typ in ZALACZNIKI[ type ] )
          {
             DocType t = typ;
@@ -97,6 +116,23 @@ namespace Pity.SzybkoPit
          m_zalaczniki.DropDownItems.Add( "Usuń pokazany załącznik", null, ( s, e ) => UsunZalacznik( DocumentPanel.Document ) );
          PokazDokument( Zestaw.MainDocument );
          return Zestaw;
+      }
+
+      /// <summary>
+      /// Sends the set under its name to the test or the production gateway, signed or with last
+      /// year's income (kwota), fetches its UPO and saves it; returns whether it went.
+      /// </summary>
+      public bool Wyslij( bool test, bool podpis, decimal kwota, string nazwa )
+      {
+         Zestaw.Zestaw.Nazwa = nazwa;
+         using ( EdeklaracjeSender sender = new EdeklaracjeSender( test ) )
+         {
+            if ( !sender.SendDocument( Zestaw, kwota, podpis ) )
+               return false;
+         }
+         CommonDialogs.MessageBoxInfo( string.Format( "Zestaw wysłany.\nNumer referencyjny: {0}\nStatus: {1} {2}",
+            Zestaw.Zestaw.Refid, Zestaw.Zestaw.Resultcode, Zestaw.Zestaw.Resultdesc ) );
+         return true;
       }
 
       public Document DodajZalacznik( DocType type, bool podatnik )

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pit.Types;
+using PitDB.Model;
 
 namespace Pity.Base.Documents
 {
@@ -18,6 +19,11 @@ namespace Pity.Base.Documents
       public List<Document> DocItems { get; } = new List<Document>();
 
       public Document MainDocument { get { return DocItems.FirstOrDefault(); } }
+
+      /// <summary>
+      /// The set as it is kept in the database once sent.
+      /// </summary>
+      public Zestawy Zestaw { get; set; } = new Zestawy();
 
       /// <summary>
       /// Creates a new document of the type: the main return, or an attachment of the main
