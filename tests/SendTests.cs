@@ -125,8 +125,14 @@ namespace Tests
             set.Zestaw.Nazwa = "PIT-37 wydruk";
             Assert.True(new EdeklaracjeSender(true).SendDocument(set, 1000M, false));
             Bitmap page = null;
+            int shown = 0;
             WhenShown<MyPrintPreviewDialog>(d =>
             {
+                using (var shot = new Bitmap(d.PrintPreviewControl.Width, d.PrintPreviewControl.Height))
+                {
+                    d.PrintPreviewControl.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+                    shown = Dark(shot, new Rectangle(Point.Empty, shot.Size));
+                }
                 var preview = new PreviewPrintController();
                 d.Document.PrintController = preview;
                 d.Document.Print();
@@ -135,6 +141,7 @@ namespace Tests
             });
             new PrintUpo(Saved(set.Zestaw)).PodgladUpo();
 
+            Assert.True(shown > 0, "podgląd");
             Assert.True(Dark(page, new Rectangle(90, 294, 200, 12)) > 0, "numer referencyjny");
             Assert.True(Dark(page, new Rectangle(90, 480, 40, 12)) > 0, "kod urzędu");
             Assert.Equal(0, Dark(page, new Rectangle(425, 442, 200, 12)));

@@ -1,15 +1,32 @@
+using System.Drawing;
 using System.Drawing.Printing;
-using System.Windows.Forms;
 
 namespace Pity.Base.Controls
 {
    /// <summary>
-   /// Prints to the printer and shows the progress of the printing in a small window.
+   /// Prints to the printer and shows the progress of the printing in the wait window.
    /// </summary>
-   public class PrintControllerWithStatus : PrintControllerWithStatusDialog
+   public class PrintControllerWithStatus : StandardPrintController
    {
-      public PrintControllerWithStatus() : base( new StandardPrintController(), "Drukowanie" )
+      private int m_page;
+
+      public override void OnStartPrint( PrintDocument document, PrintEventArgs e )
       {
+         base.OnStartPrint( document, e );
+         m_page = 0;
+         WaitCursor.ShowWaitForm( "Drukowanie", document.DocumentName );
+      }
+
+      public override Graphics OnStartPage( PrintDocument document, PrintPageEventArgs e )
+      {
+         WaitCursor.UpdateWaitForm( string.Format( "{0}: strona {1}", document.DocumentName, ++m_page ) );
+         return base.OnStartPage( document, e );
+      }
+
+      public override void OnEndPrint( PrintDocument document, PrintEventArgs e )
+      {
+         WaitCursor.CloseWaitForm();
+         base.OnEndPrint( document, e );
       }
    }
 }
