@@ -187,7 +187,19 @@ namespace Tests
             Assert.StartsWith("Identyfikator podatkowy podatnika", ProgramHelp.GetHelp(DocType.PIT_37, "1"));
             Assert.Equal(ProgramHelp.GetHelp(DocType.PIT_37, "36"), ProgramHelp.GetHelp(DocType.PIT_37, "67"));
             Assert.Equal("", ProgramHelp.GetHelp(DocType.PIT_37, "999"));
-            Assert.Equal("", ProgramHelp.GetHelp(DocType.PIT_2K, "1"));
+            Assert.Equal("", ProgramHelp.GetHelp(DocType.PIT_Z, "1"));
+        }
+
+        [Fact]
+        public void EveryFormAndAttachmentHasItsHelp()
+        {
+            Documents set = NewSet(DocType.PIT_36);
+            foreach (DocType type in new[] { DocType.PIT_O, DocType.PIT_B, DocType.PIT_BR, DocType.PIT_2K })
+                set.AddDocument(type);
+            var docs = new[] { DocType.PIT_37, DocType.PIT_36L, DocType.PIT28 }.Select(t => NewSet(t).MainDocument).Concat(set.DocItems);
+
+            Assert.All(docs, d => Assert.NotEqual("", ProgramHelp.GetHelp(d.DocType, "1")));
+            Assert.StartsWith("Kwota ulgi", ProgramHelp.GetHelp(DocType.PIT_O, "E1.7"));
         }
 
         [Fact]

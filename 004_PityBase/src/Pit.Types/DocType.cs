@@ -12,16 +12,34 @@ namespace Pit.Types
       PIT28,
       PIT_2K,
       PIT_B,
+      PitB = PIT_B,
+      /// <summary>
+      /// PIT-36L reads the PIT/B totals (52 to 55) under this name.
+      /// </summary>
+      ZRK_28 = PIT_B,
       PIT_BR,
+      PitBR = PIT_BR,
+      /// <summary>
+      /// PIT-36L reads the PIT/BR relief (43) under this name.
+      /// </summary>
+      PIT_BZP = PIT_BR,
       PIT_O,
+      Pit_O = PIT_O,
+      PITO = PIT_O,
+      PitO = PIT_O,
       PIT_39,
       PIT_40,
       PIT28A,
+      PIT_28A = PIT28A,
       PIT28ABINFO,
       PIT28B,
+      PIT_28B = PIT28B,
       OPPKO,
       PIT_Z,
+      PitZ = PIT_Z,
       PIT_ZG,
+      PitZG = PIT_ZG,
+      PIT_ZG_B = PIT_ZG,
       PIT_NP,
       PIT_NM,
       PIT_D,
@@ -31,25 +49,9 @@ namespace Pit.Types
       PIT_8C,
       PIT_M,
       PIT_DS,
+      DS = PIT_DS,
       ZRK_29_M,
       KZD_44,
       PIT_BZS_ZP,
-
-      Pit_O = PIT_O,
-      PITO = PIT_O,
-      PitO = PIT_O,
-      PitB = PIT_B,
-      PitBR = PIT_BR,
-      PitZ = PIT_Z,
-      PitZG = PIT_ZG,
-      PIT_ZG_B = PIT_ZG,
-      PIT_28A = PIT28A,
-      PIT_28B = PIT28B,
-      DS = PIT_DS,
-      /// <summary>
-      /// PIT-36L reads the PIT/B totals (52 to 55) and the PIT/BR relief (43) under these names.
-      /// </summary>
-      ZRK_28 = PIT_B,
-      PIT_BZP = PIT_BR,
    }
 }
