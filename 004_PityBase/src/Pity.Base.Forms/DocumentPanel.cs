@@ -102,14 +102,17 @@ namespace Pity.Base.Forms
             m_panelPages.AutoScrollPosition = new Point( 0, panel.Top - m_panelPages.AutoScrollPosition.Y + (int)( ratio * panel.Height ) );
       }
 
+      /// <summary>
+      /// What holds the page panels: the pages' panel, or the thumbnails' panel itself.
+      /// </summary>
+      private ScrollableControl Strony { get { return m_panelPreview == null ? (ScrollableControl)this : m_panelPages; } }
+
       private void LayoutPages()
       {
-         Panel owner = m_panelPreview == null ? (Panel)null : m_panelPages;
-         Control container = owner ?? (Control)this;
-         int width = container.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 8;
+         int width = Strony.ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 8;
          if ( width < 100 )
             return;
-         Point scroll = owner == null ? AutoScrollPosition : owner.AutoScrollPosition;
+         Point scroll = Strony.AutoScrollPosition;
          int top = 4;
          foreach ( PagePanel panel in m_panels )
          {
