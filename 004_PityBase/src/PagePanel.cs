@@ -369,7 +369,7 @@ namespace Pity.Base
       /// Returns the index of the first field whose rectangle, grown by one pixel, holds the click.
       /// Returns -1 when no field is hit or the panel is not editable.
       /// </summary>
-      private int FindField( MouseEventArgs e )
+      internal int FindField( MouseEventArgs e )
       {
          int i = -1;
          //Sprawdzenie czy wskaŸnik znajduje sie nad pole¿m

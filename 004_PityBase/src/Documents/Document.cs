@@ -110,16 +110,16 @@ namespace Pity.Base.Documents
          {
             if ( m_masterDocument != null )
                return m_masterDocument.SposobRozliczenia;
+            SposobRozliczenia sposob = SposobRozliczenia.Indywidualnie;
             if ( GetField( "6.4" ) != null )
             {
-               m_sposobRozliczenia = SposobRozliczenia.Indywidualnie;
                for ( int i = 1; i <= 4; i++ )
                {
                   if ( ToBool( "6." + i ) )
-                     m_sposobRozliczenia = (SposobRozliczenia)i;
+                     sposob = (SposobRozliczenia)i;
                }
             }
-            return m_sposobRozliczenia;
+            return sposob;
          }
       }
 
@@ -821,9 +821,7 @@ namespace Pity.Base.Documents
          {
             if ( dlg.ShowDialog() == DialogResult.OK )
             {
-               GetField( e.FieldNr ).SetValue( dlg.Urzad );
-               RemoveErrorMessage( e.FieldNr );
-               Validate( GetField( e.FieldNr ), true );
+               GetField( e.FieldNr ).Commit( dlg.Urzad );
             }
          }
       }

@@ -56,11 +56,7 @@ namespace Pity.Base.Dialogs
       /// </summary>
       public void Zatwierdz()
       {
-         PageField field = Document.GetField( FieldName );
-         field.SetValue( Kwota );
-         Document.RemoveErrorMessage( FieldName );
-         Document.UpdateFromChilds();
-         Document.Validate( field, true );
+         Document.GetField( FieldName ).Commit( Kwota );
          DialogResult = DialogResult.OK;
       }
    }

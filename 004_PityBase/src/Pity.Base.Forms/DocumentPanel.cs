@@ -170,14 +170,9 @@ namespace Pity.Base.Forms
       private void Page_MouseClick( object sender, MouseEventArgs e )
       {
          PagePanel panel = (PagePanel)sender;
-         PageField field = panel.Page.Fields.FirstOrDefault( f =>
-         {
-            Rectangle r = f.ScaleRect( panel.ScaleFactor );
-            r.Inflate( 1, 1 );
-            return r.Contains( e.Location );
-         } );
-         if ( field != null )
-            ShowHelp( field );
+         int field = panel.FindField( e );
+         if ( field != -1 )
+            ShowHelp( panel.Page.GetField( field ) );
       }
 
       private void ShowHelp( PageField field )

@@ -208,6 +208,16 @@ namespace Pity
          object value = ReadEditControl();
          m_inEdit = false;
          m_editControl.Visible = false;
+         Commit( value );
+         if ( m_panel != null )
+            m_panel.Invalidate();
+      }
+
+      /// <summary>
+      /// Takes the value as if it were typed: the field's message goes and the document recomputes.
+      /// </summary>
+      public void Commit( object value )
+      {
          SetValue( value );
          if ( m_document != null )
          {
@@ -215,8 +225,6 @@ namespace Pity
             m_document.UpdateFromChilds();
             m_document.Validate( this, true );
          }
-         if ( m_panel != null )
-            m_panel.Invalidate();
       }
 
       public void CancelEdit()
@@ -264,12 +272,19 @@ namespace Pity
          if ( value is string )
          {
             decimal d;
-            string s = ( (string)value ).Replace( " ", "" ).Replace( "\u00a0", "" ).Replace( ',', '.' );
-            return decimal.TryParse( s, NumberStyles.Number, CultureInfo.InvariantCulture, out d ) ? d : 0m;
+            return decimal.TryParse( NumberText( (string)value ), NumberStyles.Number, CultureInfo.InvariantCulture, out d ) ? d : 0m;
          }
          if ( value is IConvertible )
             return Convert.ToDecimal( value, CultureInfo.InvariantCulture );
          return 0m;
+      }
+
+      /// <summary>
+      /// Typed number text without the spaces between its digits, with a dot for the decimal comma.
+      /// </summary>
+      protected static string NumberText( string text )
+      {
+         return text.Replace( " ", "" ).Replace( "\u00a0", "" ).Replace( ',', '.' );
       }
    }
 }

@@ -61,8 +61,7 @@ namespace Pity
          if ( text.Length == 0 )
             return 0m;
          decimal value;
-         string s = text.Replace( " ", "" ).Replace( "\u00a0", "" ).Replace( ',', '.' );
-         if ( !decimal.TryParse( s, NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value ) )
+         if ( !decimal.TryParse( NumberText( text ), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out value ) )
             throw new Exception( "Nieprawidłowa liczba." );
          if ( Math.Round( value, Decimals ) != value )
             throw new Exception( Decimals == 0 ? "Należy wpisać liczbę całkowitą." : "Kwota może mieć najwyżej " + Decimals + " miejsca po przecinku." );
