@@ -1,9 +1,12 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using Pit.Types;
 using Pity;
 using Pity.Base;
 using Pity.Base.Documents;
+using Pity.SzybkoPit;
 using Xunit;
 using static Tests.Forms;
 
@@ -70,6 +73,60 @@ namespace Tests
             Assert.Equal(1000M, pit["124"]);
             Type(pit, "115", "2000");
             Assert.Equal(1000M, pit["115"]);
+        }
+
+        [Fact]
+        public void Pit28TaxesTheRevenueOfItsPit28AAndPit28BAddedFromTheMainWindow()
+        {
+            OppSettings.Load();
+            var form = new MainForm();
+            Documents set = null;
+            string[] menu36 = null, menu28 = null;
+            form.Shown += (s, e) =>
+            {
+                form.NowyZestaw(DocType.PIT_36);
+                menu36 = Zalaczniki(form).Select(i => i.Text).ToArray();
+                set = form.NowyZestaw(DocType.PIT28);
+                menu28 = Zalaczniki(form).Select(i => i.Text).ToArray();
+                Zalaczniki(form).Single(i => i.Text == "Dodaj PIT/28A podatnika").PerformClick();
+                Zalaczniki(form).Single(i => i.Text == "Dodaj PIT/28B podatnika").PerformClick();
+                form.Close();
+            };
+            Application.Run(form);
+            Document pit = set.MainDocument;
+            Document a = set.GetFirstDocument(DocType.PIT28A);
+            Type(pit, "5", "3021");
+            Tick(pit, "6.1");
+            XmlTests.FillTaxpayer(pit, "7");
+            Type(a, "6", "HANDEL");
+            Type(a, "8", "10000");
+            Type(a, "9", "20000");
+            Type(set.GetFirstDocument(DocType.PIT28B), "65", "5000");
+
+            Assert.Contains("Dodaj PIT/B małżonka", menu36);
+            Assert.DoesNotContain(menu28, t => t.Contains("małżonka"));
+            Assert.Equal(15000M, pit["40"]);
+            Assert.Equal(20000M, pit["41"]);
+            Assert.Equal(450M, pit["102"]);
+            Assert.Equal(1100M, pit["103"]);
+            Assert.Equal(1550M, pit["110"]);
+            Assert.Equal(1550M, pit["113"]);
+            Assert.Equal(1M, pit["146"]);
+            Assert.Equal(1M, pit["148"]);
+            XElement xml = XmlTests.Serialize(set);
+            XElement za = xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT28_A");
+            Assert.Equal("HANDEL", XmlTests.Value(za, "P_6"));
+            Assert.Equal("20000.00", XmlTests.Value(za, "P_9"));
+            Assert.Equal("5000.00", XmlTests.Value(xml.Descendants().Single(e => e.Name.LocalName == "Zalacznik_PIT28_B"), "P_65"));
+
+            set.RemoveDocument(a);
+            Assert.Equal(0M, pit["41"]);
+            Assert.Equal(150M, pit["110"]);
+        }
+
+        static ToolStripItem[] Zalaczniki(MainForm form)
+        {
+            return form.MainMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Załączniki").DropDownItems.Cast<ToolStripItem>().ToArray();
         }
 
         [Fact]

@@ -47,6 +47,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AuthorsCostsAreCappedBeforeTheIncomeIsSummed()
+        {
+            Document pit = NewSet(DocType.PIT_37).MainDocument;
+            Tick(pit, "6.1");
+            Type(pit, "40", "100000");
+            Type(pit, "41", "50000");
+
+            Assert.Equal(42764M, pit["41"]);
+            Assert.Equal(57236M, pit["37"]);
+            Assert.Equal(42764M, pit["63"]);
+            Assert.Equal(57236M, pit["102"]);
+        }
+
+        [Fact]
         public void OverpaymentComesOutWhenAdvancesExceedTheTax()
         {
             Document pit = NewSet(DocType.PIT_37).MainDocument;

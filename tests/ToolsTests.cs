@@ -67,6 +67,26 @@ namespace Tests
         }
 
         [Fact]
+        public void Pit36ChildReliefButtonTakesTheLimitAndTheReliefFollows()
+        {
+            Documents set = NewSet(DocType.PIT_36);
+            Document pit = set.MainDocument;
+            Tick(pit, "6.1");
+            Type(pit, "43", "100000");
+            Type(pit, "44", "30000");
+            Type(pit, "165", "3000");
+            Type(pit, "207", "2000");
+            Document o = set.AddDocument(DocType.PIT_O);
+            Type(o, "38", "1");
+            Click<PitODzieci>(o, "38", "dzieci_calc", d => { d.SetMiesiace(1, 12, 0); d.Zatwierdz(); });
+            Click<Form>(pit, "323", "laczna_ulga_na_dzieci", d => { });
+
+            Assert.Equal(5000M, pit["323"]);
+            Assert.Equal(1112.04M, pit["325"]);
+            Assert.Equal(1112.04M, pit["327"]);
+        }
+
+        [Fact]
         public void OneChildGivesNoReliefAboveTheIncomeLimit()
         {
             Documents set = NewSet(DocType.PIT_37);

@@ -31,13 +31,19 @@ namespace Pity.SzybkoPit
          { DocType.PIT_37, new[] { DocType.PIT_O, DocType.PIT_2K } },
          { DocType.PIT_36, new[] { DocType.PIT_O, DocType.PIT_B, DocType.PIT_BR, DocType.PIT_2K } },
          { DocType.PIT_36L, new[] { DocType.PIT_B, DocType.PIT_BR } },
-         { DocType.PIT28, new[] { DocType.PIT_O, DocType.PIT_2K } },
+         { DocType.PIT28, new[] { DocType.PIT_O, DocType.PIT_2K, DocType.PIT28A, DocType.PIT28B } },
       };
+
+      /// <summary>
+      /// The main forms whose code reads the spouse's attachments.
+      /// </summary>
+      private static readonly DocType[] MALZONEK = { DocType.PIT_37, DocType.PIT_36 };
 
       private static readonly Dictionary<DocType, string> NAZWY = new Dictionary<DocType, string>()
       {
          { DocType.PIT_37, "PIT-37" }, { DocType.PIT_36, "PIT-36" }, { DocType.PIT_36L, "PIT-36L" }, { DocType.PIT28, "PIT-28" },
          { DocType.PIT_O, "PIT/O" }, { DocType.PIT_B, "PIT/B" }, { DocType.PIT_BR, "PIT/BR" }, { DocType.PIT_2K, "PIT-2K" },
+         { DocType.PIT28A, "PIT/28A" }, { DocType.PIT28B, "PIT/28B" },
       };
 
       private readonly MenuStrip m_menu = new MenuStrip();
@@ -111,7 +117,8 @@ namespace Pity.SzybkoPit
          {
             DocType t = typ;
             m_zalaczniki.DropDownItems.Add( "Dodaj " + NAZWY[ t ] + " podatnika", null, ( s, e ) => DodajZalacznik( t, true ) );
-            m_zalaczniki.DropDownItems.Add( "Dodaj " + NAZWY[ t ] + " małżonka", null, ( s, e ) => DodajZalacznik( t, false ) );
+            if ( MALZONEK.Contains( type ) )
+               m_zalaczniki.DropDownItems.Add( "Dodaj " + NAZWY[ t ] + " małżonka", null, ( s, e ) => DodajZalacznik( t, false ) );
          }
          m_zalaczniki.DropDownItems.Add( "Usuń pokazany załącznik", null, ( s, e ) => UsunZalacznik( DocumentPanel.Document ) );
          PokazDokument( Zestaw.MainDocument );

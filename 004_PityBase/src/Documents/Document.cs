@@ -819,7 +819,7 @@ namespace Pity.Base.Documents
       {
          using ( UrzedySkarboweDialog dlg = new UrzedySkarboweDialog() { Urzad = ToString( e.FieldNr ) } )
          {
-            if ( dlg.ShowDialog() == DialogResult.OK )
+            if ( dlg.ShowDialog() == DialogResult.OK && dlg.Urzad.Length > 0 )
             {
                GetField( e.FieldNr ).Commit( dlg.Urzad );
             }

@@ -64,6 +64,10 @@ namespace Pity.Base.Documents
                return new PIT_BR_Document( this, podatnik );
             case DocType.PIT_2K:
                return new PIT_2K_Document( this, podatnik );
+            case DocType.PIT28A:
+               return new PIT_28A_Document( this, podatnik );
+            case DocType.PIT28B:
+               return new PIT_28B_Document( this, podatnik );
             default:
                throw new NotSupportedException( "Nieobsługiwany rodzaj dokumentu: " + type );
          }

@@ -1725,9 +1725,10 @@ namespace Pity.Base.Documents
     private void AddKalkukujUlgeNaDzieci_Click(object sender, AddButtonEvent e)
     {
       var doc = this;
-      doc["323"] = doc["165"] + doc["207"];
       if (IsRazem)
         doc["324"] = doc["166"] + doc["208"];
+      // Taken as if typed, so that the relief in 325..327 is computed from it.
+      GetField("323").Commit(doc["165"] + doc["207"]);
 
     }
 

@@ -413,6 +413,27 @@ namespace Pity.Base.Documents
                 GetField("8").SetValue(false);
             }
             EnableMalzonek((bool)GetField("6.2").Value || (bool)GetField("6.3").Value);
+            // Caps 41, 56, 72 and 87 at 42764 before the sums below read them.
+            if (ToDecimal(GetField("41").Value) > new decimal(42764))
+            {
+                UpdateErrorMessage(WarningType.Normal, "41", "Ograniczono kwotę.");
+                doc["41"] = 42764.00M;
+            }
+            if (ToDecimal(GetField("56").Value) > new decimal(42764))
+            {
+                UpdateErrorMessage(WarningType.Normal, "56", "Ograniczono kwotę.");
+                doc["56"] = 42764.00M;
+            }
+            if (ToDecimal(GetField("72").Value) > new decimal(42764))
+            {
+                UpdateErrorMessage(WarningType.Normal, "72", "Ograniczono kwotę.");
+                doc["72"] = 42764.00M;
+            }
+            if (ToDecimal(GetField("87").Value) > new decimal(42764))
+            {
+                UpdateErrorMessage(WarningType.Normal, "87", "Ograniczono kwotę.");
+                doc["87"] = 42764.00M;
+            }
             // Each paired pair holds the same difference in both orders, so for any entry exactly
             // one of 37/38 is positive (or both zero) and the other is its negation; the same
             // holds for 47/48, 52/53, 59/60 and the spouse pairs below.
@@ -443,28 +464,6 @@ namespace Pity.Base.Documents
             doc["94"] = doc["67"] + doc["72"] + doc["77"] + doc["82"] + doc["87"] + doc["89"];
             doc["95"] = doc["68"] + doc["74"] + doc["78"] + doc["83"] + doc["90"];
             doc["96"] = doc["70"] + doc["75"] + doc["80"] + doc["85"] + doc["92"];
-            // Caps 41, 56, 72 and 87 at 42764. This runs after the sums at 62..65 and 93..96 were
-            // built, so those sums use the uncapped amount until the next Validate pass.
-            if (ToDecimal(GetField("41").Value) > new decimal(42764))
-            {
-                UpdateErrorMessage(WarningType.Normal, "41", "Ograniczono kwotę.");
-                doc["41"] = 42764.00M;
-            }
-            if (ToDecimal(GetField("56").Value) > new decimal(42764))
-            {
-                UpdateErrorMessage(WarningType.Normal, "56", "Ograniczono kwotę.");
-                doc["56"] = 42764.00M;
-            }
-            if (ToDecimal(GetField("72").Value) > new decimal(42764))
-            {
-                UpdateErrorMessage(WarningType.Normal, "72", "Ograniczono kwotę.");
-                doc["72"] = 42764.00M;
-            }
-            if (ToDecimal(GetField("87").Value) > new decimal(42764))
-            {
-                UpdateErrorMessage(WarningType.Normal, "87", "Ograniczono kwotę.");
-                doc["87"] = 42764.00M;
-            }
             // The caps from 97 to 101 run in order, and each one limits an entry to what the
             // earlier entries left over. Reordering them lets the total deductions exceed 64 + 95.
             if (doc["97"] > doc["64"])

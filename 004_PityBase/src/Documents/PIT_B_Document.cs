@@ -266,8 +266,6 @@ namespace Pity.Base.Documents
                 }
             }
 
-			UpdateErrorMessage(WarningType.NONE, "7", "");
-
             // jezeli wszystkie sa puste to zglaszamy komunikat
             if (this.IsAllEmpty(7,51))
             {

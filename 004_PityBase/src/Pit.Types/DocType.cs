@@ -31,7 +31,10 @@ namespace Pit.Types
       PIT_40,
       PIT28A,
       PIT_28A = PIT28A,
-      PIT28ABINFO,
+      /// <summary>
+      /// PIT-28 reads the PIT/28A revenue (8 to 24) under this name.
+      /// </summary>
+      PIT28ABINFO = PIT28A,
       PIT28B,
       PIT_28B = PIT28B,
       OPPKO,
