@@ -121,9 +121,13 @@ namespace Pity.Base.Forms
             panel.Initialize();
             top += panel.Height + 8;
          }
-         List<Rectangle> zajete = new List<Rectangle>();
-         foreach ( KeyValuePair<SimpleButton, PageField> b in m_buttons )
-            PlaceButton( b.Key, b.Value, zajete );
+         foreach ( IGrouping<Control, KeyValuePair<SimpleButton, PageField>> strona in m_buttons.GroupBy( b => b.Key.Parent ) )
+         {
+            PagePanel panel = (PagePanel)strona.Key;
+            List<Rectangle> zajete = panel.Page.Fields.Select( f => f.ScaleRect( panel.ScaleFactor ) ).ToList();
+            foreach ( KeyValuePair<SimpleButton, PageField> b in strona )
+               PlaceButton( b.Key, b.Value, zajete );
+         }
       }
 
       private void AddButton( PagePanel panel, DocumentButton info, PageField field )
@@ -139,26 +143,25 @@ namespace Pity.Base.Forms
       }
 
       /// <summary>
-      /// Beside the field on its right, or else on its left; where both cover a field or a button
-      /// placed before (zajete), further along the row to the right past them, or else to the left.
-      /// Under 22 pixels a button shows no caption.
+      /// Beside the field on its right, or else on its left; where both cover what is taken on the
+      /// page (zajete: its fields and the buttons placed before), further along the row to the right
+      /// past them, or else to the left. Under 22 pixels a button shows no caption.
       /// </summary>
       private static void PlaceButton( SimpleButton button, PageField field, List<Rectangle> zajete )
       {
          PagePanel panel = (PagePanel)button.Parent;
          Rectangle r = field.ScaleRect( panel.ScaleFactor );
-         List<Rectangle> pola = panel.Page.Fields.Select( f => f.ScaleRect( panel.ScaleFactor ) ).Concat( zajete ).ToList();
-         bool wolne( Rectangle c ) => c.X >= 0 && c.Right < panel.ClientSize.Width && !pola.Any( p => p.IntersectsWith( c ) );
+         bool wolne( Rectangle c ) => c.X >= 0 && c.Right < panel.ClientSize.Width && !zajete.Any( p => p.IntersectsWith( c ) );
          Rectangle b = new Rectangle( r.Right + 2, r.Top - 2, button.Width, Math.Max( r.Height + 4, 22 ) );
          Rectangle lewo = new Rectangle( r.Left - b.Width - 2, b.Y, b.Width, b.Height );
          if ( !wolne( b ) && wolne( lewo ) )
             b = lewo;
          while ( !wolne( b ) && b.Right < panel.ClientSize.Width )
-            b.X = pola.First( p => p.IntersectsWith( b ) ).Right + 2;
+            b.X = zajete.First( p => p.IntersectsWith( b ) ).Right + 2;
          if ( !wolne( b ) )
          {
             for ( b = lewo; !wolne( b ) && b.X >= 0; )
-               b.X = pola.First( p => p.IntersectsWith( b ) ).Left - b.Width - 2;
+               b.X = zajete.First( p => p.IntersectsWith( b ) ).Left - b.Width - 2;
          }
          button.Bounds = b;
          zajete.Add( b );
