@@ -22,12 +22,15 @@ namespace Tests
             Type(pit, "43", "100000");
             Type(pit, "44", "30000");
             Type(pit, "47", "10000");
+            Type(pit, "328", "1000");
 
             Assert.Equal(70000M, pit["96"]);
             Assert.Equal(70000M, pit["169"]);
             Assert.Equal(Document.CalcTax(70000M), pit["202"]);
             Assert.Equal(12044M, pit["215"]);
             Assert.Equal(2044M, pit["217"]);
+            Assert.NotEqual(0M, pit["338"]);
+            Assert.Equal(-pit["339"], pit["341"]);
         }
 
         [Fact]
@@ -59,6 +62,11 @@ namespace Tests
             Assert.Equal(59000M, pit["31"]);
             Assert.Equal(11210M, pit["43"]);
             Assert.Equal(1M, pit["146"]);
+
+            Type(pit, "18", "5000");
+            Type(pit, "19", "2000");
+            Assert.Equal(3000M, pit["20"]);
+            Assert.Equal(62000M, pit["31"]);
         }
 
         [Fact]
@@ -73,6 +81,19 @@ namespace Tests
             Assert.Equal(1000M, pit["124"]);
             Type(pit, "115", "2000");
             Assert.Equal(1000M, pit["115"]);
+        }
+
+        [Fact]
+        public void Pit28TaxesTwentyPercentRevenueIn108AndKeepsTheTyped109()
+        {
+            Documents set = NewSet(DocType.PIT28);
+            Document pit = set.MainDocument;
+            Type(pit, "109", "100");
+            Type(set.AddDocument(DocType.PIT28A), "13", "10000");
+
+            Assert.Equal(2000M, pit["108"]);
+            Assert.Equal(100M, pit["109"]);
+            Assert.Equal(2100M, pit["110"]);
         }
 
         [Fact]
@@ -146,12 +167,23 @@ namespace Tests
             Assert.Equal(2M, pit["128"]);
             Assert.Equal(1M, o1["4"]);
             Assert.Equal(2M, o2["4"]);
+            Type(o2, "D1.4", "100");
+            Assert.Equal(WarningType.Warning, o2.GetMessageType("D1.1"));
 
             set.RemoveDocument(o1);
             Assert.Equal(0M, pit["99"]);
             Assert.Equal(0M, pit["109"]);
             Assert.Equal(1M, pit["128"]);
             Assert.Equal(1M, o2["4"]);
+        }
+
+        [Fact]
+        public void PitOOpensSixChildSlotsWhenMoreChildrenAreGiven()
+        {
+            Document o = NewSet(DocType.PIT_37).AddDocument(DocType.PIT_O);
+            Type(o, "38", "7");
+
+            Assert.False(o.GetField("E6.1").IsReadOnly);
         }
 
         [Fact]

@@ -95,6 +95,23 @@ namespace Tests
         }
 
         [Fact]
+        public void PagesOfTheDocumentLeftAreDisposed()
+        {
+            OppSettings.Load();
+            var form = new MainForm();
+            PagePanel panel = null;
+            form.Shown += (s, e) =>
+            {
+                panel = form.NowyZestaw(DocType.PIT_37).MainDocument.Pages[0].PagePanel;
+                form.DodajZalacznik(DocType.PIT_O, true);
+                form.Close();
+            };
+            Application.Run(form);
+
+            Assert.True(panel.IsDisposed);
+        }
+
+        [Fact]
         public void CalcTaxFollowsThe2018Scale()
         {
             Assert.Equal(-540M, Document.CalcTax(5000M));
@@ -169,6 +186,9 @@ namespace Tests
             Tick(pit, "133.2");
             Tick(pit, "132.2");
             Assert.False(pit.ToBool("132.1"));
+            Assert.Equal(WarningType.Error, pit.GetMessageType("134"));
+            Type(pit, "134", "Jan Kowalski, ul. Prosta 1, Warszawa");
+            Assert.Equal(WarningType.None, pit.GetMessageType("134"));
             Tick(pit, "132.2");
             Assert.False(pit.ToBool("132.2"));
             Assert.False(pit.ToBool("133.2"));

@@ -136,7 +136,7 @@ namespace Tests
             Type(b, "21", "7010123452");
             Click<Form>(b, "21", "gus", d => { });
 
-            Assert.Equal("Działalność związana z oprogramowaniem", b.ToString("19"));
+            Assert.Equal("SOFTWARE HOUSE SP. J.", b.ToString("19"));
             Assert.Equal("141234562", b.ToString("22"));
             Assert.Equal("ul. Prosta 10 5 00-838 WARSZAWA", b.ToString("23"));
 

@@ -48,6 +48,14 @@ namespace Pity.Base
 
          m_toolTip.RemoveAll();
          Controls.Clear();
+         if ( disposing )
+         {
+            if ( m_graphics != null )
+               m_graphics.Dispose();
+            m_toolTip.Dispose();
+            m_error.Dispose();
+         }
+         base.Dispose( disposing );
       }
 
 
@@ -236,11 +244,13 @@ namespace Pity.Base
             if ( ( oField.Attribute & Field.FieldAttribute.ReadOnly )
                == Field.FieldAttribute.ReadOnly )
             {
-               m_graphics.DrawRectangle( new Pen( Color.Gray, 1 ), rect );
+               using ( Pen pen = new Pen( Color.Gray, 1 ) )
+                  m_graphics.DrawRectangle( pen, rect );
             }
             else
             {
-               m_graphics.DrawRectangle( new Pen( Color.Red, 1f ), rect );
+               using ( Pen pen = new Pen( Color.Red, 1f ) )
+                  m_graphics.DrawRectangle( pen, rect );
             }
 
             m_page.LastRectIndex = i;
@@ -397,7 +407,8 @@ namespace Pity.Base
          base.OnPaint( e );
 
          // Paints a 10-pixel white border over the panel edge.
-         e.Graphics.DrawRectangle( new Pen( Color.White , 10 ) , ClientRectangle );
+         using ( Pen pen = new Pen( Color.White , 10 ) )
+            e.Graphics.DrawRectangle( pen , ClientRectangle );
 
          if ( m_bEditablePanel )
          {
@@ -420,13 +431,16 @@ namespace Pity.Base
             format.LineAlignment = StringAlignment.Far;
             // The manufacturer name goes centered 10 pixels above the bottom edge, on editable
             // panels only.
-            e.Graphics.DrawString( OppSettings.OppData.Manufacturer ,
-               new Font( "Arial" , 12 , GraphicsUnit.Pixel ) , Brushes.Black , ClientRectangle.Width / 2 , ClientRectangle.Height - 10 , format );
+            using ( Font font = new Font( "Arial" , 12 , GraphicsUnit.Pixel ) )
+               e.Graphics.DrawString( OppSettings.OppData.Manufacturer ,
+                  font , Brushes.Black , ClientRectangle.Width / 2 , ClientRectangle.Height - 10 , format );
+            format.Dispose();
          }
 
          if ( !m_zoomRectangle.IsEmpty )
          {
-            e.Graphics.DrawRectangle( new Pen( Color.Red , 2 ) , m_zoomRectangle );
+            using ( Pen pen = new Pen( Color.Red , 2 ) )
+               e.Graphics.DrawRectangle( pen , m_zoomRectangle );
          }
       }
 

@@ -13,6 +13,8 @@ namespace Pity.Base
       }
 
       static List<OppItem> listaOpp = new List<OppItem>();
+      // One generator for every draw: generators made in quick succession would start alike.
+      static Random rnd = new Random();
       private static void ReadOppList()
       {
          listaOpp.Clear();
@@ -31,7 +33,6 @@ namespace Pity.Base
       private static OppItem Randomize()
       {
          Int32 n = 0;
-         Random rnd = new Random();
          // An empty list makes Next return 0, and the index then throws.
          n = rnd.Next(listaOpp.Count);
 

@@ -13,6 +13,7 @@ namespace Pity.Base.Types
         /// <summary>The entity's registry data.</summary>
         public class PodmiotPelne
         {
+            public string Nazwa { get; set; }
             public string Regon { get; set; }
             public string NIP { get; set; }
             public string Ulica { get; set; }
@@ -43,6 +44,7 @@ namespace Pity.Base.Types
                 return null;
             return new PodmiotPelne()
             {
+                Nazwa = (string)wpis.Attribute("Nazwa"),
                 Regon = (string)wpis.Attribute("Regon"),
                 NIP = (string)wpis.Attribute("Nip"),
                 Ulica = (string)wpis.Attribute("Ulica"),

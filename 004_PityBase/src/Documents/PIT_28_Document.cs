@@ -302,9 +302,7 @@ namespace Pity.Base.Documents
 			doc["105"] = doc["95"] * new decimal(1, 0, 0, false, 1);
 			doc["106"] = doc["96"] * new decimal(125, 0, 0, false, 3);
 			doc["107"] = doc["97"] * new decimal(17, 0, 0, false, 2);
-			doc["109"] = doc["98"] * new decimal(2, 0, 0, false, 1);
-			// Field 108 is not computed here. It enters the sum with whatever value it already
-			// holds.
+			doc["108"] = doc["98"] * new decimal(2, 0, 0, false, 1);
 			doc["110"] = doc["101"] + doc["102"] + doc["103"] + doc["104"] + doc["105"] + doc["106"] + doc["107"] + doc["108"] + doc["109"];
 			// Field 113 is field 110 plus field 111 minus field 112.
 			doc["113"] = doc["110"] + doc["111"] - doc["112"];

@@ -28,7 +28,7 @@ namespace Pity.Base.Documents
             // satisfies at creation by ticking 9.1.
             CheckBoxesOneOrMore(pf, "9.1", "9.2", "9.3", "9.4");
             // The group check runs before the base validation of the page field.
-            base.Validate(pf);
+            base.Validate(pf, validate_main);
         }
 
         /// <summary>

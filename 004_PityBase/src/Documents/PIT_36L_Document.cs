@@ -530,7 +530,7 @@ namespace Pity.Base.Documents
 
             // Only derived positions are listed; editable inputs such as 17, 25 or 47 must not be
             // added.
-            string[] fields = new string[] { "18", "19", "20", "21", "31", "32", "41", "42", "43", "46", "51", "52", "53", "54", "55", "86", "93", "100", "107", "108", "109", "113", "114", "115" };
+            string[] fields = new string[] { "20", "21", "31", "32", "41", "42", "43", "46", "51", "52", "53", "54", "55", "86", "93", "100", "107", "108", "109", "113", "114", "115" };
             SetReadOnlyFieldAttribute(fields);
 
             // sumator

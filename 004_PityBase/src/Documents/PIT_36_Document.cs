@@ -108,13 +108,13 @@ namespace Pity.Base.Documents
         // 53 is assigned, not added, before the PIT_ZG loop adds field 13 of each taxpayer
         // schedule to it. Reversing the order would lose the PIT_ZG amounts.
         this["53"] = pdf["52"];
-        // The cast requires field 39 to hold a bool, and a null value throws. The PIT_Z amount
-        // goes to 58 when 39 is ticked and to 54 otherwise.
+        // The cast requires field 39 to hold a bool, and a null value throws. The PIT_Z income
+        // goes to 58 when 39 is ticked and to 55 otherwise, as 39a routes the spouse's.
+        this["54"] += pdf["53"];
         if (!(bool)GetField("39").Value)
-          this["54"] += pdf["53"];
+          this["55"] += pdf["54"];
         else
-          this["58"] += pdf["53"];
-        this["55"] += pdf["54"];
+          this["58"] += pdf["54"];
         this["56"] += pdf["55"];
       }
       if (mdf != null)
@@ -751,7 +751,7 @@ namespace Pity.Base.Documents
       doc["338"] = doc["215"] + doc["329"] + doc["330"] + doc["331"] + doc["336"] + doc["337"] - doc["328"];
       doc["339"] = doc["338"] - doc["327"];
       doc["340"] = doc["328"] - (doc["215"] + doc["329"] + doc["330"] + doc["331"] + doc["336"] + doc["337"]);
-      doc["341"] = doc["327"] + doc["340"] - doc["338"];
+      doc["341"] = doc["327"] + doc["340"];
 
       // PIT - OPP
       doc["416"] = SetOPPValue(doc["215"]);
@@ -1541,6 +1541,9 @@ namespace Pity.Base.Documents
       subSet.Add("107");
       subSet.Add("112");
       subSet.Add("118");
+      subSet.Add("119");
+      subSet.Add("120");
+      subSet.Add("123");
       subSet.Add("124");
       subSet.Add("125");
       subSet.Add("128");
@@ -1708,6 +1711,7 @@ namespace Pity.Base.Documents
         dlg.FieldName = field_name;
         dlg.Document = this;
         dlg.ShowDialog();
+        dlg.Dispose();
       }
       else
         base.ButtonSumatorClick(field_name);

@@ -307,6 +307,8 @@ namespace Pity.Base.Documents
                 "50",
                 "51",
                 "54",
+                "55",
+                "56",
                 "57",
                 "58",
                 "61",
@@ -639,7 +641,7 @@ namespace Pity.Base.Documents
             }
 
             // 134
-            GetField("134").Attribute = (ToBool("132.2") == false) ? Field.FieldAttribute.Normal : Field.FieldAttribute.ReadOnly;
+            GetField("134").Attribute = ToBool("132.2") ? Field.FieldAttribute.Normal : Field.FieldAttribute.ReadOnly;
             if (ToBool("132.2") && string.IsNullOrEmpty(ToString("134")))
             {
                 UpdateErrorMessage(WarningType.Error, "134", "Należy wypełnić pozycje 134");

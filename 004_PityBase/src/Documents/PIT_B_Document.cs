@@ -483,10 +483,7 @@ namespace Pity.Base.Documents
 			}
 			else if (field == "19" || field == "30" || field == "41")
 			{
-				if (pkd != null)
-				{
-					GetField(fNo.ToString()).SetValue(pkd.Nazwa);
-				}
+				GetField(fNo.ToString()).SetValue(dane_podmiotu.Nazwa);
 
 				GetField((fNo + 2).ToString()).SetValue(dane_podmiotu.NIP);
 				GetField((fNo + 3).ToString()).SetValue(dane_podmiotu.Regon);

@@ -154,12 +154,11 @@ namespace Pity.Base.Documents
 
             var currentCount = Convert.ToInt32(d.GetField("38").Value);
 
-            // Above six, the method only shows a notice and leaves every slot's attribute and
-            // value as it was.
+            // Above six, a notice is shown and the six slots of this form are opened.
             if (currentCount > 6)
             {
                 UpdateErrorMessage(WarningType.Notice, "38", "Na jednym formularzu PIT-O  możesz umieścić max 6 dzieci");
-                return;
+                currentCount = 6;
             }
 
             for (var i = 0; i < currentCount; i++)
@@ -418,11 +417,11 @@ namespace Pity.Base.Documents
             {
                 UpdateErrorMessage(WarningType.None, $"D{i}.1", "");
                 UpdateErrorMessage(WarningType.None, $"D{i}.2", "");
-                if (pitO.ToDecimal($"D{i}.4") > 0 || pitO.ToDecimal($"D{i}.5") > 0)
+                if (f.ToDecimal($"D{i}.4") > 0 || f.ToDecimal($"D{i}.5") > 0)
                 {
-                    if (pitO.GetField($"D{i}.1").IsEmpty())
+                    if (f.GetField($"D{i}.1").IsEmpty())
                         UpdateErrorMessage(WarningType.Warning, $"D{i}.1", "Wpisz dane obdarowanego");
-                    if (pitO.GetField($"D{i}.2").IsEmpty())
+                    if (f.GetField($"D{i}.2").IsEmpty())
                         UpdateErrorMessage(WarningType.Warning, $"D{i}.2", "Wpisz dane obdarowanego");
                 }
             }
