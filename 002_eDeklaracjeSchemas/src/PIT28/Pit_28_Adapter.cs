@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Pit.Types;
@@ -93,14 +94,12 @@ namespace eDeklaracje.Schemas.PIT28
                 if (num2 > decimal.Zero)
                 {
                     e.PozycjeSzczegolowe.ItemElementName = ItemChoiceType1.P_125;
-                    // Amounts here go out through the default ToString, so the current culture
-                    // decides the decimal separator.
-                    e.PozycjeSzczegolowe.Item = num2.ToString();
+                    e.PozycjeSzczegolowe.Item = num2.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
                     e.PozycjeSzczegolowe.ItemElementName = ItemChoiceType1.P_124;
-                    e.PozycjeSzczegolowe.Item = num.ToString();
+                    e.PozycjeSzczegolowe.Item = num.ToString(CultureInfo.InvariantCulture);
                 }
             }
             for (int j = 126; j <= 138; j++)

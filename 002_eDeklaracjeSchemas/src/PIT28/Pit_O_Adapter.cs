@@ -23,7 +23,7 @@ namespace eDeklaracje.Schemas.PIT28
 				DataUrodzenia = GetDate(doc.ToString("7")),
 				ImiePierwsze = doc.ToString("6"),
 				Nazwisko = doc.ToString("5"),
-				Item = doc.ToString("1")
+				Item = doc.ToString("1").Replace("-", "")
 			};
 			if (((PageNipPeselField)doc.GetField("1")).IsNip())
 			{

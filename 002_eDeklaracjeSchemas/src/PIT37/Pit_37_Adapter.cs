@@ -3,6 +3,7 @@ using Pity;
 using Pity.Base.Documents;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace eDeklaracje.Schemas.PIT37
@@ -96,11 +97,11 @@ namespace eDeklaracje.Schemas.PIT37
 			decVal = doc.ToDecimal("114");
 			decVal1 = doc.ToDecimal("115");
 			schema.PozycjeSzczegolowe.ItemElementName = ItemChoiceType.P_114;
-			schema.PozycjeSzczegolowe.Item = decVal.ToString();
+			schema.PozycjeSzczegolowe.Item = decVal.ToString(CultureInfo.InvariantCulture);
 			if (decVal1 > 0)
 			{
 				schema.PozycjeSzczegolowe.ItemElementName = ItemChoiceType.P_115;
-				schema.PozycjeSzczegolowe.Item = decVal1.ToString();
+				schema.PozycjeSzczegolowe.Item = decVal1.ToString(CultureInfo.InvariantCulture);
 			}
 
 			// Optional amounts are written only when positive, because the XML serializer emits an
