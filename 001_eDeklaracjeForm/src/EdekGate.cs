@@ -71,10 +71,9 @@ namespace eDeklaracje.Form
                     TestPobierzUpo(zestaw);
                 else
                     PobierzUpoMain(zestaw);
-                // Any status code starting with '4' leaves the set unconfirmed; every other code,
-                // including ones other than 200, marks it as sent. An empty Resultcode would throw
-                // here and be reported as a download error.
-                if (zestaw.Resultcode[0] != '4')
+                // Only status 200, which brings the UPO, marks the set as sent; a document still
+                // being processed (3xx) or refused (4xx) leaves it unconfirmed.
+                if (zestaw.Resultcode == "200")
                     AddDeklaracjaToZestaw(zestaw);
             }
             catch (Exception ex)

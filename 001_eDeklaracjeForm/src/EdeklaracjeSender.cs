@@ -59,10 +59,9 @@ namespace eDeklaracje.Form
                     // The signer works on a file, so the document goes to the temp folder under
                     // the set name; two sets with the same name share one file.
                     string file_path = Path.Combine(Path.GetTempPath(), m_documents.Zestaw.Nazwa + ".edec");
-                    StreamWriter sw = new StreamWriter(file_path);
                     UTF8Encoding encoding = new UTF8Encoding();
-                    sw.Write(encoding.GetString(document));
-                    sw.Close();
+                    using (StreamWriter sw = new StreamWriter(file_path))
+                        sw.Write(encoding.GetString(document));
                     // Short pause after closing the file before the external signer opens it.
                     Thread.Sleep(500);
                     var signer = new eSigner();
@@ -77,6 +76,10 @@ namespace eDeklaracje.Form
                     {
                         CommonDialogs.MessageBoxError(ex);
                         return false;
+                    }
+                    finally
+                    {
+                        File.Delete(file_path);
                     }
                     b64Data = signer.Base64Signed;
                 }

@@ -152,6 +152,8 @@ namespace eDeklaracje.Form
             // The current time is printed as the print date in the current culture format, not a
             // value from the UPO.
             e.Graphics.DrawString(DateTime.Now.ToString(), font_upo, Brushes.Black, new PointF(237, 1487 / 2));
+            font_upo.Dispose();
+            image.Dispose();
         }
 
         #endregion Obsługa drukowania
