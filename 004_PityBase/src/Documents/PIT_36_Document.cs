@@ -339,8 +339,8 @@ namespace Pity.Base.Documents
           pf.SetValue(val);
         }
       }
-      // Without 39, field 58 is locked and zeroed. UpdateFromChilds routes the PIT_Z amount into
-      // 54 instead of 58 in that case.
+      // Without 39, field 58 is locked and zeroed. UpdateFromChilds routes the PIT_Z income into
+      // 55 instead of 58 in that case.
       if (!ToBool("39"))
       {
         GetField("58").Attribute = Field.FieldAttribute.ReadOnly;
