@@ -80,13 +80,13 @@ namespace Pity.Base
 
 
       //Obraz strony w postaci bitmapy. 
-      //Jest wygodne przechowywaæ tu te dane
+      //Jest wygodne przechowywać tu te dane
       private Image m_image;
 
 
 
       /// <summary>
-      /// Konstruktor zwyk³ych stron formularza
+      /// Konstruktor zwykłych stron formularza
       /// </summary>
       public Page( Document doc , int number )
       {
@@ -114,7 +114,7 @@ namespace Pity.Base
       }
 
       /// <summary>
-      /// Ustawia panel do edycji strony oraz ³¹cza pola strony z odpowiednimi kontrolkami panelu
+      /// Ustawia panel do edycji strony oraz łącza pola strony z odpowiednimi kontrolkami panelu
       /// </summary>
       public void SetPagePanel( PagePanel panel )
       {
@@ -137,7 +137,7 @@ namespace Pity.Base
       }
 
       /// <summary>
-      /// Ustawia panel s³u¿¹cy do wyœwietlania
+      /// Ustawia panel służący do wyświetlania
       /// </summary>
       public void SetPagePanelPreview( PagePanel panel )
       {
@@ -145,7 +145,7 @@ namespace Pity.Base
       }
 
       /// <summary>
-      /// Zwraca panel dokumentu u¿ywany do wyœwietlania/podgl¹du
+      /// Zwraca panel dokumentu używany do wyświetlania/podglądu
       /// </summary>
       public PagePanel GetPagePanelPreview()
       {
@@ -155,7 +155,7 @@ namespace Pity.Base
 
       /// <summary>
       /// Dodaje nowe pole tekstowy na stronie
-      /// parametr r - okreœla pozycjê wzglêdem strony dokumentu (nie panku wyœwietlacza)
+      /// parametr r - określa pozycję względem strony dokumentu (nie panku wyświetlacza)
       /// </summary>
       public PageField AddTextField( string name, RectangleF r )
       {
@@ -172,7 +172,7 @@ namespace Pity.Base
 
       /// <summary>
       /// Dodaje nowe pole tekstowy na stronie
-      /// parametr r - okreœla pozycjê wzglêdem strony dokumentu (nie panku wyœwietlacza)
+      /// parametr r - określa pozycję względem strony dokumentu (nie panku wyświetlacza)
       /// </summary>
       public PageField AddTextField(string name, RectangleF r, Field.Kategoria kategoria)
       {

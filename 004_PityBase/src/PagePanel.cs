@@ -72,7 +72,7 @@ namespace Pity.Base
       public ToolTip m_toolTip;
 
       /// <summary>
-      /// Oznacza czy panel w którym wyœwietlana jest strona ma edytowaæ pola czy s¹ one tylko do odczytu
+      /// Oznacza czy panel w którym wyświetlana jest strona ma edytować pola czy są one tylko do odczytu
       /// </summary>
       private bool m_bEditablePanel;
 
@@ -82,7 +82,7 @@ namespace Pity.Base
 
 
       /// <summary>
-      /// Prostok¹t obszaru pomniejszonego na stronie Ÿród³owej
+      /// Prostokąt obszaru pomniejszonego na stronie źródłowej
       /// </summary>
       private Rectangle m_zoomRectangle;
 
@@ -102,9 +102,9 @@ namespace Pity.Base
       }
 
       /// <summary>
-      /// Konstruktor tworzy prostok¹t wyœwietlania PDFa
+      /// Konstruktor tworzy prostokąt wyświetlania PDFa
       /// </summary>
-      /// <param name="bEditable">Czy panel ma mieæ mo¿liwoœæ edycji</param>
+      /// <param name="bEditable">Czy panel ma mieć możliwość edycji</param>
       public PagePanel( bool bEditable , PDFDocument pdf_document )
       {
          this.Document = pdf_document;
@@ -160,12 +160,12 @@ namespace Pity.Base
          PageNumber = m_page.PageNumber;
 
          // Keeps the page proportion: width 800 gives height 1132.
-         Height = (int) ( (int) Width * 1.415 );
+         Height = (int) ( Width * 1.415 );
          AutoScroll = true;
 
 
          // Factor passed to every field's ScaleRect: width 580 gives 1152 / 576 = 2.0.
-         m_scaleFactor = 1152f / (float) ( Width - 4 );
+         m_scaleFactor = 1152f / ( Width - 4 );
          // Initialize can run again, so the previous Graphics is disposed. OnMouseMove uses this
          // one to draw the hover outline outside OnPaint, and the next repaint erases it.
          if ( m_graphics != null )
@@ -209,7 +209,7 @@ namespace Pity.Base
          bool bActivebox = false;
          bool bIfEdit = false;
          PageField oField = null;
-         //Sprawdzenie czy wskaŸnik znajduje sie nad pole¿m
+         //Sprawdzenie czy wskaźnik znajduje sie nad polem
          int i = 0;
          // The first field under the pointer wins. When none is hit, i ends equal to the field
          // count, which never matches LastRectIndex, so the old outline is still cleared.
@@ -283,9 +283,9 @@ namespace Pity.Base
 
 
 
-            //Sprawdzenie czy pod pozycj¹ myszy jest dowolne pole
+            //Sprawdzenie czy pod pozycją myszy jest dowolne pole
             field_index = FindField( e );
-            //Edycja pola kiedy nie znajdzie ¿adnego pola, w oszczêdnoœci jest dzia³anie poprawne
+            //Edycja pola kiedy nie znajdzie żadnego pola, w oszczędności jest działanie poprawne
             EditField( field_index, last_active_field );
          }
          catch
@@ -299,7 +299,7 @@ namespace Pity.Base
             if ( Parent.Name == "m_panelPreview" )
             {
                DocumentPanel parent = (DocumentPanel)Parent;
-               float click_ratio = (float) e.Y / (float) ClientSize.Height;
+               float click_ratio = (float) e.Y / ClientSize.Height;
 
                parent.FireDocumentThumbClick( click_ratio , m_page.PageNumber );
             }
@@ -343,7 +343,7 @@ namespace Pity.Base
 
             if ( iField != -1 )
             {
-               //Odnalezienie pola pod pozycj¹ myszy
+               //Odnalezienie pola pod pozycją myszy
                PageField field = m_page.GetField( iField );
                //Zainicjowanie edycji pola
                field.EditField( m_scaleFactor );
@@ -382,15 +382,15 @@ namespace Pity.Base
       internal int FindField( MouseEventArgs e )
       {
          int i = -1;
-         //Sprawdzenie czy wskaŸnik znajduje sie nad pole¿m
+         //Sprawdzenie czy wskaźnik znajduje sie nad polem
          for ( int j = 0; j < m_page.GetFieldCount(); j++ )
          {
             Rectangle rect = m_page.GetField( j ).ScaleRect( m_scaleFactor );
-            //odrobinê zwiêkszam prostok¹t
+            //odrobinę zwiększam prostokąt
             rect.Inflate( 1 , 1 );
             if ( rect.Contains( e.Location ) )
             {
-               //Mo¿liwa edycja w r¿eczywistoœci
+               //Możliwa edycja w rzeczywistości
                if ( !m_bEditablePanel )
                   break;
 

@@ -27,12 +27,10 @@ namespace Pity.Base
          string fileName = docType.ToString();
 
 
-         string fileAnswer = fileName + ".xml";
+         string helpFileName = fileName + ".xml";
 
-         string objHelpFile = string.Empty;
-
-         objHelpFile = System.IO.Path.Combine(Variables.APP_PATH, "Hlp");
-         objHelpFile = System.IO.Path.Combine(objHelpFile, fileAnswer);
+         string objHelpFile = System.IO.Path.Combine(Variables.APP_PATH, "Hlp");
+         objHelpFile = System.IO.Path.Combine(objHelpFile, helpFileName);
 
          if (!System.IO.File.Exists (objHelpFile))
             return string.Empty;
@@ -45,15 +43,11 @@ namespace Pity.Base
          {
             objXmlDocument.Load(objHelpFile);
 
-            XmlNode ojbXmlNode = objXmlDocument.SelectSingleNode(fileName + "//" + fieldName);
-            if (ojbXmlNode.Attributes["GoTo"].InnerText != string.Empty)
-               ojbXmlNode = objXmlDocument.SelectSingleNode(fileName + "//" + ojbXmlNode.Attributes["GoTo"].InnerText);
+            XmlNode objXmlNode = objXmlDocument.SelectSingleNode(fileName + "//" + fieldName);
+            if (objXmlNode.Attributes["GoTo"].InnerText != string.Empty)
+               objXmlNode = objXmlDocument.SelectSingleNode(fileName + "//" + objXmlNode.Attributes["GoTo"].InnerText);
 
-            strHelpText = ojbXmlNode.InnerText;
-
-            objXmlDocument = null;
-            ojbXmlNode = null;
-
+            strHelpText = objXmlNode.InnerText;
 
          }
          catch (Exception)
