@@ -239,12 +239,12 @@ namespace eDeklaracje.Schemas.PIT28
                     // from every child document.
                     e.Zalaczniki.Zalacznik_PIT_O = Pit_O_Adapter.GetZalacznik_PIT_O(childDocuments);
                 }
-                childDocuments = doc.GetChildDocuments(DocType.PIT_28A);
+                childDocuments = doc.GetChildDocuments(DocType.PIT28A);
                 if (childDocuments.Count > 0)
                 {
                     e.Zalaczniki.Zalacznik_PIT28_A = Pit_28a_Adapter.GetZalacznik_PIT28_A(childDocuments[0]);
                 }
-                childDocuments = doc.GetChildDocuments(DocType.PIT_28B);
+                childDocuments = doc.GetChildDocuments(DocType.PIT28B);
                 // PIT-28B can repeat, so one annex is produced per child document, in the order
                 // the children are returned.
                 List<Zalacznik_PIT28_B> list3 = new List<Zalacznik_PIT28_B>();

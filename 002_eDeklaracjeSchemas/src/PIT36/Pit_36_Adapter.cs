@@ -342,8 +342,7 @@ namespace eDeklaracje.Schemas.PIT36 {
                     d.Zalaczniki.Zalacznik_PIT_B = list_B.ToArray();
                 }
 
-                // Child documents of type PIT_ZG_B are mapped to the PIT/ZG schedule.
-                childs = doc.GetChildDocuments(Pit.Types.DocType.PIT_ZG_B);
+                childs = doc.GetChildDocuments(Pit.Types.DocType.PIT_ZG);
                 var list_ZG = new List<Zalacznik_PIT_ZG>();
                 foreach (var child in childs) {
                     var item = Pit_ZG_Adapter.GetZalacznik_PIT_ZG(child);

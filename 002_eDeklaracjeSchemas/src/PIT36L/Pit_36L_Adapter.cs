@@ -218,7 +218,7 @@ namespace eDeklaracje.Schemas.PIT36L
                     deklaracja.Zalaczniki.Zalacznik_PIT_BR = pitBR;
                 }
 
-                docs = doc.GetChildDocuments(Pit.Types.DocType.DS);
+                docs = doc.GetChildDocuments(Pit.Types.DocType.PIT_DS);
                 if (docs.Count > 0)
                 {
                     var pitBR = Pit_DS_Adapter.GetZalacznik_PIT_DS(docs[0]);

@@ -200,7 +200,7 @@ namespace eDeklaracje.Schemas.PIT36S
 
 				// Every PIT-B and PIT-ZG child becomes its own attachment. For PIT-Z and PIT-BR,
 				// only the first child built is kept.
-				List<Document> dl = doc.GetChildDocuments(Pit.Types.DocType.PitB);
+				List<Document> dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_B);
 				List<Zalacznik_PIT_B> l1 = new List<Zalacznik_PIT_B>();
 
 				foreach (var document in dl)
@@ -212,7 +212,7 @@ namespace eDeklaracje.Schemas.PIT36S
 				if (l1.Count > 0)
 					deklaracja.Zalaczniki.Zalacznik_PIT_B = l1.ToArray();
 
-				dl = doc.GetChildDocuments(Pit.Types.DocType.PitZG);
+				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_ZG);
 				List<Zalacznik_PIT_ZG> l2 = new List<Zalacznik_PIT_ZG>();
 				foreach (var document in dl)
 				{
@@ -223,7 +223,7 @@ namespace eDeklaracje.Schemas.PIT36S
 				if (l2.Count > 0)
 					deklaracja.Zalaczniki.Zalacznik_PIT_ZG = l2.ToArray();
 
-				dl = doc.GetChildDocuments(Pit.Types.DocType.PitZ);
+				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_Z);
 				List<Zalacznik_PIT_Z> l3 = new List<Zalacznik_PIT_Z>();
 				foreach (var document in dl)
 				{
@@ -236,13 +236,13 @@ namespace eDeklaracje.Schemas.PIT36S
 
 				// All PIT-O children are passed together because that adapter sums some amounts
 				// across all of them.
-				dl = doc.GetChildDocuments(Pit.Types.DocType.PitO);
+				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_O);
 				if (dl.Count > 0)
 				{
 					deklaracja.Zalaczniki.Zalacznik_PIT_O = Pit_O_Adapter.GetZalacznik_PIT_O(dl);
 				}
 
-				dl = doc.GetChildDocuments(Pit.Types.DocType.PitBR);
+				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_BR);
 
 				List<Zalacznik_PIT_BR> l4 = new List<Zalacznik_PIT_BR>();
 				foreach (var d in dl)

@@ -41,7 +41,7 @@ namespace Pity.Base.Documents
 			this["53"] = 0;
 			this["54"] = 0;
 			this["55"] = 0;
-            List<Document> childs = GetChildDocuments(DocType.PIT28ABINFO);
+            List<Document> childs = GetChildDocuments(DocType.PIT28A);
             foreach (Document doc in childs)
             {
 				// These fields are overwritten rather than added, so the last attachment in the
@@ -65,7 +65,6 @@ namespace Pity.Base.Documents
 				this["55"] = this["55"] + doc["24"];
 			}
 
-			childs = null;
 			childs = GetChildDocuments(DocType.PIT28B);
 			foreach (Document doc2 in childs)
 			{
@@ -121,65 +120,64 @@ namespace Pity.Base.Documents
 			doc["46"] = doc["25"] + doc["32"];
 			doc["47"] = doc["39"] + doc["40"] + doc["41"] + doc["42"] + doc["43"] + doc["44"] + doc["45"] + doc["46"];
 			doc["56"] = doc["48"] + doc["49"] + doc["50"] + doc["51"] + doc["52"] + doc["53"] + doc["54"] + doc["55"];
-			decimal num = doc["47"] + doc["56"];
-			decimal value = new decimal(100);
-			if (num > 0)
+			decimal totalRevenue = doc["47"] + doc["56"];
+			if (totalRevenue > 0)
 			{
-				// Each share is the revenue's percentage of all revenue, num = field 47 + field
-				// 56. For example, field 39 = 3000 and field 48 = 1000 give num = 4000, field 57 =
-				// 75 and field 65 = 25. When num is zero the shares keep their earlier values, so
-				// there is no division by zero.
-				doc["57"] = doc["39"] * value / num;
-				doc["58"] = doc["40"] * value / num;
-				doc["59"] = doc["41"] * value / num;
-				doc["60"] = doc["42"] * value / num;
-				doc["61"] = doc["43"] * value / num;
-				doc["62"] = doc["44"] * value / num;
-				doc["63"] = doc["45"] * value / num;
-				doc["64"] = doc["46"] * value / num;
-				doc["65"] = doc["48"] * value / num;
-				doc["66"] = doc["49"] * value / num;
-				doc["67"] = doc["50"] * value / num;
-				doc["68"] = doc["51"] * value / num;
-				doc["69"] = doc["52"] * value / num;
-				doc["70"] = doc["53"] * value / num;
-				doc["71"] = doc["54"] * value / num;
-				doc["72"] = doc["55"] * value / num;
+				// Each share is the revenue's percentage of all revenue, totalRevenue = field 47 +
+				// field 56. For example, field 39 = 3000 and field 48 = 1000 give totalRevenue =
+				// 4000, field 57 = 75 and field 65 = 25. When totalRevenue is zero the shares keep
+				// their earlier values, so there is no division by zero.
+				doc["57"] = doc["39"] * 100M / totalRevenue;
+				doc["58"] = doc["40"] * 100M / totalRevenue;
+				doc["59"] = doc["41"] * 100M / totalRevenue;
+				doc["60"] = doc["42"] * 100M / totalRevenue;
+				doc["61"] = doc["43"] * 100M / totalRevenue;
+				doc["62"] = doc["44"] * 100M / totalRevenue;
+				doc["63"] = doc["45"] * 100M / totalRevenue;
+				doc["64"] = doc["46"] * 100M / totalRevenue;
+				doc["65"] = doc["48"] * 100M / totalRevenue;
+				doc["66"] = doc["49"] * 100M / totalRevenue;
+				doc["67"] = doc["50"] * 100M / totalRevenue;
+				doc["68"] = doc["51"] * 100M / totalRevenue;
+				doc["69"] = doc["52"] * 100M / totalRevenue;
+				doc["70"] = doc["53"] * 100M / totalRevenue;
+				doc["71"] = doc["54"] * 100M / totalRevenue;
+				doc["72"] = doc["55"] * 100M / totalRevenue;
 			}
 			// The shares in fields 57..72 must add up to exactly 100. If the stored values are
 			// rounded, the sum can drift: three shares of 33.33 total 99.99.
-			decimal tmp = new decimal(0);
+			decimal shareSum = 0M;
 			for (int fieldID = 57; fieldID <= 72; fieldID++)
 			{
-				tmp += this.ToDecimal(this.GetField(fieldID.ToString()).Value);
+				shareSum += this.ToDecimal(this.GetField(fieldID.ToString()).Value);
 			}
-			if (tmp != new decimal(100))
+			if (shareSum != 100M)
 			{
-				// The whole difference goes onto the first positive share. With 99.99, tmp2 =
-				// -0.01 and the first 33.33 becomes 33.34. Zero shares are skipped, so no revenue
-				// type that has no revenue gets a share.
-				decimal tmp2 = tmp - new decimal(100);
+				// The whole difference goes onto the first positive share. With 99.99,
+				// shareExcess = -0.01 and the first 33.33 becomes 33.34. Zero shares are skipped,
+				// so no revenue type that has no revenue gets a share.
+				decimal shareExcess = shareSum - 100M;
 				for (int fieldID = 57; fieldID <= 72; fieldID++)
 				{
-					decimal value2 = this.ToDecimal(this.GetField(fieldID.ToString()).Value);
-					if (value2 > 0)
+					decimal share = this.ToDecimal(this.GetField(fieldID.ToString()).Value);
+					if (share > 0)
 					{
-						GetField(fieldID.ToString()).SetValue(value2 - tmp2);
+						GetField(fieldID.ToString()).SetValue(share - shareExcess);
 						break;
 					}
 				}
 			}
 			// The deductions in fields 73, 74 and 76 are only capped when their sum exceeds total
-			// revenue. Each of 73 and 74 is then capped on its own at num, not together.
-			if (doc["73"] + doc["74"] + doc["76"] > num)
+			// revenue. Each of 73 and 74 is then capped on its own at totalRevenue, not together.
+			if (doc["73"] + doc["74"] + doc["76"] > totalRevenue)
 			{
-				if (doc["74"] > num)
+				if (doc["74"] > totalRevenue)
 				{
-					doc["74"] = num;
+					doc["74"] = totalRevenue;
 				}
-				if (doc["73"] > num)
+				if (doc["73"] > totalRevenue)
 				{
-					doc["73"] = num;
+					doc["73"] = totalRevenue;
 				}
 			}
 			// Field 75 is a part of field 74, so it can never exceed it. This check runs after 74
@@ -190,7 +188,7 @@ namespace Pity.Base.Documents
 				doc["75"] = doc["74"];
 			}
 			// The base after deductions is total revenue minus fields 73, 74 and 76. It can go
-			// negative when 76 pushes the sum past num.
+			// negative when 76 pushes the sum past totalRevenue.
 			doc["77"] = doc["47"] + doc["56"] - (doc["73"] + doc["74"] + doc["76"]);
 			// Field 78 is capped at what remains in 77, and field 80 is capped at what remains in
 			// 79. This keeps 79 from going below zero through these two fields.
@@ -207,61 +205,59 @@ namespace Pity.Base.Documents
 			// Field 81 is the total of all deductions. It is split across the revenue types in
 			// proportion to their shares.
 			doc["81"] = doc["73"] + doc["74"] + doc["76"] + doc["78"] + doc["80"];
-			// 0.01 turns a percentage share into a fraction.
-			value = new decimal(1, 0, 0, false, 2);
-			// Each revenue type's portion of the deductions is field 81 times its share, capped at
-			// that revenue. For example, 81 = 400 and 57 = 75 give 300. The cap is field 39.
-			doc["82"] = doc["81"] * value * doc["57"];
+			// Each revenue type's portion of the deductions is field 81 times its share (0.01 turns
+			// a percentage into a fraction), capped at that revenue. For example, 81 = 400 and 57 = 75 give 300. The cap is field 39.
+			doc["82"] = doc["81"] * 0.01M * doc["57"];
 			if (doc["82"] > doc["39"])
 			{
 				doc["82"] = doc["39"];
 			}
-			doc["83"] = doc["81"] * value * doc["58"];
+			doc["83"] = doc["81"] * 0.01M * doc["58"];
 			if (doc["83"] > doc["40"])
 			{
 				doc["83"] = doc["40"];
 			}
-			doc["84"] = doc["81"] * value * doc["59"];
+			doc["84"] = doc["81"] * 0.01M * doc["59"];
 			if (doc["84"] > doc["41"])
 			{
 				doc["84"] = doc["41"];
 			}
-			doc["85"] = doc["81"] * value * doc["60"];
+			doc["85"] = doc["81"] * 0.01M * doc["60"];
 			if (doc["85"] > doc["42"])
 			{
 				doc["85"] = doc["42"];
 			}
-			doc["86"] = doc["81"] * value * doc["61"];
+			doc["86"] = doc["81"] * 0.01M * doc["61"];
 			if (doc["86"] > doc["43"])
 			{
 				doc["86"] = doc["43"];
 			}
-			doc["87"] = doc["81"] * value * doc["62"];
+			doc["87"] = doc["81"] * 0.01M * doc["62"];
 			if (doc["87"] > doc["44"])
 			{
 				doc["87"] = doc["44"];
 			}
-			doc["88"] = doc["81"] * value * doc["63"];
+			doc["88"] = doc["81"] * 0.01M * doc["63"];
 			if (doc["88"] > doc["45"])
 			{
 				doc["88"] = doc["45"];
 			}
-			doc["89"] = doc["81"] * value * doc["64"];
+			doc["89"] = doc["81"] * 0.01M * doc["64"];
 			if (doc["89"] > doc["46"])
 			{
 				doc["89"] = doc["46"];
 			}
 			// These are the deduction portions for the revenues in fields 48..55. Their sum goes
 			// to field 90. The per-type values are reused below to work out the net revenue.
-			decimal num2 = doc["65"] * value * doc["81"];
-			decimal num3 = doc["66"] * value * doc["81"];
-			decimal num4 = doc["67"] * value * doc["81"];
-			decimal num5 = doc["68"] * value * doc["81"];
-			decimal num6 = doc["69"] * value * doc["81"];
-			decimal num7 = doc["70"] * value * doc["81"];
-			decimal num8 = doc["71"] * value * doc["81"];
-			decimal num9 = doc["72"] * value * doc["81"];
-			doc["90"] = num2 + num3 + num4 + num5 + num6 + num7 + num8 + num9;
+			decimal amount48 = doc["65"] * 0.01M * doc["81"];
+			decimal amount49 = doc["66"] * 0.01M * doc["81"];
+			decimal amount50 = doc["67"] * 0.01M * doc["81"];
+			decimal amount51 = doc["68"] * 0.01M * doc["81"];
+			decimal amount52 = doc["69"] * 0.01M * doc["81"];
+			decimal amount53 = doc["70"] * 0.01M * doc["81"];
+			decimal amount54 = doc["71"] * 0.01M * doc["81"];
+			decimal amount55 = doc["72"] * 0.01M * doc["81"];
+			doc["90"] = amount48 + amount49 + amount50 + amount51 + amount52 + amount53 + amount54 + amount55;
 			// Net revenue per type is the revenue minus its capped deduction portion.
 			doc["91"] = doc["39"] - doc["82"];
 			doc["92"] = doc["40"] - doc["83"];
@@ -274,35 +270,35 @@ namespace Pity.Base.Documents
 			// Convert.ToInt32 rounds to the nearest whole number, and a midpoint goes to the even
 			// number, so 10.5 becomes 10. It throws OverflowException when the value is outside
 			// the int range.
-			num2 = doc["48"] - num2;
-			num2 = Convert.ToInt32(num2);
-			num3 = doc["49"] - num3;
-			num3 = Convert.ToInt32(num3);
-			num4 = doc["50"] - num4;
-			num4 = Convert.ToInt32(num4);
-			num5 = doc["51"] - num5;
-			num5 = Convert.ToInt32(num5);
-			num6 = doc["52"] - num6;
-			num6 = Convert.ToInt32(num6);
-			num7 = doc["53"] - num7;
-			num7 = Convert.ToInt32(num7);
-			num8 = doc["54"] - num8;
-			num8 = Convert.ToInt32(num8);
-			num9 = doc["55"] - num9;
-			num9 = Convert.ToInt32(num9);
+			amount48 = doc["48"] - amount48;
+			amount48 = Convert.ToInt32(amount48);
+			amount49 = doc["49"] - amount49;
+			amount49 = Convert.ToInt32(amount49);
+			amount50 = doc["50"] - amount50;
+			amount50 = Convert.ToInt32(amount50);
+			amount51 = doc["51"] - amount51;
+			amount51 = Convert.ToInt32(amount51);
+			amount52 = doc["52"] - amount52;
+			amount52 = Convert.ToInt32(amount52);
+			amount53 = doc["53"] - amount53;
+			amount53 = Convert.ToInt32(amount53);
+			amount54 = doc["54"] - amount54;
+			amount54 = Convert.ToInt32(amount54);
+			amount55 = doc["55"] - amount55;
+			amount55 = Convert.ToInt32(amount55);
 			// Field 99 collects the rounded net revenues for fields 48..55 as one amount.
-			doc["99"] = num2 + num3 + num4 + num5 + num6 + num7 + num8 + num9;
+			doc["99"] = amount48 + amount49 + amount50 + amount51 + amount52 + amount53 + amount54 + amount55;
 			doc["100"] = doc["91"] + doc["92"] + doc["93"] + doc["94"] + doc["95"] + doc["96"] + doc["97"] + doc["98"] + doc["99"];
 			// Each net revenue is taxed at its own rate: 2%, 3%, 5.5%, 8.5%, 10%, 12.5%, 17% and
 			// 20%. For example, 10000 in field 91 gives 200 in field 101.
-			doc["101"] = doc["91"] * new decimal(2, 0, 0, false, 2);
-			doc["102"] = doc["92"] * new decimal(3, 0, 0, false, 2);
-			doc["103"] = doc["93"] * new decimal(55, 0, 0, false, 3);
-			doc["104"] = doc["94"] * new decimal(85, 0, 0, false, 3);
-			doc["105"] = doc["95"] * new decimal(1, 0, 0, false, 1);
-			doc["106"] = doc["96"] * new decimal(125, 0, 0, false, 3);
-			doc["107"] = doc["97"] * new decimal(17, 0, 0, false, 2);
-			doc["108"] = doc["98"] * new decimal(2, 0, 0, false, 1);
+			doc["101"] = doc["91"] * 0.02M;
+			doc["102"] = doc["92"] * 0.03M;
+			doc["103"] = doc["93"] * 0.055M;
+			doc["104"] = doc["94"] * 0.085M;
+			doc["105"] = doc["95"] * 0.1M;
+			doc["106"] = doc["96"] * 0.125M;
+			doc["107"] = doc["97"] * 0.17M;
+			doc["108"] = doc["98"] * 0.2M;
 			doc["110"] = doc["101"] + doc["102"] + doc["103"] + doc["104"] + doc["105"] + doc["106"] + doc["107"] + doc["108"] + doc["109"];
 			// Field 113 is field 110 plus field 111 minus field 112.
 			doc["113"] = doc["110"] + doc["111"] - doc["112"];
@@ -363,10 +359,10 @@ namespace Pity.Base.Documents
             CheckBoxesOneOrNothing(pf, "150.1", "150.2", "150.3");
 
 			// These fields hold the number of attached forms of each type.
-			SetFieldChildCount(DocType.PITO, "144");
+			SetFieldChildCount(DocType.PIT_O, "144");
 			SetFieldChildCount(DocType.OPPKO, "145");
 			SetFieldChildCount(DocType.PIT28A, "146");
-			SetFieldChildCount(DocType.PIT28ABINFO, "147");
+			SetFieldChildCount(DocType.PIT28A, "147");
 			SetFieldChildCount(DocType.PIT28B, "148");
 
 			// The base validation runs last, so it sees every value computed above.
@@ -631,16 +627,14 @@ namespace Pity.Base.Documents
 
             rowA = 1009;
 
-            // The format string holds no placeholder, so these IDs are always "122.1" to "122.3".
-            // pID is still advanced.
-            pf = page.AddCheckedField(string.Format("122.1", pID++), new RectangleF(227, rowA, 15, 15));
-            pf = page.AddCheckedField(string.Format("122.2", pID++), new RectangleF(551, rowA, 15, 15));
-            pf = page.AddCheckedField(string.Format("122.3", pID++), new RectangleF(900, rowA, 15, 15));
+            pf = page.AddCheckedField("122.1", new RectangleF(227, rowA, 15, 15));
+            pf = page.AddCheckedField("122.2", new RectangleF(551, rowA, 15, 15));
+            pf = page.AddCheckedField("122.3", new RectangleF(900, rowA, 15, 15));
             // The third option is checked by default. Validate keeps only one of the three.
             pf.SetValue(true);
             rowA = 1109;
-            // pID is set back to 123 so the fields that follow line up with the numbers used in
-            // Validate, however far the checkbox lines advanced it.
+            // pID is set to 123 so the fields that follow line up with the numbers used in
+            // Validate.
             pID = 123;
             pf = page.AddShortCurrencyField(string.Format("{0}", pID++), new RectangleF(col, rowA, wKwota2, 26));
             rowA += rowStep - 3;
@@ -713,12 +707,12 @@ namespace Pity.Base.Documents
             pf = page.AddNumberField(string.Format("{0}", pID++), new RectangleF(495, rowA, wKwota, 26));
             pf.Attribute = PageField.FieldAttribute.ReadOnly;
             rowA += 8;
-            pf = page.AddCheckedField(string.Format("149.1"), new RectangleF((float)719, (float)rowA, (float)15, (float)15));
-            pf = page.AddCheckedField(string.Format("149.2"), new RectangleF((float)859, (float)rowA, (float)15, (float)15));
+            pf = page.AddCheckedField("149.1", new RectangleF(719, rowA, 15, 15));
+            pf = page.AddCheckedField("149.2", new RectangleF(859, rowA, 15, 15));
             rowA += 72;
-            pf = page.AddCheckedField(string.Format("150.1", pID++), new RectangleF(136, rowA, 15, 15));
-            pf = page.AddCheckedField(string.Format("150.2", pID++), new RectangleF(241, rowA, 15, 15));
-            pf = page.AddCheckedField(string.Format("150.3", pID++), new RectangleF(345, rowA, 15, 15));
+            pf = page.AddCheckedField("150.1", new RectangleF(136, rowA, 15, 15));
+            pf = page.AddCheckedField("150.2", new RectangleF(241, rowA, 15, 15));
+            pf = page.AddCheckedField("150.3", new RectangleF(345, rowA, 15, 15));
             rowA -= 15;
             pf = page.AddTextField("151", new RectangleF(474, rowA, 590, 40));
             rowA += 58;

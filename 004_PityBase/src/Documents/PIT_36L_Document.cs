@@ -94,9 +94,9 @@ namespace Pity.Base.Documents
             this["14"] = 0m;
             this["15"] = 0m;
             this["16"] = 0m;
-            foreach (Document doc in GetChildDocuments(DocType.ZRK_28))
+            foreach (Document doc in GetChildDocuments(DocType.PIT_B))
             {
-                // Each ZRK_28 attachment supplies its items 52 to 55 to items 13 to 16 on this
+                // Each PIT/B attachment supplies its items 52 to 55 to items 13 to 16 on this
                 // form.
                 this["13"] = this["13"] + doc["52"];
                 this["14"] = this["14"] + doc["53"];
@@ -118,7 +118,7 @@ namespace Pity.Base.Documents
             // obliczamy 42
             decimal l42 = 0m;
             // Item 15 is worked out again from 13 and 14 after both loops, so the summed value
-            // from ZRK_28 item 54 is replaced.
+            // from PIT/B item 54 is replaced.
             this["15"] = this["13"] - this["14"];
             // The test this["31"] != 0 prevents division by zero. Example: 40 = 1000, doc40 = 300,
             // 31 = 2000 gives 1000 * 300 / 2000 = 150.
@@ -173,9 +173,9 @@ namespace Pity.Base.Documents
             // oblicz poz31
             doc["31"] = doc["15"] + doc["20"] - doc["23"] - doc["25"] - doc["26"] - doc["27"] - doc["29"] - doc["30"];
             // Oblicz poz 32
-            if (GetChildCount(DocType.PIT_BZP) > 0)
+            if (GetChildCount(DocType.PIT_BR) > 0)
             {
-                Document d = GetChildDocuments(DocType.PIT_BZP)[0];
+                Document d = GetChildDocuments(DocType.PIT_BR)[0];
                 doc["32"] = d.ToDecimal("43");
             }
             // ogranicz poz 33
@@ -242,10 +242,10 @@ namespace Pity.Base.Documents
             ValidateOpp();
 
             // Załaczniki
-            SetFieldChildCount(DocType.ZRK_28, "146");
+            SetFieldChildCount(DocType.PIT_B, "146");
             SetFieldChildCount(DocType.ZRK_29_M, "147");
             SetFieldChildCount(DocType.KZD_44, "148");
-            SetFieldChildCount(DocType.PIT_BZP, "149");
+            SetFieldChildCount(DocType.PIT_BR, "149");
             SetFieldChildCount(DocType.PIT_BZS_ZP, "150");
 
             // The base validation runs last, after every derived amount has been set.

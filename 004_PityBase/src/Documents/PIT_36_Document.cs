@@ -34,7 +34,7 @@ namespace Pity.Base.Documents
         field = GetField("42_1");
         if (field.IsEmpty())
         {
-          UpdateErrorMessage(WarningType.Error1, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 40");
+          UpdateErrorMessage(WarningType.Error, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 40");
         }
       }
       if (ToBool("40a"))
@@ -42,7 +42,7 @@ namespace Pity.Base.Documents
         field = GetField("42_2");
         if (field.IsEmpty())
         {
-          UpdateErrorMessage(WarningType.Error1, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 40a");
+          UpdateErrorMessage(WarningType.Error, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 40a");
         }
       }
       if (ToBool("41b"))
@@ -50,18 +50,18 @@ namespace Pity.Base.Documents
         field = GetField("42_3");
         if (field.IsEmpty())
         {
-          UpdateErrorMessage(WarningType.Error1, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 41b");
+          UpdateErrorMessage(WarningType.Error, field.Name, "Podaj rok lub nie zaznaczaj kwadratu w pozycji 41b");
         }
       }
       // 161 is reset to no message before being checked again. A message appears only when 162 or
       // 163 is positive and 161 is empty.
-      UpdateErrorMessage(WarningType.Empty, "161", "");
+      UpdateErrorMessage(WarningType.None, "161", "");
       if (ToDecimal("162") > 0 || ToDecimal("163") > 0)
       {
         field = GetField("161");
         if (field.IsEmpty())
         {
-          UpdateErrorMessage(WarningType.Error1, field.Name, "Należy wymienić źródla strat z lat ubiegłych");
+          UpdateErrorMessage(WarningType.Error, field.Name, "Należy wymienić źródla strat z lat ubiegłych");
         }
       }
 
@@ -71,7 +71,7 @@ namespace Pity.Base.Documents
         field = GetField("435");
         if (field.IsEmpty())
         {
-          UpdateErrorMessage(WarningType.Error1, field.Name, "Należy wypełnić pozycję 435");
+          UpdateErrorMessage(WarningType.Error, field.Name, "Należy wypełnić pozycję 435");
         }
       }
 
@@ -493,22 +493,22 @@ namespace Pity.Base.Documents
       // until the next Validate call.
       if (ToDecimal("49") > 42764)
       {
-        UpdateErrorMessage(WarningType.Warning1, "49", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "49", "Ograniczono kwotę.");
         doc["49"] = 42764.00M;
       }
       if (ToDecimal("80") > 42764)
       {
-        UpdateErrorMessage(WarningType.Warning1, "80", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "80", "Ograniczono kwotę.");
         doc["80"] = 42764.00M;
       }
       if (ToDecimal("104") > 42764)
       {
-        UpdateErrorMessage(WarningType.Warning1, "104", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "104", "Ograniczono kwotę.");
         doc["104"] = 42764.00M;
       }
       if (ToDecimal("135") > 42764)
       {
-        UpdateErrorMessage(WarningType.Warning1, "135", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "135", "Ograniczono kwotę.");
         doc["135"] = 42764.00M;
       }
 
@@ -517,14 +517,14 @@ namespace Pity.Base.Documents
       decimal sum = ToDecimal("96") + ToDecimal("153") - ToDecimal("157") - ToDecimal("162");
       if (ToDecimal("165") > sum)
       {
-        UpdateErrorMessage(WarningType.Warning1, "165", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "165", "Ograniczono kwotę.");
         GetField("165").SetValue(sum);
       }
 
       sum = doc["151"] + doc["154"] - doc["158"] - doc["163"];
       if (doc["166"] > sum)
       {
-        UpdateErrorMessage(WarningType.Warning1, "166", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "166", "Ograniczono kwotę.");
         doc["166"] = sum;
       }
 
@@ -532,12 +532,12 @@ namespace Pity.Base.Documents
       // matters.
       if (doc["167"] > doc["165"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "167", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "167", "Ograniczono kwotę.");
         doc["167"] = doc["165"];
       }
       if (doc["168"] > doc["166"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "168", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "168", "Ograniczono kwotę.");
         doc["168"] = doc["166"];
       } 
       
@@ -548,23 +548,23 @@ namespace Pity.Base.Documents
       doc["170"] = doc["151"] + doc["154"] - doc["158"] - doc["160"] - doc["163"] - doc["166"];
       if (doc["171"] > doc["169"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "171", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "171", "Ograniczono kwotę.");
         doc["171"] = doc["169"] ;
       }
       if (doc["172"] > doc["170"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "172", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "172", "Ograniczono kwotę.");
         doc["172"] = doc["170"] ;
       }
       // The cap for 175 is what remains of 169 after 171, so 171 must be capped first.
       if (doc["175"] > doc["169"] - doc["171"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "175", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "175", "Ograniczono kwotę.");
         doc["175"] = doc["169"] - doc["171"];
       }
       if (doc["176"] > doc["170"] - doc["172"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "176", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "176", "Ograniczono kwotę.");
         doc["176"] = doc["170"] - doc["172"] ;
       }
       // 177 and 178 are the part of 173 and 174 left after 175 and 176, and may be negative.
@@ -574,7 +574,7 @@ namespace Pity.Base.Documents
       doc["182"] = doc["169"] + doc["170"] - doc["171"] - doc["172"] - doc["175"] - doc["176"] - doc["179"] - doc["180"] - doc["181"];
       if (doc["183"] > doc["182"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "183", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "183", "Ograniczono kwotę.");
         doc["183"] = doc["182"] ;
       }
       doc["198"] = doc["182"] - doc["183"] - doc["184"] - doc["185"] + doc["188"] + doc["189"];
@@ -636,25 +636,25 @@ namespace Pity.Base.Documents
         {
           doc["208"] = 0.0M;
           doc["207"] = doc["206"];
-          UpdateErrorMessage(WarningType.Warning1, "207", "Ograniczono kwotę.");
-          UpdateErrorMessage(WarningType.Warning1, "208", "Ograniczono kwotę.");
+          UpdateErrorMessage(WarningType.Warning, "207", "Ograniczono kwotę.");
+          UpdateErrorMessage(WarningType.Warning, "208", "Ograniczono kwotę.");
         }
         else
         {
           doc["208"] = doc["206"] - doc["207"];
-          UpdateErrorMessage(WarningType.Warning1, "208", "Ograniczono kwotę.");
+          UpdateErrorMessage(WarningType.Warning, "208", "Ograniczono kwotę.");
         }
       }
 
       if (doc["209"] > doc["207"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "209", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "209", "Ograniczono kwotę.");
         doc["209"] = doc["207"] ;
       }
 
       if (doc["210"] > doc["208"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "210", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "210", "Ograniczono kwotę.");
         doc["210"] = doc["208"];
       }
       decimal sum_211_212 = doc["211"] + doc["212"];
@@ -663,8 +663,8 @@ namespace Pity.Base.Documents
       // negative.
       if (sum_211_212 > tax_after_deduction)
       {
-        UpdateErrorMessage(WarningType.Error1, "211", "Suma kwot 211 i 212 przekracza kwotę 206 - 207 - 208.");
-        UpdateErrorMessage(WarningType.Error1, "212", "Suma kwot 211 i 212 przekracza kwotę 206 - 207 - 208.");
+        UpdateErrorMessage(WarningType.Error, "211", "Suma kwot 211 i 212 przekracza kwotę 206 - 207 - 208.");
+        UpdateErrorMessage(WarningType.Error, "212", "Suma kwot 211 i 212 przekracza kwotę 206 - 207 - 208.");
       }
 
       doc["213"] = doc["206"] - doc["207"] - doc["208"] - doc["211"] - doc["212"];
@@ -738,12 +738,12 @@ namespace Pity.Base.Documents
       doc["329"] = doc["256"] + doc["308"] - doc["215"];
       if (doc["334"] > doc["332"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "334", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "334", "Ograniczono kwotę.");
         doc["334"] = doc["332"] ;
       }
       if (doc["335"] > doc["333"])
       {
-        UpdateErrorMessage(WarningType.Warning1, "335", "Ograniczono kwotę.");
+        UpdateErrorMessage(WarningType.Warning, "335", "Ograniczono kwotę.");
         doc["335"] = doc["333"] ;
       }
       // 338 and 340 are mirror differences of the same amounts against 328, so one is the negative
@@ -922,15 +922,15 @@ namespace Pity.Base.Documents
       float column_1, column_2, column_3, column_4, column_5, column_6, field_width;
 
       // column pozycja 
-      column_1 = (float)352;
+      column_1 = 352;
       // column podatnik
-      column_2 = (float)499;
+      column_2 = 499;
       // column razem
-      column_3 = (float)645;
+      column_3 = 645;
       // column oplata
-      column_4 = (float)790;
+      column_4 = 790;
       // only one
-      column_5 = (float)950;
+      column_5 = 950;
       field_width = 136;
 
       pos_y = 154;
@@ -1466,7 +1466,7 @@ namespace Pity.Base.Documents
       page7.AddCheckedField(string.Format("{0}", "434.3"), new RectangleF(949, pos_y, 15, 15));
 
       pos_y += 44;
-      page7.AddTextField(string.Format("{0}", "435"), new Rectangle((int)110, (int)pos_y, (int)970, 26));
+      page7.AddTextField("435", new Rectangle(110, (int)pos_y, 970, 26));
       
 
       pos_y += 110;

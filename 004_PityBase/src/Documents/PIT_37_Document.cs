@@ -250,7 +250,7 @@ namespace Pity.Base.Documents
 
             y += y1 + 7;
             x44 -= 20;
-            pf = p.AddTextField(string.Format("{0}", "134"), new RectangleF(x44, y, 980, 26));
+            pf = p.AddTextField("134", new RectangleF(x44, y, 980, 26));
 
             // 135.1
 
@@ -416,24 +416,24 @@ namespace Pity.Base.Documents
             }
             EnableMalzonek((bool)GetField("6.2").Value || (bool)GetField("6.3").Value);
             // Caps 41, 56, 72 and 87 at 42764 before the sums below read them.
-            if (ToDecimal(GetField("41").Value) > new decimal(42764))
+            if (ToDecimal(GetField("41").Value) > 42764M)
             {
-                UpdateErrorMessage(WarningType.Normal, "41", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "41", "Ograniczono kwotę.");
                 doc["41"] = 42764.00M;
             }
-            if (ToDecimal(GetField("56").Value) > new decimal(42764))
+            if (ToDecimal(GetField("56").Value) > 42764M)
             {
-                UpdateErrorMessage(WarningType.Normal, "56", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "56", "Ograniczono kwotę.");
                 doc["56"] = 42764.00M;
             }
-            if (ToDecimal(GetField("72").Value) > new decimal(42764))
+            if (ToDecimal(GetField("72").Value) > 42764M)
             {
-                UpdateErrorMessage(WarningType.Normal, "72", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "72", "Ograniczono kwotę.");
                 doc["72"] = 42764.00M;
             }
-            if (ToDecimal(GetField("87").Value) > new decimal(42764))
+            if (ToDecimal(GetField("87").Value) > 42764M)
             {
-                UpdateErrorMessage(WarningType.Normal, "87", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "87", "Ograniczono kwotę.");
                 doc["87"] = 42764.00M;
             }
             // Each paired pair holds the same difference in both orders, so for any entry exactly
@@ -470,27 +470,27 @@ namespace Pity.Base.Documents
             // earlier entries left over. Reordering them lets the total deductions exceed 64 + 95.
             if (doc["97"] > doc["64"])
             {
-                UpdateErrorMessage(WarningType.Normal, "97", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "97", "Ograniczono kwotę.");
                 doc["97"] = doc["64"];
             }
             if (doc["98"] > doc["95"])
             {
-                UpdateErrorMessage(WarningType.Normal, "98", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "98", "Ograniczono kwotę.");
                 doc["98"] = doc["95"];
             }
             if (doc["99"] > doc["64"] - doc["97"])
             {
-                UpdateErrorMessage(WarningType.Normal, "99", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "99", "Ograniczono kwotę.");
                 doc["99"] = doc["64"] - doc["97"];
             }
             if (doc["100"] > doc["95"] - doc["98"])
             {
-                UpdateErrorMessage(WarningType.Normal, "100", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "100", "Ograniczono kwotę.");
                 doc["100"] = doc["95"] - doc["98"];
             }
             if (doc["101"] > (doc["64"] + doc["95"]) - doc["97"] - doc["98"] - doc["99"] - doc["100"])
             {
-                UpdateErrorMessage(WarningType.Normal, "101", "Ograniczono kwotę.");
+                UpdateErrorMessage(WarningType.Info, "101", "Ograniczono kwotę.");
                 doc["101"] = (doc["64"] + doc["95"]) - doc["97"] - doc["98"] - doc["99"] - doc["100"];
             }
             // After the caps above, 102 cannot be negative as long as 64 and 95 are not negative.
@@ -531,13 +531,13 @@ namespace Pity.Base.Documents
                 {
                     doc["107"] = doc["105"] + doc["106"];
                     doc["108"] = 0;
-                    UpdateErrorMessage(WarningType.Normal, "107", "Ograniczono kwotę.");
-                    UpdateErrorMessage(WarningType.Normal, "108", "Ograniczono kwotę.");
+                    UpdateErrorMessage(WarningType.Info, "107", "Ograniczono kwotę.");
+                    UpdateErrorMessage(WarningType.Info, "108", "Ograniczono kwotę.");
                 }
                 else
                 {
                     doc["108"] = doc["105"] + doc["106"] - doc["107"];
-                    UpdateErrorMessage(WarningType.Normal, "108", "Ograniczono kwotę.");
+                    UpdateErrorMessage(WarningType.Info, "108", "Ograniczono kwotę.");
                 }
             }
             // 109 and 110 are recomputed each pass as totals of fields 46 and 47 of every PIT/O
@@ -671,7 +671,7 @@ namespace Pity.Base.Documents
                 }
                 else
                 {
-                    UpdateErrorMessage(WarningType.Nothing, "138.1", "");
+                    UpdateErrorMessage(WarningType.None, "138.1", "");
                 }
             }
 

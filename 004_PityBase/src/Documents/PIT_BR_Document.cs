@@ -62,8 +62,8 @@ namespace Pity.Base.Documents {
 
             // Position 33 is capped at half of position 32. For example, with 32 = 10000 and 33 =
             // 7000 entered, 33 becomes 5000. The user's value is overwritten, not just flagged.
-            if (d["33"] > ((decimal)0.5 * d["32"])) {
-                d["33"] = (decimal)0.5 * d["32"];
+            if (d["33"] > (0.5M * d["32"])) {
+                d["33"] = 0.5M * d["32"];
             }
 
             // This cap base is position 32 without position 26. For example, if 14..30 all hold
@@ -92,7 +92,7 @@ namespace Pity.Base.Documents {
                 // 42 is copied.
                 if (d["42"] > donation) {
                     d["43"] = donation;
-                    UpdateErrorMessage(WarningType.Information, "43", "Przeniesiono z PIT-B poz 54.");
+                    UpdateErrorMessage(WarningType.Info, "43", "Przeniesiono z PIT-B poz 54.");
                 } else {
                     d["43"] = d["42"];
                 }

@@ -124,12 +124,12 @@ namespace Pity.Base.Documents
 
 			if (ToBool("56.1") == false && ToBool("56.2") == false)
 			{
-				UpdateErrorMessage(WarningType.WARNING, "56.1", "Zaznacz właściwy kwadrat w polu 56.");
+				UpdateErrorMessage(WarningType.Warning, "56.1", "Zaznacz właściwy kwadrat w polu 56.");
 			}
 
 			if (ToBool("57.1") == false && ToBool("57.2") == false)
 			{
-				UpdateErrorMessage(WarningType.WARNING, "57.1", "Zaznacz właściwy kwadrat w polu 57.");
+				UpdateErrorMessage(WarningType.Warning, "57.1", "Zaznacz właściwy kwadrat w polu 57.");
 			}
 
             base.Validate(pf);
@@ -146,15 +146,15 @@ namespace Pity.Base.Documents
 			{
 				if (GetField("7").IsEmpty())
 				{
-					UpdateErrorMessage(WarningType.WARNING, "7", "Wpisz rodzaj działalności");
+					UpdateErrorMessage(WarningType.Warning, "7", "Wpisz rodzaj działalności");
 				}
 				if (GetField("8").IsEmpty())
 				{
-					UpdateErrorMessage(WarningType.WARNING, "8", "Wpisz REGON");
+					UpdateErrorMessage(WarningType.Warning, "8", "Wpisz REGON");
 				}
 				if (GetField("9").IsEmpty())
 				{
-					UpdateErrorMessage(WarningType.WARNING, "9", "Wpisz miejsce prowadzenia działalności");
+					UpdateErrorMessage(WarningType.Warning, "9", "Wpisz miejsce prowadzenia działalności");
 				}
 			}
 			ClearErrorMessage(13, 15);
@@ -162,15 +162,15 @@ namespace Pity.Base.Documents
 			{
 				if (GetField("13").IsEmpty())
 				{
-					UpdateErrorMessage(WarningType.WARNING, "13", "Wpisz rodzaj działalności");
+					UpdateErrorMessage(WarningType.Warning, "13", "Wpisz rodzaj działalności");
 				}
 				if (GetField("14").IsEmpty())
 				{
-					UpdateErrorMessage(WarningType.WARNING, "14", "Wpisz REGON");
+					UpdateErrorMessage(WarningType.Warning, "14", "Wpisz REGON");
 				}
 				if (GetField("15").IsEmpty())
 				{
-					UpdateErrorMessage(WarningType.WARNING, "15", "Wpisz miejsce prowadzenia działalności");
+					UpdateErrorMessage(WarningType.Warning, "15", "Wpisz miejsce prowadzenia działalności");
 				}
 			}
 			ClearErrorMessage(19, 23);
@@ -178,23 +178,23 @@ namespace Pity.Base.Documents
             {
                 if (GetField("19").IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, "19", "Wpisz nazwę spółki");
+                    UpdateErrorMessage(WarningType.Warning, "19", "Wpisz nazwę spółki");
                 }
                 if (GetField("20").IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, "20", "Wpisz wysokość udziałów");
+                    UpdateErrorMessage(WarningType.Warning, "20", "Wpisz wysokość udziałów");
                 }
                 if (GetField("21").IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, "21", "Wpisz NIP spółki");
+                    UpdateErrorMessage(WarningType.Warning, "21", "Wpisz NIP spółki");
                 }
                 if (GetField("22").IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, "22", "Wpisz REGON");
+                    UpdateErrorMessage(WarningType.Warning, "22", "Wpisz REGON");
                 }
                 if (GetField("23").IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, "23", "Wpisz miejsce prowadzenia działalności");
+                    UpdateErrorMessage(WarningType.Warning, "23", "Wpisz miejsce prowadzenia działalności");
                 }
             }
 
@@ -204,31 +204,31 @@ namespace Pity.Base.Documents
                 PageField f = GetField("30");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz nazwę spółki");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz nazwę spółki");
                 }
 
                 f = GetField("31");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz wysokość udziałów");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz wysokość udziałów");
                 }
 
                 f = GetField("32");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz NIP spółki");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz NIP spółki");
                 }
 
                 f = GetField("33");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz REGON");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz REGON");
                 }
 
                 f = GetField("34");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz miejsce prowadzenia działalności");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz miejsce prowadzenia działalności");
                 }
             }
 			ClearErrorMessage(41, 45);
@@ -238,38 +238,38 @@ namespace Pity.Base.Documents
 
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz nazwę spółki");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz nazwę spółki");
                 }
 
                 f = GetField("42");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz wysokość udziałów");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz wysokość udziałów");
                 }
 
                 f = GetField("43");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz NIP spółki");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz NIP spółki");
                 }
 
                 f = GetField("44");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz REGON");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz REGON");
                 }
 
                 f = GetField("45");
                 if (f.IsEmpty())
                 {
-                    UpdateErrorMessage(WarningType.WARNING, f.Name, "Wpisz miejsce prowadzenia działalności");
+                    UpdateErrorMessage(WarningType.Warning, f.Name, "Wpisz miejsce prowadzenia działalności");
                 }
             }
 
             // jezeli wszystkie sa puste to zglaszamy komunikat
             if (this.IsAllEmpty(7,51))
             {
-                UpdateErrorMessage(WarningType.INFO, "7", "Nie wypełniono żadnych danych – zweryfikuj zasadność złożenia załącznika PIT-B");
+                UpdateErrorMessage(WarningType.Info, "7", "Nie wypełniono żadnych danych – zweryfikuj zasadność złożenia załącznika PIT-B");
             }
         }
 

@@ -27,7 +27,7 @@ namespace Pity.Base.Documents
         public PIT_O_Document(Documents docs, bool bPodatnik) : base(docs, bPodatnik)
         {
             m_pdfName = @"Pdf\pit-O.pdf";
-            m_docType = DocType.Pit_O;
+            m_docType = DocType.PIT_O;
         }
 
 
@@ -35,7 +35,7 @@ namespace Pity.Base.Documents
         {
             base.DisplayWarningMessages();
 
-            var childdoc = m_documents.GetFirstDocument(DocType.Pit_O);
+            var childdoc = m_documents.GetFirstDocument(DocType.PIT_O);
 
             // Warnings are cleared first so that an entry the user has corrected loses its earlier
             // warning.
@@ -59,7 +59,7 @@ namespace Pity.Base.Documents
                 decimal sumaWiersz5L = 0;
                 // The D-block amounts are summed over every PIT-O under the master, but they are
                 // compared with this document's own donation sums.
-                foreach (var pitO in MasterDocument.GetChildDocuments(DocType.Pit_O))
+                foreach (var pitO in MasterDocument.GetChildDocuments(DocType.PIT_O))
                 {
                     for (var i = 1; i <= 5; i++)
                     {
@@ -157,7 +157,7 @@ namespace Pity.Base.Documents
             // Above six, a notice is shown and the six slots of this form are opened.
             if (currentCount > 6)
             {
-                UpdateErrorMessage(WarningType.Notice, "38", "Na jednym formularzu PIT-O  możesz umieścić max 6 dzieci");
+                UpdateErrorMessage(WarningType.Info, "38", "Na jednym formularzu PIT-O  możesz umieścić max 6 dzieci");
                 currentCount = 6;
             }
 
@@ -218,7 +218,7 @@ namespace Pity.Base.Documents
             pf.Attribute = att;
             if (!enable)
             {
-                pf.SetValue((decimal)0);
+                pf.SetValue(0M);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Pity.Base.Documents
 
             // A later attachment also revalidates the first one, since the master totals are taken
             // from it. On the first attachment itself this is skipped, which avoids a self-call.
-            var pitO = m_documents.GetFirstDocument(DocType.Pit_O);
+            var pitO = m_documents.GetFirstDocument(DocType.PIT_O);
             if (pitO != null && pitO != this)
             {
                 pitO.Validate(null, true);
@@ -456,19 +456,19 @@ namespace Pity.Base.Documents
             var x2 = x + 550; // rightX
             var w = 430;
 
-            p.AddPeselField(string.Format($"{prefix}{fi++}"), new Rectangle(x1, y, w, 28), false).SetValue("");
-            p.AddTextField(string.Format($"{prefix}{fi++}"), new Rectangle(x2, y, w, 28)).SetValue("");
+            p.AddPeselField($"{prefix}{fi++}", new Rectangle(x1, y, w, 28), false).SetValue("");
+            p.AddTextField($"{prefix}{fi++}", new Rectangle(x2, y, w, 28)).SetValue("");
 
             y += lineSpacing;
-            p.AddTextField(string.Format($"{prefix}{fi++}"), new Rectangle(x1, y, w, 28)).SetValue("");
-            p.AddDateField(string.Format($"{prefix}{fi++}"), new Rectangle(x2, y, w, 28)).SetValue("");
+            p.AddTextField($"{prefix}{fi++}", new Rectangle(x1, y, w, 28)).SetValue("");
+            p.AddDateField($"{prefix}{fi++}", new Rectangle(x2, y, w, 28)).SetValue("");
 
             y += 81;
             x1 = x + 570;
             x2 = x + 800;
             w = 100;
-            p.AddShortCurrencyField(string.Format($"{prefix}{fi++}"), new Rectangle(x1, y, w, 28));
-            p.AddShortCurrencyField(string.Format($"{prefix}{fi++}"), new Rectangle(x2, y, w, 28));
+            p.AddShortCurrencyField($"{prefix}{fi++}", new Rectangle(x1, y, w, 28));
+            p.AddShortCurrencyField($"{prefix}{fi++}", new Rectangle(x2, y, w, 28));
 
             y += 49;
             x1 = x + 530;
@@ -536,49 +536,49 @@ namespace Pity.Base.Documents
             AddShortPodatnikData(p, "Malzonek", ref ni, 108, 538);
 
             y = 732;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47 - 3;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47;
-            p.AddTextField(string.Format($"{ni++}"), new RectangleF(290, y, 415, 60));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddTextField($"{ni++}", new RectangleF(290, y, 415, 60));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y = y + 47 * 2;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             m_pages.Add(p);
 
@@ -588,30 +588,30 @@ namespace Pity.Base.Documents
             y = 341;
             x1 = x1 - 4;
             x2 = x2 - 4;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y += 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y += 47;
-            p.AddNumberRightField(string.Format($"{ni++}"), new Rectangle(577, (int)y, 60, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26)).Attribute = Field.FieldAttribute.ReadOnly;
+            p.AddNumberRightField($"{ni++}", new Rectangle(577, (int)y, 60, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26)).Attribute = Field.FieldAttribute.ReadOnly;
 
             y += 47;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y += 47;
-            p.AddTextField(string.Format($"{ni++}"), new RectangleF(282, y, 415, 60));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddTextField($"{ni++}", new RectangleF(282, y, 415, 60));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
             y += 47 * 2;
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{ni++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{ni++}", new RectangleF(x2, y, w, 26));
 
 
             y = 812;
@@ -741,10 +741,10 @@ namespace Pity.Base.Documents
         {
             var fi = 1; //field index
 
-            p.AddTextField(string.Format($"{prefix}{fi++}"), new Rectangle(x, y, 980, 28)).SetValue("");
+            p.AddTextField($"{prefix}{fi++}", new Rectangle(x, y, 980, 28)).SetValue("");
 
             y = y + 45;
-            p.AddCountryField(string.Format($"{prefix}{fi++}"), new Rectangle(x, y, 600, 28)).SetValue("");
+            p.AddCountryField($"{prefix}{fi++}", new Rectangle(x, y, 600, 28)).SetValue("");
             fi++;
 
             float x1 = 719;
@@ -752,8 +752,8 @@ namespace Pity.Base.Documents
             float w = 170;
 
             y = y + 84;
-            p.AddCurrencyField(string.Format($"{prefix}{fi++}"), new RectangleF(x1, y, w, 26));
-            p.AddCurrencyField(string.Format($"{prefix}{fi++}"), new RectangleF(x2, y, w, 26));
+            p.AddCurrencyField($"{prefix}{fi++}", new RectangleF(x1, y, w, 26));
+            p.AddCurrencyField($"{prefix}{fi++}", new RectangleF(x2, y, w, 26));
         }
 
         private void AddDarowiznyCalc(string[] fields)
@@ -778,31 +778,31 @@ namespace Pity.Base.Documents
             form.MasterDok = maindok;
 
             var arr = new string[] { "12", "14", "16" };
-            bool iscad = true;
+            bool isPodatnik = true;
             if (arr.Count(x => x == e.FieldNr) > 0)
-                iscad = false;
+                isPodatnik = false;
 
             switch (maindok.DocType)
             {
                 case DocType.PIT_37:
-                    if (iscad)
-                        form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("64");
+                    if (isPodatnik)
+                        form.DochodKwota = 0.06M * m_documents.MainDocument.ToDecimal("64");
                     else
-                        form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("95");
+                        form.DochodKwota = 0.06M * m_documents.MainDocument.ToDecimal("95");
                     break;
                 case DocType.PIT_36:
-                    if (iscad)
-                        form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("96");
+                    if (isPodatnik)
+                        form.DochodKwota = 0.06M * m_documents.MainDocument.ToDecimal("96");
                     else
-                        form.DochodKwota = Convert.ToDecimal(0.06) * m_documents.MainDocument.ToDecimal("151");
+                        form.DochodKwota = 0.06M * m_documents.MainDocument.ToDecimal("151");
                     break;
                 case DocType.PIT28:
-                    if (iscad)
-                        form.DochodKwota = Convert.ToDecimal(0.06) * (m_documents.MainDocument.ToDecimal("47") + m_documents.MainDocument.ToDecimal("56"));
+                    if (isPodatnik)
+                        form.DochodKwota = 0.06M * (m_documents.MainDocument.ToDecimal("47") + m_documents.MainDocument.ToDecimal("56"));
                     break;
             }
 
-            if (iscad)
+            if (isPodatnik)
             {
                 form.DarOrganizacje = this.ToDecimal("11");
                 form.DarReligie = this.ToDecimal("13");
@@ -850,7 +850,7 @@ namespace Pity.Base.Documents
             // form recomputes.
             if (form.ShowDialog() == DialogResult.OK)
             {
-                if (iscad)
+                if (isPodatnik)
                 {
                     GetField("11").SetValue(form.DarOrganizacje);
                     GetField("13").SetValue(form.DarReligie);

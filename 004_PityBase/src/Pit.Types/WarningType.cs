@@ -1,7 +1,7 @@
 namespace Pit.Types
 {
    /// <summary>
-   /// The weight of a message shown beside a field. The None group clears the message.
+   /// The weight of a message shown beside a field. None clears the message.
    /// </summary>
    public enum WarningType
    {
@@ -9,17 +9,6 @@ namespace Pit.Types
       Info,
       Warning,
       Error,
-
-      NONE = None,
-      Nothing = None,
-      Empty = None,
-      Normal = Info,
-      INFO = Info,
-      Information = Info,
-      Notice = Info,
-      WARNING = Warning,
-      Warning1 = Warning,
-      Error1 = Error,
    }
 
    /// <summary>
