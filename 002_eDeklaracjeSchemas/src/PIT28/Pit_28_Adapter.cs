@@ -21,25 +21,25 @@ namespace eDeklaracje.Schemas.PIT28
         /// </summary>
         public override byte[] SerializeDocument(Document doc, int docCount, decimal kwota, bool sign)
         {
-            Deklaracja e = new Deklaracja
+            Deklaracja deklaracja = new Deklaracja
             {
                 Naglowek = new TNaglowek()
             };
-            e.Naglowek.WariantFormularza = 21;
-            e.Naglowek.KodFormularza = new TNaglowekKodFormularza();
-            e.Naglowek.CelZlozenia = new TNaglowekCelZlozenia
+            deklaracja.Naglowek.WariantFormularza = 21;
+            deklaracja.Naglowek.KodFormularza = new TNaglowekKodFormularza();
+            deklaracja.Naglowek.CelZlozenia = new TNaglowekCelZlozenia
             {
                 Value = 1
             };
             if (doc.IsKorekta())
             {
                 // Value 2 marks a correction; every other document is filed with purpose 1.
-                e.Naglowek.CelZlozenia.Value = 2;
+                deklaracja.Naglowek.CelZlozenia.Value = 2;
             }
             TKodUS? kodUs = GetUsCode(doc, "5");
             if (kodUs.HasValue)
             {
-                e.Naglowek.KodUrzedu = kodUs.Value;
+                deklaracja.Naglowek.KodUrzedu = kodUs.Value;
             }
             else
             {
@@ -47,87 +47,87 @@ namespace eDeklaracje.Schemas.PIT28
                 // stops here instead of writing a default office.
                 throw new Exception("Błąd pobierania urzędu skarbowego.\nWybierz jeszcze raz urząd skarbowy i spróbuj ponownie.");
             }
-            e.Naglowek.Rok = doc.ToString("4");
-            e.Podmiot1 = new DeklaracjaPodmiot1
+            deklaracja.Naglowek.Rok = doc.ToString("4");
+            deklaracja.Podmiot1 = new DeklaracjaPodmiot1
             {
                 OsobaFizyczna = GetIdentyfikatorOsobyFizycznej1("Podatnik", doc),
                 AdresZamieszkania = GetOsobaFizyczna1AdresZamieszkania("Podatnik", doc)
             };
-            e.PozycjeSzczegolowe = new PozycjeSzczegolowe();
+            deklaracja.PozycjeSzczegolowe = new PozycjeSzczegolowe();
             // Positions 20 to 119 map one-to-one through SetFieldValue, so renumbering the form
             // shifts every one of them.
             for (int i = 20; i <= 119; i++)
             {
-                SetFieldValue(doc, e.PozycjeSzczegolowe, i, true);
+                SetFieldValue(doc, deklaracja.PozycjeSzczegolowe, i, true);
             }
             // The share is always written as 100 percent, whatever the document holds.
-            e.PozycjeSzczegolowe.P_UDZ = 100.0m;
-            e.PozycjeSzczegolowe.P_UDZSpecified = true;
+            deklaracja.PozycjeSzczegolowe.P_UDZ = 100.0m;
+            deklaracja.PozycjeSzczegolowe.P_UDZSpecified = true;
             string text = doc.ToString("120");
             if (!string.IsNullOrEmpty(text))
             {
                 // Position 121 is only sent together with 120; if 120 is empty both are left out.
-                e.PozycjeSzczegolowe.P_120 = text;
-                e.PozycjeSzczegolowe.P_121 = doc.ToString("121");
+                deklaracja.PozycjeSzczegolowe.P_120 = text;
+                deklaracja.PozycjeSzczegolowe.P_121 = doc.ToString("121");
             }
             // Only the first ticked option among 122.1 to 122.3 is used; if none is ticked P_122
             // keeps its default.
             if (doc.ToBool("122.1"))
             {
-                e.PozycjeSzczegolowe.P_122 = 1;
+                deklaracja.PozycjeSzczegolowe.P_122 = 1;
             }
             else if (doc.ToBool("122.2"))
             {
-                e.PozycjeSzczegolowe.P_122 = 2;
+                deklaracja.PozycjeSzczegolowe.P_122 = 2;
             }
             else if (doc.ToBool("122.3"))
             {
-                e.PozycjeSzczegolowe.P_122 = 3;
+                deklaracja.PozycjeSzczegolowe.P_122 = 3;
             }
-            SetFieldValue(doc, e.PozycjeSzczegolowe, 123, true);
-            decimal num = doc.ToDecimal("124");
-            decimal num2 = doc.ToDecimal("125");
+            SetFieldValue(doc, deklaracja.PozycjeSzczegolowe, 123, true);
+            decimal kwota124 = doc.ToDecimal("124");
+            decimal kwota125 = doc.ToDecimal("125");
             // When option 122.1 is ticked neither 124 nor 125 is written. Otherwise 125 wins when
             // it is above zero and 124 is sent, even if zero, as the fallback.
             if (!doc.ToBool("122.1"))
             {
-                if (num2 > decimal.Zero)
+                if (kwota125 > 0m)
                 {
-                    e.PozycjeSzczegolowe.ItemElementName = ItemChoiceType1.P_125;
-                    e.PozycjeSzczegolowe.Item = num2.ToString(CultureInfo.InvariantCulture);
+                    deklaracja.PozycjeSzczegolowe.ItemElementName = ItemChoiceType1.P_125;
+                    deklaracja.PozycjeSzczegolowe.Item = kwota125.ToString(CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    e.PozycjeSzczegolowe.ItemElementName = ItemChoiceType1.P_124;
-                    e.PozycjeSzczegolowe.Item = num.ToString(CultureInfo.InvariantCulture);
+                    deklaracja.PozycjeSzczegolowe.ItemElementName = ItemChoiceType1.P_124;
+                    deklaracja.PozycjeSzczegolowe.Item = kwota124.ToString(CultureInfo.InvariantCulture);
                 }
             }
             for (int j = 126; j <= 138; j++)
             {
-                SetFieldValue(doc, e.PozycjeSzczegolowe, j, true);
+                SetFieldValue(doc, deklaracja.PozycjeSzczegolowe, j, true);
             }
             text = doc.ToString("139");
             if (!string.IsNullOrEmpty(text))
             {
                 // Positions 140 to 143 belong to the group opened by 139 and are skipped entirely
                 // when 139 is empty.
-                e.PozycjeSzczegolowe.P_139 = text;
-                e.PozycjeSzczegolowe.P_140 = doc.ToDecimal("140");
-                e.PozycjeSzczegolowe.P_140Specified = true;
+                deklaracja.PozycjeSzczegolowe.P_139 = text;
+                deklaracja.PozycjeSzczegolowe.P_140 = doc.ToDecimal("140");
+                deklaracja.PozycjeSzczegolowe.P_140Specified = true;
                 text = doc.ToString("141");
                 if (!string.IsNullOrEmpty(text))
                 {
-                    e.PozycjeSzczegolowe.P_141 = text;
+                    deklaracja.PozycjeSzczegolowe.P_141 = text;
                 }
                 if (doc.ToBool("142"))
                 {
-                    e.PozycjeSzczegolowe.P_142 = 1;
-                    e.PozycjeSzczegolowe.P_142Specified = true;
+                    deklaracja.PozycjeSzczegolowe.P_142 = 1;
+                    deklaracja.PozycjeSzczegolowe.P_142Specified = true;
                 }
                 text = doc.ToString("143");
                 if (!string.IsNullOrEmpty(text))
                 {
-                    e.PozycjeSzczegolowe.P_143 = text;
+                    deklaracja.PozycjeSzczegolowe.P_143 = text;
                 }
             }
             // Any positive value of 144 is flattened to 1; zero or negative leaves the element
@@ -136,129 +136,128 @@ namespace eDeklaracje.Schemas.PIT28
             if (b > 0)
             {
                 b = 1;
-                e.PozycjeSzczegolowe.P_144 = b;
-                e.PozycjeSzczegolowe.P_144Specified = true;
+                deklaracja.PozycjeSzczegolowe.P_144 = b;
+                deklaracja.PozycjeSzczegolowe.P_144Specified = true;
             }
             // The two lists are parallel: each element name at index n describes the value at
             // index n, so they must always be added to in pairs and in schema order.
-            List<ItemsChoiceType> list = new List<ItemsChoiceType>();
-            List<object> list2 = new List<object>();
+            List<ItemsChoiceType> itemsElementName = new List<ItemsChoiceType>();
+            List<object> items = new List<object>();
             b = doc.ToByte("145");
             if (b > 0)
             {
-                list.Add(ItemsChoiceType.P_145);
-                list2.Add(b);
+                itemsElementName.Add(ItemsChoiceType.P_145);
+                items.Add(b);
             }
             b = doc.ToByte("146");
             if (b > 0)
             {
-                list.Add(ItemsChoiceType.P_146);
-                list2.Add(b);
+                itemsElementName.Add(ItemsChoiceType.P_146);
+                items.Add(b);
             }
             // Both 149 options, or several 150 options, can be added when more than one box is
             // ticked; nothing here makes them exclusive.
             if (doc.ToBool("149.1"))
             {
-                list.Add(ItemsChoiceType.P_149);
-                list2.Add((sbyte)1);
+                itemsElementName.Add(ItemsChoiceType.P_149);
+                items.Add((sbyte)1);
             }
             if (doc.ToBool("149.2"))
             {
-                list.Add(ItemsChoiceType.P_149);
-                list2.Add((sbyte)2);
+                itemsElementName.Add(ItemsChoiceType.P_149);
+                items.Add((sbyte)2);
             }
             if (doc.ToBool("150.1"))
             {
-                list.Add(ItemsChoiceType.P_150);
-                list2.Add((sbyte)1);
+                itemsElementName.Add(ItemsChoiceType.P_150);
+                items.Add((sbyte)1);
             }
             if (doc.ToBool("150.2"))
             {
-                list.Add(ItemsChoiceType.P_150);
-                list2.Add((sbyte)2);
+                itemsElementName.Add(ItemsChoiceType.P_150);
+                items.Add((sbyte)2);
             }
             if (doc.ToBool("150.3"))
             {
-                list.Add(ItemsChoiceType.P_150);
-                list2.Add((sbyte)3);
+                itemsElementName.Add(ItemsChoiceType.P_150);
+                items.Add((sbyte)3);
             }
             text = doc.ToString("151");
             if (!string.IsNullOrEmpty(text))
             {
-                list.Add(ItemsChoiceType.P_151);
-                list2.Add(text);
+                itemsElementName.Add(ItemsChoiceType.P_151);
+                items.Add(text);
             }
-            // The choice arrays are assigned only when something was added, so an empty list
+            // The choice arrays are assigned only when something was added, so an empty itemsElementName
             // produces no elements rather than empty arrays.
-            if (list2.Count > 0)
+            if (items.Count > 0)
             {
-                e.PozycjeSzczegolowe.ItemsElementName = list.ToArray();
-                e.PozycjeSzczegolowe.Items = list2.ToArray();
+                deklaracja.PozycjeSzczegolowe.ItemsElementName = itemsElementName.ToArray();
+                deklaracja.PozycjeSzczegolowe.Items = items.ToArray();
             }
             b = doc.ToByte("147");
             if (b > 0)
             {
-                e.PozycjeSzczegolowe.P_147 = b;
-                e.PozycjeSzczegolowe.P_147Specified = true;
+                deklaracja.PozycjeSzczegolowe.P_147 = b;
+                deklaracja.PozycjeSzczegolowe.P_147Specified = true;
             }
             b = doc.ToByte("148");
             if (b > 0)
             {
-                e.PozycjeSzczegolowe.P_148 = b.ToString();
+                deklaracja.PozycjeSzczegolowe.P_148 = b.ToString();
             }
             if (doc.ToBool("153"))
             {
-                e.PozycjeSzczegolowe.P_153 = 1;
-                e.PozycjeSzczegolowe.P_153Specified = true;
+                deklaracja.PozycjeSzczegolowe.P_153 = 1;
+                deklaracja.PozycjeSzczegolowe.P_153Specified = true;
             }
             // The instruction acknowledgement is always set to 1.
-            e.Pouczenia = decimal.One;
+            deklaracja.Pouczenia = 1;
             if (!sign)
             {
-                e.DaneAutoryzujace = GetDaneAutoryzujace(doc, kwota);
+                deklaracja.DaneAutoryzujace = GetDaneAutoryzujace(doc, kwota);
             }
             if (docCount > 1)
             {
                 // Single-instance annexes take only the first child of their type; any extra
                 // PIT-D, PIT-2K or PIT-28A children are ignored.
-                e.Zalaczniki = new DeklaracjaZalaczniki();
+                deklaracja.Zalaczniki = new DeklaracjaZalaczniki();
                 List<Document> childDocuments = doc.GetChildDocuments(DocType.PIT_D);
                 if (childDocuments.Count > 0)
                 {
-                    e.Zalaczniki.Zalacznik_PIT_D = Pit_D_Adapter.GetZalacznik_PIT_D(childDocuments[0]);
+                    deklaracja.Zalaczniki.Zalacznik_PIT_D = Pit_D_Adapter.GetZalacznik_PIT_D(childDocuments[0]);
                 }
                 childDocuments = doc.GetChildDocuments(DocType.PIT_2K);
                 if (childDocuments.Count > 0)
                 {
-                    e.Zalaczniki.Zalacznik_PIT2K = Pit_2K_Adapter.GetZalacznik_PIT_2K(childDocuments[0]);
+                    deklaracja.Zalaczniki.Zalacznik_PIT2K = Pit_2K_Adapter.GetZalacznik_PIT_2K(childDocuments[0]);
                 }
                 childDocuments = doc.GetChildDocuments(DocType.PIT_O);
                 if (childDocuments.Count > 0)
                 {
-                    // PIT-O receives the whole list because its list of deductions is collected
+                    // PIT-O receives the whole itemsElementName because its itemsElementName of deductions is collected
                     // from every child document.
-                    e.Zalaczniki.Zalacznik_PIT_O = Pit_O_Adapter.GetZalacznik_PIT_O(childDocuments);
+                    deklaracja.Zalaczniki.Zalacznik_PIT_O = Pit_O_Adapter.GetZalacznik_PIT_O(childDocuments);
                 }
                 childDocuments = doc.GetChildDocuments(DocType.PIT28A);
                 if (childDocuments.Count > 0)
                 {
-                    e.Zalaczniki.Zalacznik_PIT28_A = Pit_28a_Adapter.GetZalacznik_PIT28_A(childDocuments[0]);
+                    deklaracja.Zalaczniki.Zalacznik_PIT28_A = Pit_28a_Adapter.GetZalacznik_PIT28_A(childDocuments[0]);
                 }
                 childDocuments = doc.GetChildDocuments(DocType.PIT28B);
                 // PIT-28B can repeat, so one annex is produced per child document, in the order
                 // the children are returned.
-                List<Zalacznik_PIT28_B> list3 = new List<Zalacznik_PIT28_B>();
+                List<Zalacznik_PIT28_B> zalacznikiPIT28_B = new List<Zalacznik_PIT28_B>();
                 foreach (Document item in childDocuments)
-                { 
-                    Zalacznik_PIT28_B zalacznik_PIT28_B = Pit_28b_Adapter.GetZalacznik_PIT28_B(item);
-                    list3.Add(zalacznik_PIT28_B);
-                }
-                if (list3.Count > 0)
                 {
-                    e.Zalaczniki.Zalacznik_PIT28_B = list3.ToArray();
+                    zalacznikiPIT28_B.Add(Pit_28b_Adapter.GetZalacznik_PIT28_B(item));
+                }
+                if (zalacznikiPIT28_B.Count > 0)
+                {
+                    deklaracja.Zalaczniki.Zalacznik_PIT28_B = zalacznikiPIT28_B.ToArray();
                 }
             }
-            return GetBuffer(e, typeof(Deklaracja));
+            return GetBuffer(deklaracja, typeof(Deklaracja));
         }
 
         /// <summary>
@@ -268,30 +267,28 @@ namespace eDeklaracje.Schemas.PIT28
         public static TKodUS? GetUsCode(Document doc, string name)
         {
             string text = doc.USKod;
-            Array values = Enum.GetValues(typeof(TKodUS));
-            foreach (object obj in values)
-            { 
-                TKodUS tKodUS = (TKodUS)obj;
+            foreach (TKodUS tKodUS in Enum.GetValues(typeof(TKodUS)))
+            {
                 if (ConvertToString(tKodUS) == text)
                 {
                     return tKodUS;
                 }
             }
-            return default(TKodUS?);
+            return null;
         }
 
         public static TIdentyfikatorOsobyFizycznej1 GetIdentyfikatorOsobyFizycznej1(string rola, Document doc)
         {
             // Any role other than Malzonek is treated as the taxpayer and reads identifier field
             // 1.
-            bool flag = true;
+            bool podatnik = true;
             if (rola.Equals("Malzonek"))
             {
-                flag = false;
+                podatnik = false;
             }
             TIdentyfikatorOsobyFizycznej1 tIdentyfikatorOsobyFizycznej = new TIdentyfikatorOsobyFizycznej1();
             PageNipPeselField pageNipPeselField = null;
-            if (flag)
+            if (podatnik)
             {
                 pageNipPeselField = (PageNipPeselField)doc.GetField("1");
             }
@@ -381,18 +378,17 @@ namespace eDeklaracje.Schemas.PIT28
         /// </summary>
         private static TKodKraju GetKodKraju(Document doc, string name)
         {
-            string a = "";
+            string kod = "";
             PageCountryField pageCountryField = (PageCountryField)doc.GetField(name);
             if (pageCountryField != null)
             {
-                a = pageCountryField.GetCodeNumber();
+                kod = pageCountryField.GetCodeNumber();
             }
-            Array values = Enum.GetValues(typeof(TKodKraju));
-            foreach (object obj in values)
+            foreach (TKodKraju kodKraju in Enum.GetValues(typeof(TKodKraju)))
             {
-                if (obj.ToString() == a)
+                if (kodKraju.ToString() == kod)
                 {
-                    return (TKodKraju)obj;
+                    return kodKraju;
                 }
             }
             return TKodKraju.PL;

@@ -36,9 +36,8 @@ namespace eDeklaracje.Schemas.PIT28
 			{
 				zalacznik_PIT_DPodmiot.ItemElementName = ItemChoiceType.PESEL;
 			}
-			Zalacznik_PIT_DPodmiot1 item = zalacznik_PIT_DPodmiot;
-			item.Item = doc.GetField("1").Value.ToString().Replace("-", "");
-			zalacznik_PIT_D.Podmiot1 = item;
+			zalacznik_PIT_DPodmiot.Item = doc.GetField("1").Value.ToString().Replace("-", "");
+			zalacznik_PIT_D.Podmiot1 = zalacznik_PIT_DPodmiot;
 			// The spouse section is written only when the master document is a joint filing.
 			if (doc.MasterDocument.IsRazem)
 			{
@@ -68,19 +67,19 @@ namespace eDeklaracje.Schemas.PIT28
 			if (!string.IsNullOrEmpty(text))
 			{
 				zalacznik_PIT_D.PozycjeSzczegolowe.P_17 = text;
-				decimal num = doc.ToDecimal("18");
+				decimal kwota = doc.ToDecimal("18");
 				// Position 18 is sent only when above zero.
-				if (num > 0m)
+				if (kwota > 0m)
 				{
-					zalacznik_PIT_D.PozycjeSzczegolowe.P_18 = num;
+					zalacznik_PIT_D.PozycjeSzczegolowe.P_18 = kwota;
 					zalacznik_PIT_D.PozycjeSzczegolowe.P_18Specified = true;
 				}
-				num = doc.ToDecimal("20");
+				kwota = doc.ToDecimal("20");
 				// Position 19 is sent only alongside a positive 20; a value in 19 alone is
 				// dropped.
-				if (num > 0m)
+				if (kwota > 0m)
 				{
-					zalacznik_PIT_D.PozycjeSzczegolowe.P_20 = num;
+					zalacznik_PIT_D.PozycjeSzczegolowe.P_20 = kwota;
 					zalacznik_PIT_D.PozycjeSzczegolowe.P_20Specified = true;
 					zalacznik_PIT_D.PozycjeSzczegolowe.P_19 = doc.ToDecimal("19");
 					zalacznik_PIT_D.PozycjeSzczegolowe.P_19Specified = true;

@@ -51,10 +51,10 @@ namespace eDeklaracje.Schemas.PIT28
 			{
 				SetFieldValue(doc, zalacznik_PIT_O.PozycjeSzczegolowe, j, true);
 			}
-			decimal num = doc.ToDecimal("41");
-			if (num > 0m)
+			decimal kwota41 = doc.ToDecimal("41");
+			if (kwota41 > 0m)
 			{
-				zalacznik_PIT_O.PozycjeSzczegolowe.P_41 = num;
+				zalacznik_PIT_O.PozycjeSzczegolowe.P_41 = kwota41;
 				zalacznik_PIT_O.PozycjeSzczegolowe.P_41Specified = true;
 			}
 			text = doc.ToString("43");
@@ -68,9 +68,9 @@ namespace eDeklaracje.Schemas.PIT28
 			// P_4 is always sent as 1.
 			zalacznik_PIT_O.PozycjeSzczegolowe.P_4 = 1;
 			zalacznik_PIT_O.PozycjeSzczegolowe.P_4Specified = true;
-			List<Zalacznik_PIT_OPozycjeSzczegoloweP_D> list2 = new List<Zalacznik_PIT_OPozycjeSzczegoloweP_D>();
+			List<Zalacznik_PIT_OPozycjeSzczegoloweP_D> pozycjeD = new List<Zalacznik_PIT_OPozycjeSzczegoloweP_D>();
 			foreach (Document item in list)
-			{ 
+			{
 				// Each child document has five deduction rows, D1 to D5; a row is kept only when
 				// both its .1 and .4 fields are entered.
 				for (int k = 1; k <= 5; k++)
@@ -79,24 +79,24 @@ namespace eDeklaracje.Schemas.PIT28
 					{
 						continue;
 					}
-					Zalacznik_PIT_OPozycjeSzczegoloweP_D zalacznik_PIT_OPozycjeSzczegoloweP_D2 = new Zalacznik_PIT_OPozycjeSzczegoloweP_D
+					Zalacznik_PIT_OPozycjeSzczegoloweP_D pozycjaD = new Zalacznik_PIT_OPozycjeSzczegoloweP_D
 					{
 						P_D1 = item.GetField(string.Format("D{0}.1", k)).Value.ToString(),
 						P_D3 = TKodKraju.PL
 					};
-					decimal num2 = item.ToDecimal(string.Format("D{0}.4", k));
+					decimal kwotaD4 = item.ToDecimal(string.Format("D{0}.4", k));
 					// A zero or negative amount leaves P_D4 at its default instead of copying the
 					// entered value.
-					if (num2 > 0m)
+					if (kwotaD4 > 0m)
 					{
-						zalacznik_PIT_OPozycjeSzczegoloweP_D2.P_D4 = num2;
+						pozycjaD.P_D4 = kwotaD4;
 					}
-					list2.Add(zalacznik_PIT_OPozycjeSzczegoloweP_D2);
+					pozycjeD.Add(pozycjaD);
 				}
 			}
-			if (list2.Count > 0)
+			if (pozycjeD.Count > 0)
 			{
-				zalacznik_PIT_O.PozycjeSzczegolowe.P_D = list2.ToArray();
+				zalacznik_PIT_O.PozycjeSzczegolowe.P_D = pozycjeD.ToArray();
 			}
 			return zalacznik_PIT_O;
         }

@@ -27,117 +27,117 @@ namespace eDeklaracje.Schemas.PIT36
             zalacznikPIT_DS.Podmiot1 = GetPodmiot(doc);
 
             zalacznikPIT_DS.PozycjeSzczegolowe = new PozycjeSzczegolowe1();
-            List<PozycjeSzczegoloweP_B> tbelka238B = new List<PozycjeSzczegoloweP_B>();
+            List<PozycjeSzczegoloweP_B> tabelkiB = new List<PozycjeSzczegoloweP_B>();
             // Section B has three rows, B1 to B3; a row is emitted only when its field 7 is
             // non-empty, so blank rows are skipped rather than sent as empty elements.
             for (int i = 1; i <= 3; i++)
             {
-                PozycjeSzczegoloweP_B tbelka = new PozycjeSzczegoloweP_B();
+                PozycjeSzczegoloweP_B tabelka = new PozycjeSzczegoloweP_B();
 
                 string val = doc.ToString(string.Format("B{0}.7", i));
                 if (!string.IsNullOrEmpty(val))
                 {
-                    tbelka.P_B7 = val;
-                    tbelka.P_B8 = doc.ToString(string.Format("B{0}.8", i));
+                    tabelka.P_B7 = val;
+                    tabelka.P_B8 = doc.ToString(string.Format("B{0}.8", i));
 
                     // A filled row whose field 9 matches no TNrDzialu value aborts the whole
                     // conversion instead of dropping the row.
                     Nullable<TNrDzialu> nrDzialu = GetNrDzialu(doc, string.Format("B{0}.9", i));
                     if (nrDzialu.HasValue)
                     {
-                        tbelka.P_B9 = nrDzialu.Value;
+                        tabelka.P_B9 = nrDzialu.Value;
                     }
                     else
                     {
                         throw new Exception("Błąd pobierania numeru działu PIT-DS");
                     }
-                    tbelka.P_B10 = doc.ToString(string.Format("B{0}.10", i));
+                    tabelka.P_B10 = doc.ToString(string.Format("B{0}.10", i));
 
                     decimal d = doc.ToDecimal(string.Format("B{0}.11", i));
                     // Zero or negative amounts leave the Specified flag false, so the optional
                     // element is omitted from the output, not written as 0.
                     if (d > 0)
                     {
-                        tbelka.P_B11 = d;
-                        tbelka.P_B11Specified = true;
+                        tabelka.P_B11 = d;
+                        tabelka.P_B11Specified = true;
                     }
                      d = doc.ToDecimal(string.Format("B{0}.12", i));
                     if (d > 0)
                     {
-                        tbelka.P_B12 = d;
-                        tbelka.P_B12Specified = true;
+                        tabelka.P_B12 = d;
+                        tabelka.P_B12Specified = true;
                     }
                     // Field 13 is always written for a filled row, even when it is zero.
-                    tbelka.P_B13 = doc.ToDecimal(string.Format("B{0}.13", i));
+                    tabelka.P_B13 = doc.ToDecimal(string.Format("B{0}.13", i));
                   
-                    tbelka238B.Add(tbelka);
+                    tabelkiB.Add(tabelka);
                 }
 
             }
             // P_B stays null when no row is filled, so the section is absent rather than an empty
             // array.
-            if (tbelka238B.Count > 0)
-                zalacznikPIT_DS.PozycjeSzczegolowe.P_B = tbelka238B.ToArray();
+            if (tabelkiB.Count > 0)
+                zalacznikPIT_DS.PozycjeSzczegolowe.P_B = tabelkiB.ToArray();
 
-            List<PozycjeSzczegoloweP_C> tbelka238C = new List<PozycjeSzczegoloweP_C>();
+            List<PozycjeSzczegoloweP_C> tabelkiC = new List<PozycjeSzczegoloweP_C>();
 
             // The bound is "< 3", so only rows C1 and C2 are read, one fewer than section B.
             for (int i = 1; i < 3; i++)
             {
-                PozycjeSzczegoloweP_C tbelka = new PozycjeSzczegoloweP_C();
+                PozycjeSzczegoloweP_C tabelka = new PozycjeSzczegoloweP_C();
                 string val = doc.ToString(string.Format("C{0}.14", i));
                 if (!string.IsNullOrEmpty(val))
                 {
-                    tbelka.P_C14 = val;
-                    tbelka.P_C15 = doc.ToString(string.Format("C{0}.15", i));
+                    tabelka.P_C14 = val;
+                    tabelka.P_C15 = doc.ToString(string.Format("C{0}.15", i));
 
                     Nullable<TNrDzialu> nrDzialu = GetNrDzialu(doc, string.Format("C{0}.16", i));
                     if (nrDzialu.HasValue)
                     {
-                        tbelka.P_C16 = nrDzialu.Value;
+                        tabelka.P_C16 = nrDzialu.Value;
                     }
                     else
                     {
                         throw new Exception("Błąd pobierania działu sekcja C PIT-DS");
                     }
-                    tbelka.P_C17 = doc.ToString(string.Format("C{0}.17", i));
+                    tabelka.P_C17 = doc.ToString(string.Format("C{0}.17", i));
 
-                    tbelka.P_C18 = doc.ToDecimal(string.Format("C{0}.18", i));
+                    tabelka.P_C18 = doc.ToDecimal(string.Format("C{0}.18", i));
 
                     decimal d = doc.ToDecimal(string.Format("C{0}.19", i));
                     if (d > 0)
                     {
-                        tbelka.P_C19 = d;
-                        tbelka.P_C19Specified = true;
+                        tabelka.P_C19 = d;
+                        tabelka.P_C19Specified = true;
                     }
 
                     d = doc.ToDecimal(string.Format("C{0}.20", i));
                     if (d > 0)
                     {
-                        tbelka.P_C20 = d;
-                        tbelka.P_C20Specified = true;
+                        tabelka.P_C20 = d;
+                        tabelka.P_C20Specified = true;
                     }
 
                     d = doc.ToDecimal(string.Format("C{0}.21", i));
                     if (d > 0)
                     {
-                        tbelka.P_C21 = d;
-                        tbelka.P_C21Specified = true;
+                        tabelka.P_C21 = d;
+                        tabelka.P_C21Specified = true;
                     }
 
                     d = doc.ToDecimal(string.Format("C{0}.22", i));
                     if (d > 0)
                     {
-                        tbelka.P_C22 = d;
-                        tbelka.P_C22Specified = true;
+                        tabelka.P_C22 = d;
+                        tabelka.P_C22Specified = true;
                     }
-                    tbelka.P_C23 = doc.ToDecimal(string.Format("C{0}.23", i));
-                    tbelka.P_C24 = doc.ToDecimal(string.Format("C{0}.24", i));
-                    tbelka238C.Add(tbelka);
+                    tabelka.P_C23 = doc.ToDecimal(string.Format("C{0}.23", i));
+                    tabelka.P_C24 = doc.ToDecimal(string.Format("C{0}.24", i));
+                    tabelkiC.Add(tabelka);
                 }
             }
-            if (tbelka238C.Count > 0)
-                zalacznikPIT_DS.PozycjeSzczegolowe.P_C = tbelka238C.ToArray();
+            if (tabelkiC.Count > 0)
+                zalacznikPIT_DS.PozycjeSzczegolowe.P_C = tabelkiC.ToArray();
 
             zalacznikPIT_DS.PozycjeSzczegolowe.P_25 = doc.ToDecimal("25");
             zalacznikPIT_DS.PozycjeSzczegolowe.P_26 = doc.ToDecimal("26");

@@ -14,27 +14,27 @@ namespace eDeklaracje.Schemas.PIT36
     {
         public static Zalacznik_PIT_ZG GetZalacznik_PIT_ZG(Document doc)
         {
-            Zalacznik_PIT_ZG f7b7 = new Zalacznik_PIT_ZG();
-            f7b7.Naglowek = new TNaglowek_PIT_ZG();
-            f7b7.Naglowek.KodFormularza = new TNaglowek_PIT_ZGKodFormularza();
-            f7b7.Naglowek.WariantFormularza = 6;
+            Zalacznik_PIT_ZG zalacznikPIT_ZG = new Zalacznik_PIT_ZG();
+            zalacznikPIT_ZG.Naglowek = new TNaglowek_PIT_ZG();
+            zalacznikPIT_ZG.Naglowek.KodFormularza = new TNaglowek_PIT_ZGKodFormularza();
+            zalacznikPIT_ZG.Naglowek.WariantFormularza = 6;
 
-            f7b7.Podmiot1 = new TIdentyfikatorOsobyFizycznej1();
-            f7b7.Podmiot1.Nazwisko = doc.ToString("3");
-            f7b7.Podmiot1.ImiePierwsze = doc.ToString("4");
-            f7b7.Podmiot1.DataUrodzenia = doc.ToDateTime("5");
+            zalacznikPIT_ZG.Podmiot1 = new TIdentyfikatorOsobyFizycznej1();
+            zalacznikPIT_ZG.Podmiot1.Nazwisko = doc.ToString("3");
+            zalacznikPIT_ZG.Podmiot1.ImiePierwsze = doc.ToString("4");
+            zalacznikPIT_ZG.Podmiot1.DataUrodzenia = doc.ToDateTime("5");
             PageNipPeselField NipPesel = (PageNipPeselField)doc.GetField("1");
             if (NipPesel.IsNip())
             {
-                f7b7.Podmiot1.ItemElementName = ItemChoiceType1.NIP;
+                zalacznikPIT_ZG.Podmiot1.ItemElementName = ItemChoiceType1.NIP;
             }
             else
             {
-                f7b7.Podmiot1.ItemElementName = ItemChoiceType1.PESEL;
+                zalacznikPIT_ZG.Podmiot1.ItemElementName = ItemChoiceType1.PESEL;
             }
-            f7b7.Podmiot1.Item = NipPesel.Value.ToString();
+            zalacznikPIT_ZG.Podmiot1.Item = NipPesel.Value.ToString();
             
-            f7b7.PozycjeSzczegolowe = new Zalacznik_PIT_ZGPozycjeSzczegolowe();
+            zalacznikPIT_ZG.PozycjeSzczegolowe = new Zalacznik_PIT_ZGPozycjeSzczegolowe();
 
             // An unmatched or missing country code aborts the conversion instead of writing a
             // default.
@@ -44,14 +44,14 @@ namespace eDeklaracje.Schemas.PIT36
                 throw new Exception("Błąd pobierania kodu kraju z PIT-ZG");
             }
 
-            f7b7.PozycjeSzczegolowe.P_7 = val.Value;
+            zalacznikPIT_ZG.PozycjeSzczegolowe.P_7 = val.Value;
 
             for (int i = 8; i <= 29; i++)
             {
-                SetFieldValue(doc, f7b7.PozycjeSzczegolowe, i, true);
+                SetFieldValue(doc, zalacznikPIT_ZG.PozycjeSzczegolowe, i, true);
             }
 
-            return f7b7;
+            return zalacznikPIT_ZG;
         }
 
         /// <summary>
@@ -60,15 +60,15 @@ namespace eDeklaracje.Schemas.PIT36
         /// </summary>
         public static Nullable<TKodKraju> GetCountryCode(Document doc, string name)
         {
-            string kodiso33177 = "";
+            string kodIso = "";
             PageCountryField cc = (PageCountryField)doc.GetField(name);
             if (cc != null)
             {
-                kodiso33177 = cc.GetCodeNumber();
+                kodIso = cc.GetCodeNumber();
             }
             foreach (object i in Enum.GetValues(typeof(TKodKraju)))
             {
-                if (i.ToString() == kodiso33177)
+                if (i.ToString() == kodIso)
                 {
                     return (Nullable<TKodKraju>)i;
                 }

@@ -201,38 +201,38 @@ namespace eDeklaracje.Schemas.PIT36S
 				// Every PIT-B and PIT-ZG child becomes its own attachment. For PIT-Z and PIT-BR,
 				// only the first child built is kept.
 				List<Document> dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_B);
-				List<Zalacznik_PIT_B> l1 = new List<Zalacznik_PIT_B>();
+				List<Zalacznik_PIT_B> list_B = new List<Zalacznik_PIT_B>();
 
 				foreach (var document in dl)
 				{
 					Zalacznik_PIT_B zal = Pit_B_Adapter.GetZalacznik_PIT_B(document);
-					l1.Add(zal);
+					list_B.Add(zal);
 				}
 
-				if (l1.Count > 0)
-					deklaracja.Zalaczniki.Zalacznik_PIT_B = l1.ToArray();
+				if (list_B.Count > 0)
+					deklaracja.Zalaczniki.Zalacznik_PIT_B = list_B.ToArray();
 
 				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_ZG);
-				List<Zalacznik_PIT_ZG> l2 = new List<Zalacznik_PIT_ZG>();
+				List<Zalacznik_PIT_ZG> list_ZG = new List<Zalacznik_PIT_ZG>();
 				foreach (var document in dl)
 				{
 					Zalacznik_PIT_ZG zal = Pit_ZG_Adapter.GetZalacznik_PIT_ZG(document);
-					l2.Add(zal);
+					list_ZG.Add(zal);
 				}
 
-				if (l2.Count > 0)
-					deklaracja.Zalaczniki.Zalacznik_PIT_ZG = l2.ToArray();
+				if (list_ZG.Count > 0)
+					deklaracja.Zalaczniki.Zalacznik_PIT_ZG = list_ZG.ToArray();
 
 				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_Z);
-				List<Zalacznik_PIT_Z> l3 = new List<Zalacznik_PIT_Z>();
+				List<Zalacznik_PIT_Z> list_Z = new List<Zalacznik_PIT_Z>();
 				foreach (var document in dl)
 				{
 					Zalacznik_PIT_Z zal = Pit_Z_Adapter.GetZalacznik_PIT_Z(document);
-					l3.Add(zal);
+					list_Z.Add(zal);
 				}
 
-				if (l3.Count > 0)
-					deklaracja.Zalaczniki.Zalacznik_PIT_Z = l3[0];
+				if (list_Z.Count > 0)
+					deklaracja.Zalaczniki.Zalacznik_PIT_Z = list_Z[0];
 
 				// All PIT-O children are passed together because that adapter sums some amounts
 				// across all of them.
@@ -244,14 +244,14 @@ namespace eDeklaracje.Schemas.PIT36S
 
 				dl = doc.GetChildDocuments(Pit.Types.DocType.PIT_BR);
 
-				List<Zalacznik_PIT_BR> l4 = new List<Zalacznik_PIT_BR>();
+				List<Zalacznik_PIT_BR> list_BR = new List<Zalacznik_PIT_BR>();
 				foreach (var d in dl)
 				{
 					Zalacznik_PIT_BR zal = Pit_BR_Adapter.GetZalacznik_PIT_BR(d);
-					l4.Add(zal);
+					list_BR.Add(zal);
 				}
-				if (l4.Count > 0)
-					deklaracja.Zalaczniki.Zalacznik_PIT_BR = l4[0];
+				if (list_BR.Count > 0)
+					deklaracja.Zalaczniki.Zalacznik_PIT_BR = list_BR[0];
 			}
 
 			return AdapterCore.GetBuffer(deklaracja, typeof(Deklaracja));
