@@ -29,9 +29,9 @@ namespace eDeklaracje.Form
         /// <summary>
         /// Wysyła zestaw dokumentów do izby skarbowej
         /// </summary>
-        public bool SendDocument(Pity.Base.Documents.Documents m_documents, decimal kwota, bool sign)
+        public bool SendDocument(Pity.Base.Documents.Documents documents, decimal kwota, bool sign)
         {
-            if (m_documents.DocItems.Count <= 0)
+            if (documents.DocItems.Count <= 0)
             {
                 CommonDialogs.MessageBoxInfo("Brak dokumentów do wysłania");
                 return false;
@@ -40,17 +40,17 @@ namespace eDeklaracje.Form
             {
                 // A set whose UPO was already downloaded is refused, so the same return is not
                 // filed twice.
-                if (m_documents.Zestaw.Czypobranoupo)
+                if (documents.Zestaw.Czypobranoupo)
                 {
                     CommonDialogs.MessageBoxInfo("Nie można ponownie wysłać zestawu");
                     return false;
                 }
                 WaitCursor.ShowWaitForm("Proszę czekać", "Trwa przygotowanie deklaracji");
-                var adapter = AdapterCore.Construct(m_documents.MainDocument);
+                var adapter = AdapterCore.Construct(documents.MainDocument);
                 // Only the first item is passed for serialization, together with the total item
                 // count.
-                var document = adapter.SerializeDocument(m_documents.DocItems[0], m_documents.DocItems.Count, kwota, sign);
-                m_documents.Zestaw.Kwotazestawu = kwota;
+                var document = adapter.SerializeDocument(documents.DocItems[0], documents.DocItems.Count, kwota, sign);
+                documents.Zestaw.Kwotazestawu = kwota;
 
                 string b64Data = string.Empty;
                 if (sign)
@@ -58,7 +58,7 @@ namespace eDeklaracje.Form
                     WaitCursor.UpdateWaitForm("Podpisywanie deklaracji...");
                     // The signer works on a file, so the document goes to the temp folder under
                     // the set name; two sets with the same name share one file.
-                    string file_path = Path.Combine(Path.GetTempPath(), m_documents.Zestaw.Nazwa + ".edec");
+                    string file_path = Path.Combine(Path.GetTempPath(), documents.Zestaw.Nazwa + ".edec");
                     UTF8Encoding encoding = new UTF8Encoding();
                     using (StreamWriter sw = new StreamWriter(file_path))
                         sw.Write(encoding.GetString(document));
@@ -97,19 +97,19 @@ namespace eDeklaracje.Form
                 WaitCursor.UpdateWaitForm("Wysyłanie deklaracji...");
                 Thread.Sleep(500);
 
-                edek_gate.WyslijDokument(b64Buffer, sign, m_documents.Zestaw);
+                edek_gate.WyslijDokument(b64Buffer, sign, documents.Zestaw);
 
                 WaitCursor.UpdateWaitForm("Pobieranie urzędowego potwierdzenia odbioru...");
                 Thread.Sleep(1000);
 
-                edek_gate.PobierzUPO(m_documents.Zestaw);
+                edek_gate.PobierzUPO(documents.Zestaw);
 
                 WaitCursor.UpdateWaitForm("Pobieranie zakończone");
                 Thread.Sleep(100);
 
                 // The set is saved even when the UPO status was an error, so the reference id is
                 // kept for a later retry of the download.
-                Zapisz(m_documents.Zestaw);
+                Zapisz(documents.Zestaw);
                 return true;            
             }
             catch (Exception ex)
