@@ -674,9 +674,9 @@ namespace Pity.Base.Documents
 
       private void AddNameFields( Page p, string prefix, ref int n, float x, float y, float w1, float w2, float w3 )
       {
-         p.AddTextField( ( n++ ).ToString(), new RectangleF( x, y, w1, 26 ), 81, Field.Kategoria.Nazwisko ).Tag = prefix + ".Name";
-         p.AddTextField( ( n++ ).ToString(), new RectangleF( x + w1 + 10, y, w2, 26 ), short_podatnik_name ? 30 : 60, Field.Kategoria.Imie ).Tag = prefix + ".Surname";
-         p.AddDateField( ( n++ ).ToString(), new RectangleF( x + w1 + w2 + 20, y, w3, 26 ) ).Tag = prefix + ".BirdthDate";
+         p.AddTextField( ( n++ ).ToString(), new RectangleF( x, y, w1, 26 ), 81, Field.Kategoria.Nazwisko ).Tag = prefix + ".Nazwisko";
+         p.AddTextField( ( n++ ).ToString(), new RectangleF( x + w1 + 10, y, w2, 26 ), short_podatnik_name ? 30 : 60, Field.Kategoria.Imie ).Tag = prefix + ".Imie";
+         p.AddDateField( ( n++ ).ToString(), new RectangleF( x + w1 + w2 + 20, y, w3, 26 ) ).Tag = prefix + ".DataUrodzenia";
       }
 
       /// <summary>

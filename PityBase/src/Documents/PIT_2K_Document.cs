@@ -45,14 +45,14 @@ namespace Pity.Base.Documents
             // Dane podatnika
             page.AddNipPeselField("1", new Rectangle(140, 92, 325, 26)).Tag = "Podatnik.Nip";
             page.AddNipPeselField("2", new Rectangle(641, 92, 325, 26)).Tag = "Malzonek.Nip"; 
-            page.AddTextField("3", new Rectangle(106, nTop, 385, 28), 81, Field.Kategoria.Nazwisko).Tag = "Podatnik.Name";
-            page.AddTextField("4", new Rectangle(512, nTop, 305, 28), 30, Field.Kategoria.Imie).Tag = "Podatnik.Surname";
-            page.AddDateField("5", new Rectangle(840, nTop, 238, 28)).Tag = "Podatnik.BirdthDate";
+            page.AddTextField("3", new Rectangle(106, nTop, 385, 28), 81, Field.Kategoria.Nazwisko).Tag = "Podatnik.Nazwisko";
+            page.AddTextField("4", new Rectangle(512, nTop, 305, 28), 30, Field.Kategoria.Imie).Tag = "Podatnik.Imie";
+            page.AddDateField("5", new Rectangle(840, nTop, 238, 28)).Tag = "Podatnik.DataUrodzenia";
             // Spouse row: 438 + 93 = 531.
             nTop += 93;
-            page.AddTextField("6", new Rectangle(106, nTop, 385, 28), 81, Field.Kategoria.Nazwisko).Tag = "Malzonek.Name";
-            page.AddTextField("7", new Rectangle(512, nTop, 305, 28), 30, Field.Kategoria.Imie).Tag = "Malzonek.Surname";
-            page.AddDateField("8", new Rectangle(840, nTop, 238, 28)).Tag = "Malzonek.BirdthDate";
+            page.AddTextField("6", new Rectangle(106, nTop, 385, 28), 81, Field.Kategoria.Nazwisko).Tag = "Malzonek.Nazwisko";
+            page.AddTextField("7", new Rectangle(512, nTop, 305, 28), 30, Field.Kategoria.Imie).Tag = "Malzonek.Imie";
+            page.AddDateField("8", new Rectangle(840, nTop, 238, 28)).Tag = "Malzonek.DataUrodzenia";
             nTop += 104;
             // 9.1 starts ticked, so a new form already has at least one box in the 9.x group.
             page.AddCheckedField("9.1", new Rectangle(77, nTop, 15, 15)).SetValue(true);

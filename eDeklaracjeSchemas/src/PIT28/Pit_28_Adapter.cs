@@ -307,11 +307,9 @@ namespace eDeklaracje.Schemas.PIT28
                 tIdentyfikatorOsobyFizycznej.ItemElementName = ItemChoiceType.PESEL;
             }
             tIdentyfikatorOsobyFizycznej.Item = doc.GetTagField(rola + ".Nip").Value.ToString().Replace("-", "");
-            // The first name is read from the Surname tag and the surname from the Name tag;
-            // swapping them would reverse the two in the XML.
-            tIdentyfikatorOsobyFizycznej.ImiePierwsze = doc.GetTagField(rola + ".Surname").Value.ToString();
-            tIdentyfikatorOsobyFizycznej.Nazwisko = doc.GetTagField(rola + ".Name").Value.ToString();
-            tIdentyfikatorOsobyFizycznej.DataUrodzenia = GetDate(doc.ToStringTag(rola + ".BirdthDate"));
+            tIdentyfikatorOsobyFizycznej.ImiePierwsze = doc.GetTagField(rola + ".Imie").Value.ToString();
+            tIdentyfikatorOsobyFizycznej.Nazwisko = doc.GetTagField(rola + ".Nazwisko").Value.ToString();
+            tIdentyfikatorOsobyFizycznej.DataUrodzenia = GetDate(doc.ToStringTag(rola + ".DataUrodzenia"));
             return tIdentyfikatorOsobyFizycznej;
         }
 

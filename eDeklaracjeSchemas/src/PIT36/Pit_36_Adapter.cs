@@ -461,11 +461,9 @@ namespace eDeklaracje.Schemas.PIT36 {
             }
 
             id.Item = doc.GetTagField(rola + ".Nip").Value.ToString().Replace("-", "");
-            // The schema first name is filled from the Surname tag and the surname from the Name
-            // tag; the tags are used as the form stores them.
-            id.ImiePierwsze = doc.GetTagField(rola + ".Surname").Value.ToString();
-            id.Nazwisko = doc.GetTagField(rola + ".Name").Value.ToString();
-            id.DataUrodzenia = doc.ToDateTimeTag(rola + ".BirdthDate");
+            id.ImiePierwsze = doc.GetTagField(rola + ".Imie").Value.ToString();
+            id.Nazwisko = doc.GetTagField(rola + ".Nazwisko").Value.ToString();
+            id.DataUrodzenia = doc.ToDateTimeTag(rola + ".DataUrodzenia");
 
             return id;
         }

@@ -250,9 +250,9 @@ namespace eDeklaracje.Schemas.PIT36L
             return new TIdentyfikatorOsobyFizycznej2()
             {
                 NIP = doc.ToStringTag(rola + ".Nip").Replace("-", ""), // "Podatnik.Nip"
-                ImiePierwsze = doc.ToStringTag(rola + ".Surname"),
-                Nazwisko = doc.ToStringTag(rola + ".Name"),
-                DataUrodzenia = doc.ToDateTimeTag(rola + ".BirdthDate")
+                ImiePierwsze = doc.ToStringTag(rola + ".Imie"),
+                Nazwisko = doc.ToStringTag(rola + ".Nazwisko"),
+                DataUrodzenia = doc.ToDateTimeTag(rola + ".DataUrodzenia")
             };
         }
     }

@@ -294,11 +294,9 @@ namespace eDeklaracje.Schemas.PIT36S
 				_ = (PageNipPeselField)doc.GetField("2");
 
 			id.NIP = doc.GetTagField(rola + ".Nip").Value.ToString().Replace("-", "");
-			// The Surname tag fills the first-name element and the Name tag fills the surname. A
-			// change to either side must keep this pairing.
-			id.ImiePierwsze = doc.GetTagField(rola + ".Surname").Value.ToString();
-			id.Nazwisko = doc.GetTagField(rola + ".Name").Value.ToString();
-			id.DataUrodzenia = doc.ToDateTimeTag(rola + ".BirdthDate");
+			id.ImiePierwsze = doc.GetTagField(rola + ".Imie").Value.ToString();
+			id.Nazwisko = doc.GetTagField(rola + ".Nazwisko").Value.ToString();
+			id.DataUrodzenia = doc.ToDateTimeTag(rola + ".DataUrodzenia");
 
 			return id;
 		}

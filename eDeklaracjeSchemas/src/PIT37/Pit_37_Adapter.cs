@@ -359,9 +359,9 @@ namespace eDeklaracje.Schemas.PIT37
 				oFiz.ItemElementName = ItemChoiceType1.PESEL;
 			}
 			oFiz.Item = doc.GetTagField(rola + ".Nip").Value.ToString().Replace("-", "");
-			oFiz.ImiePierwsze = doc.GetTagField(rola + ".Surname").Value.ToString();
-			oFiz.Nazwisko = doc.GetTagField(rola + ".Name").Value.ToString();
-			oFiz.DataUrodzenia = GetDate(doc.GetTagField(rola + ".BirdthDate").Value);
+			oFiz.ImiePierwsze = doc.GetTagField(rola + ".Imie").Value.ToString();
+			oFiz.Nazwisko = doc.GetTagField(rola + ".Nazwisko").Value.ToString();
+			oFiz.DataUrodzenia = GetDate(doc.GetTagField(rola + ".DataUrodzenia").Value);
 			return oFiz;
 		}
 

@@ -110,9 +110,9 @@ namespace eDeklaracje.Schemas
             {
                 ItemElementName = id.IsNip() ? DaneAutoryzujaceIdentyfikator.NIP : DaneAutoryzujaceIdentyfikator.PESEL,
                 Item = id.Text,
-                ImiePierwsze = doc.ToStringTag("Podatnik.Surname"),
-                Nazwisko = doc.ToStringTag("Podatnik.Name"),
-                DataUrodzenia = doc.ToDateTimeTag("Podatnik.BirdthDate"),
+                ImiePierwsze = doc.ToStringTag("Podatnik.Imie"),
+                Nazwisko = doc.ToStringTag("Podatnik.Nazwisko"),
+                DataUrodzenia = doc.ToDateTimeTag("Podatnik.DataUrodzenia"),
                 Kwota = kwota,
             };
         }
